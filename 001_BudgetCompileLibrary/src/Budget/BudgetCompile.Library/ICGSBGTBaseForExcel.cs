@@ -1,0 +1,9 @@
+namespace BudgetCompile.Library
+{
+    public interface ICGSBGTBaseForExcel
+    {
+        string MeasurementUnits { get; set; }
+
+        decimal Number { get; set; }
+    }
+}

@@ -1,0 +1,34 @@
+using System;
+using Csla;
+using Csla.Threading;
+using Csla.Data;
+
+
+namespace BudgetCompile.Library.Standard
+{
+  [Serializable()]
+  public class AddedConditionList : ReadOnlyListBase<AddedConditionList, AddedCondition>
+  {
+    #region 构造函数
+
+    internal static AddedConditionList GetAddedConditionList(SafeDataReader dr)
+    {
+      return new AddedConditionList(dr);
+    }
+
+    private AddedConditionList(SafeDataReader dr)
+    {
+      RaiseListChangedEvents = false;
+      IsReadOnly = false;
+      while (dr.Read())
+      {
+        AddedCondition aa = new AddedCondition(dr);        
+        this.Add(aa);
+      }
+      IsReadOnly = true;
+      RaiseListChangedEvents = true;
+    }
+    #endregion
+
+  }
+}

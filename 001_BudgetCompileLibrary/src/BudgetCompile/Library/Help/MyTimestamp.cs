@@ -1,0 +1,18 @@
+using System;
+
+namespace BudgetCompile.Library.Help
+{
+   public class MyTimestamp
+   {
+      /// <summary>
+      /// 模拟数据库Sql语句时间戳
+      /// </summary>
+      /// <returns></returns>
+       public static byte[] getTimestamp()
+       {
+           DateTime nowtime = DateTime.Now;
+           byte[] thedate =  BitConverter.GetBytes(nowtime.ToBinary());
+           return thedate;
+       }
+    }
+}
