@@ -5,8 +5,6 @@ using System.Data.Common;
 using Csla;
 using Csla.Validation;
 using Csla.Data;
-using Csla.Security;
-using Csla.Core;
 namespace BudgetCompile.Library
 {
     /// <summary>

@@ -66,7 +66,7 @@ namespace BudgetCompile.Library.ExportDocument
             }
             _excelpathname = excelpathname;
 
-            _ExcelTemplateFileName = ExcelTemplateFile + Help.ExportHelper.GetTemplateName(_prjbgt, true);
+            _ExcelTemplateFileName = System.IO.Path.Combine(ExcelTemplateFile, Help.ExportHelper.GetTemplateName(_prjbgt, true).TrimStart('\\'));
             if (!System.IO.File.Exists(_ExcelTemplateFileName))
             {
                 throw new System.ArgumentException(_ExcelTemplateFileName + ",没有此文件！");

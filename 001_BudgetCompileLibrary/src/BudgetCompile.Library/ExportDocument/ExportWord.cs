@@ -27,14 +27,14 @@ namespace BudgetCompile.Library.ExportDocument
                 XWPF.XWPFRun run1 = para.CreateRun();
                 run1.FontFamily = "宋体";
                 run1.FontSize = 14;
-                run1.SetBold(true);
+                run1.IsBold = true;
                 run1.SetText("一、项目编制说明");
                 run1.AddCarriageReturn();
 
                 XWPF.XWPFRun run2 = para.CreateRun();
                 run2.FontFamily = "宋体";
                 run2.FontSize = 14;
-                run2.SetBold(true);
+                run2.IsBold = true;
                 run2.SetText("    (一)项目概况");
                 run2.AddCarriageReturn();
 
@@ -47,7 +47,7 @@ namespace BudgetCompile.Library.ExportDocument
                 XWPF.XWPFRun run4 = para.CreateRun();
                 run4.FontFamily = "宋体";
                 run4.FontSize = 14;
-                run4.SetBold(true);
+                run4.IsBold = true;
                 run4.SetText("    (二)预算编制依据");
                 run4.AddCarriageReturn();
 
@@ -60,7 +60,7 @@ namespace BudgetCompile.Library.ExportDocument
                 XWPF.XWPFRun run6 = para.CreateRun();
                 run6.FontFamily = "宋体";
                 run6.FontSize = 14;
-                run6.SetBold(true);
+                run6.IsBold = true;
                 run6.SetText("    (三)采用的费用标准和测算依据");
                 run6.AddCarriageReturn();
 
@@ -73,7 +73,7 @@ namespace BudgetCompile.Library.ExportDocument
                 XWPF.XWPFRun run8 = para.CreateRun();
                 run8.FontFamily = "宋体";
                 run8.FontSize = 14;
-                run8.SetBold(true);
+                run8.IsBold = true;
                 run8.SetText("    (四)项目预算的合理性及可靠性分析");
                 run8.AddCarriageReturn();
 
@@ -86,7 +86,7 @@ namespace BudgetCompile.Library.ExportDocument
                 XWPF.XWPFRun run10 = para.CreateRun();
                 run10.FontFamily = "宋体";
                 run10.FontSize = 14;
-                run10.SetBold(true);
+                run10.IsBold = true;
                 run10.SetText("    (五)需要说明的问题");
                 run10.AddCarriageReturn();
 

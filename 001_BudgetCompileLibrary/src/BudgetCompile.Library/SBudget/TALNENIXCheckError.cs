@@ -1,4 +1,4 @@
-using HelpTools;
+using BudgetCenter.HelpTools;
 
 namespace BudgetCompile.Library
 {

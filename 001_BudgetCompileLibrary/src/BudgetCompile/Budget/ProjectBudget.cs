@@ -3123,6 +3123,10 @@ namespace BudgetCompile.Library
             YILEI = 2,
             LAND = 3,
             OTHER = 4,
+            //甲类基础地质调查的其他叫法
+            JIALEI = JIALEI_JICHU,
+            JDDZ = JIALEI_JICHU,
+            JIALEI_JISHIZHUBAN = JIALEI_JICHU,
         }
     }
 }

@@ -323,6 +323,48 @@ namespace BudgetCompile.Library.Authorization
         }
         private void DataPortal_Fetch(Criteria criteria)
         {
+            using (SqlConnection cn = new SqlConnection(Database.SecurityConnection))
+            {
+                cn.Open();
+                using (SqlCommand cm = cn.CreateCommand())
+                {
+                    cm.CommandType = CommandType.StoredProcedure;
+                    cm.CommandText = "prApp_User_Select";
+                    cm.Parameters.AddWithValue("@UserName", criteria.UserName);
+                    using (SafeDataReader dr = new SafeDataReader(cm.ExecuteReader()))
+                    {
+                        if (dr.Read())
+                        {
+                            _username = dr.GetString("UserName");
+                            _truename = dr.GetString("TrueName");
+                            _password = dr.GetString("Password");
+                            _unitname = dr.GetString("UnitName");
+                            _unitcode = dr.GetString("UnitCode");
+                            _remark = dr.GetString("Remark");
+                        }
+                        dr.NextResult();
+                        while (dr.Read())
+                            _roles.Add(dr.GetString("Role"));
+                        _roles_yuanshi = new List<string>(_roles);
+                    }
+                }
+            }
+            using (SqlConnection cn = new SqlConnection(Database.BudgetCompileConnection))
+            {
+                cn.Open();
+                using (SqlCommand cm = cn.CreateCommand())
+                {
+                    cm.CommandType = CommandType.StoredProcedure;
+                    cm.CommandText = "prApp_UserProjects_Select";
+                    cm.Parameters.AddWithValue("@UserName", criteria.UserName);
+                    using (SafeDataReader dr = new SafeDataReader(cm.ExecuteReader()))
+                    {
+                        _projects.ListChanged -= new ListChangedEventHandler(ListChanged);
+                        _projects = UserProjects.GetUserProjects(dr);
+                        _projects.ListChanged += new ListChangedEventHandler(ListChanged);
+                    }
+                }
+            }
         }
 
         [Transactional(TransactionalTypes.TransactionScope)]

@@ -16,7 +16,7 @@ namespace BudgetCompile.Library
     {
         static SingleCustomDataBase _singleDatabase;
         public static bool IsNeedSave = false;
-        private static string SingleDataBasePath = Application.StartupPath + "\\SingleDataBase.cgsdb";
+        private static string SingleDataBasePath = System.IO.Path.Combine(Application.StartupPath, "SingleDataBase.cgsdb");
 
         /// <summary>
         ///根据指定文件地址，加载数据库

@@ -4,7 +4,6 @@ using System.Runtime.CompilerServices;
 using System.Security;
 using System.Text;
 using Csla;
-using Csla.Core;
 using Csla.Data;
 using Csla.Validation;
 using System.Data.SqlClient;

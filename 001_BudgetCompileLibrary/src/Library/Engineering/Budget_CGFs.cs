@@ -2,7 +2,6 @@ using System;
 using System.ComponentModel;
 using System.Security;
 using Csla;
-using Csla.Core;
 using Csla.Data;
 using Csla.Validation;
 using System.Data.SqlClient;

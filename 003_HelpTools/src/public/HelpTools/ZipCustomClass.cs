@@ -1,7 +1,7 @@
 using System;
 using System.IO;
 using ICSharpCode.SharpZipLib.Zip;
-using ICSharpCode.SharpZipLib.Checksums;
+using ICSharpCode.SharpZipLib.Checksum;
 
 namespace BudgetCenter.HelpTools
 {
@@ -26,9 +26,9 @@ namespace BudgetCenter.HelpTools
 			int i = filename.IndexOf('.');
 			string zipfilename;
 			if(i == -1)
-				zipfilename = file.DirectoryName + @"\" + file.Name + Extention;
+				zipfilename = Path.Combine(file.DirectoryName, file.Name + Extention);
 			else
-				zipfilename = file.DirectoryName + @"\" + file.Name.Substring(0,i) + Extention;
+				zipfilename = Path.Combine(file.DirectoryName, file.Name.Substring(0,i) + Extention);
 
 			System.IO.FileStream StreamToZip = new System.IO.FileStream(FileToZip, System.IO.FileMode.Open, System.IO.FileAccess.Read);
 			System.IO.FileStream ZipFile = System.IO.File.Create(zipfilename);
@@ -140,7 +140,7 @@ namespace BudgetCenter.HelpTools
 				string fileName      = Path.GetFileName(theEntry.Name);
 				if(fileName != String.Empty)
 				{
-					outfilename = directoryName + "\\" + fileName;
+					outfilename = Path.Combine(directoryName, fileName);
 					//解压文件到指定的目录
 					FileStream streamWriter = File.Create(outfilename );
 					int size = 2048;

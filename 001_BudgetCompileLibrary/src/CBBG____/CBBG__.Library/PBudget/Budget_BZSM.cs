@@ -3,7 +3,6 @@ using System.Data.SqlClient;
 using Csla;
 using Csla.Validation;
 using Csla.Data;
-using Csla.Security;
 
 namespace BudgetCompile.Library
 {

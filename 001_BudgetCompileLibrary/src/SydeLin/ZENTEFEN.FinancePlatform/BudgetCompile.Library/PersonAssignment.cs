@@ -391,6 +391,7 @@ namespace BudgetCompile.Library
             using (SqlConnection cn = new SqlConnection(
                        Database.BudgetCompileConnection))
             {
+                cn.Open();
                 _timestamp = Assignment.AddAssignment(cn, _projectId, person.Id, _workeffect, _worktime,
                   _ryfzcbz, _zcbz, _jbgz, _jtbt, _jj, _shbzjf, _remark, _classrify,_sequnce);
                 MarkOld();
@@ -404,6 +405,7 @@ namespace BudgetCompile.Library
             using (SqlConnection cn = new SqlConnection(
                        Database.BudgetCompileConnection))
             {
+                cn.Open();
                 _timestamp = Assignment.UpdateAssignment(cn, _projectId, person.Id, _workeffect, _worktime,
                   _ryfzcbz, _zcbz, _jbgz, _jtbt, _jj, _shbzjf, _remark, _classrify, _sequnce, _timestamp);
                 MarkOld();
@@ -418,6 +420,7 @@ namespace BudgetCompile.Library
             using (SqlConnection cn = new SqlConnection(
                        Database.BudgetCompileConnection))
             {
+                cn.Open();
                 Assignment.RemoveAssignment(cn, _projectId, person.Id);
                 MarkNew();
             }

@@ -1,6 +1,5 @@
 using System;
 using Csla;
-using Csla.Threading;
 using Csla.Data;
 
 

@@ -3,7 +3,7 @@ using System.Linq;
 using System.IO;
 using System.Windows.Forms;///表示 Windows 窗体应用程序中的对象
 using Csla;
-using BudgetCompile.CslaObject;
+using BudgetCompile.Library;
 using System.ComponentModel;
 using NPOI.HSSF.UserModel;
 using NPOI.SS.UserModel;

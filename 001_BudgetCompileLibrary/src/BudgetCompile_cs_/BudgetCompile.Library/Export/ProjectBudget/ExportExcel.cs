@@ -1,7 +1,7 @@
 using System;
 using System.Collections.Generic;
 using System.Data;
-using CostDirectorySystem.Library;
+using BudgetCompile.Library;
 using BudgetCompile.Library.Help;
 using BudgetCompile.Library.ExportDocument;
 using Csla;

@@ -2,7 +2,6 @@ using System;
 using Csla;
 using Csla.Data;
 using System.ComponentModel;
-using Csla.Security;
 
 namespace BudgetCompile.Library
 {

@@ -6,7 +6,6 @@ using System.Data;
 using System.Security.Principal;
 using Csla;
 using Csla.Validation;
-using Csla.Security;
 using Csla.Data;
 namespace BudgetCompile.Library
 {

@@ -2,7 +2,6 @@ using System;
 using System.Linq;
 using System.Windows.Forms;
 using Csla;
-using Csla.Security;
 using Csla.Data;
 using System.Data.SqlClient;
 using System.Security.Principal;

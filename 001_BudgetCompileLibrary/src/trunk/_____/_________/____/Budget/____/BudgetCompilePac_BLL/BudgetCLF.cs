@@ -6,7 +6,6 @@ using System.ComponentModel;
 
 using Csla;
 using Csla.Validation;
-using Csla.Properties;
 using BudgetCompile.Library;
 using Csla.Data;
 

@@ -1,0 +1,112 @@
+using System;
+using System.Collections.Generic;
+using System.IO;
+using System.Linq;
+using System.Text;
+using BudgetCenter.HelpTools;
+using Xunit;
+
+namespace BudgetCompile.Tests
+{
+    public class HelpToolsTests : IDisposable
+    {
+        private readonly string _dir = Path.Combine(Path.GetTempPath(), "helptools-" + Guid.NewGuid().ToString("N"));
+
+        public HelpToolsTests()
+        {
+            Directory.CreateDirectory(_dir);
+        }
+
+        public void Dispose()
+        {
+            Directory.Delete(_dir, true);
+        }
+
+        private static byte[] Content(int size)
+        {
+            return Enumerable.Range(0, size).Select(i => (byte)(i * 7 % 251)).ToArray();
+        }
+
+        [Fact]
+        public void PinyinInitialsOfChineseText()
+        {
+            Assert.Equal("YSBZ", new HZToFirstSpell().getSpells("预算编制"));
+            Assert.Equal("XMa1", new HZToFirstSpell().getSpells("项目a1"));
+        }
+
+        [Fact]
+        public void ZipFileThenUnZipFileGivesTheContentBack()
+        {
+            string src = Path.Combine(_dir, "budget.txt");
+            File.WriteAllBytes(src, Content(50000));
+
+            string zip = new ZipClass().ZipFile(src, ".bgz");
+            Assert.Equal(Path.Combine(_dir, "budget.bgz"), zip);
+            File.Delete(src);
+
+            string outfile = new UnZipClass().UnZipFile(zip, ".bgz");
+            Assert.Equal(src, outfile);
+            Assert.Equal(Content(50000), File.ReadAllBytes(outfile));
+        }
+
+        [Fact]
+        public void UnZipFileRefusesAnotherExtensionAndZipFileAMissingFile()
+        {
+            string src = Path.Combine(_dir, "a.txt");
+            File.WriteAllText(src, "x");
+            string zip = new ZipClass().ZipFile(src, ".zip");
+            var ex = Assert.Throws<InvalidDataException>(() => new UnZipClass().UnZipFile(zip, ".bgz"));
+            Assert.Equal("文件类型不正确", ex.Message);
+            Assert.Throws<FileNotFoundException>(() => new ZipClass().ZipFile(Path.Combine(_dir, "none.txt"), ".zip"));
+        }
+
+        [Fact]
+        public void ZipFileMainZipsADirectoryAndUnZipExtractsIt()
+        {
+            string src = Path.Combine(_dir, "src");
+            Directory.CreateDirectory(src);
+            File.WriteAllBytes(Path.Combine(src, "one.dat"), Content(3000));
+            File.WriteAllText(Path.Combine(src, "two.txt"), "两个文件");
+            string zip = Path.Combine(_dir, "all.zip");
+            new ZipClass().ZipFileMain(new[] { src, zip });
+
+            string outdir = Path.Combine(_dir, "out");
+            new UnZipClass().UnZip(new[] { zip, outdir + Path.DirectorySeparatorChar });
+            Assert.Equal(Content(3000), File.ReadAllBytes(Path.Combine(outdir, "one.dat")));
+            Assert.Equal("两个文件", File.ReadAllText(Path.Combine(outdir, "two.txt")));
+        }
+
+        [Theory]
+        [InlineData(false)]
+        [InlineData(true)]
+        public void FileToStringAndBackWithProgress(bool zip)
+        {
+            string src = Path.Combine(_dir, "in.bin");
+            byte[] data = Content(120 * 1024);
+            File.WriteAllBytes(src, data);
+            var help = new FileHelp();
+            var messages = new List<string>();
+            help.CalculateMsgArrived += (s, m) => messages.Add(m);
+
+            long size;
+            string text = help.FileContentToString(src, out size, zip);
+            Assert.Equal(data.Length, size);
+
+            string dst = Path.Combine(_dir, "out.bin");
+            help.StringToFile(dst, size, text, zip);
+            Assert.Equal(data, File.ReadAllBytes(dst));
+            Assert.Contains(messages, m => m.EndsWith("KB"));
+        }
+
+        [Fact]
+        public void StreamToZippedStringAndBack()
+        {
+            byte[] data = Encoding.UTF8.GetBytes(new string('预', 5000));
+            var help = new FileHelp();
+            string text = help.StreamContentToString(new MemoryStream(data), true);
+            Assert.True(text.Length < data.Length);
+            MemoryStream back = help.StringToMemoryStream(text, true);
+            Assert.Equal(data, back.ToArray().Take(data.Length).ToArray());
+        }
+    }
+}
