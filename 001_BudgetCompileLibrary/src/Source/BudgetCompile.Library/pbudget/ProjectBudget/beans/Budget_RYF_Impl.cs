@@ -7,7 +7,6 @@ namespace BudgetCompile.Library {
     using Csla.Data;
 
 
-    [Serializable()]
     public partial class Budget_RYF : BusinessBase<Budget_RYF> {
         #region 从数据库操作数据到类
         #region  数据插入
