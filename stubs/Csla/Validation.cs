@@ -105,9 +105,6 @@ namespace Csla.Validation
         {
             Rule rule = _rules[index];
             _brokenRules.Remove(index);
-            // A rule on a property the object does not have is ignored.
-            if (FindProperty(_target.GetType(), rule.Args.PropertyName) == null)
-                return;
             if (!rule.Handler(_target, rule.Args))
                 _brokenRules.Add(index);
         }
@@ -124,31 +121,31 @@ namespace Csla.Validation
 
     public static class CommonRules
     {
-        private static object GetValue(object target, RuleArgs e)
+        // A common rule on a property the object does not have is not broken.
+        private static bool Check<V>(object target, RuleArgs e, Func<V, bool> test)
         {
-            return ValidationRules.FindProperty(target.GetType(), e.PropertyName).GetValue(target, null);
+            PropertyInfo p = ValidationRules.FindProperty(target.GetType(), e.PropertyName);
+            return p == null || test((V)p.GetValue(target, null));
         }
 
         public static bool StringRequired(object target, RuleArgs e)
         {
-            return !string.IsNullOrEmpty((string)GetValue(target, e));
+            return Check<string>(target, e, v => !string.IsNullOrEmpty(v));
         }
 
         public static bool StringMaxLength(object target, RuleArgs e)
         {
-            string value = (string)GetValue(target, e);
-            return value == null || value.Length <= ((MaxLengthRuleArgs)e).MaxLength;
+            return Check<string>(target, e, v => v == null || v.Length <= ((MaxLengthRuleArgs)e).MaxLength);
         }
 
         public static bool IntegerMinValue(object target, RuleArgs e)
         {
-            return (int)GetValue(target, e) >= ((IntegerMinValueRuleArgs)e).MinValue;
+            return Check<int>(target, e, v => v >= ((IntegerMinValueRuleArgs)e).MinValue);
         }
 
         public static bool MinValue<T>(object target, RuleArgs e) where T : IComparable
         {
-            T value = (T)GetValue(target, e);
-            return value.CompareTo(((MinValueRuleArgs<T>)e).MinValue) >= 0;
+            return Check<T>(target, e, v => v.CompareTo(((MinValueRuleArgs<T>)e).MinValue) >= 0);
         }
 
         [Serializable]

@@ -97,6 +97,7 @@ namespace BudgetCompile.Library
         public static SubjectList SingleGetList()
         {
             var vs = new SubjectList();
+            vs.IsReadOnly = false;
             vs.Add(new Csla.NameValueListBase<string, string>.NameValuePair("01", "一、货物类"));
             vs.Add(new Csla.NameValueListBase<string, string>.NameValuePair("0101", "台式计算机"));
             vs.Add(new Csla.NameValueListBase<string, string>.NameValuePair("0102", "便携式计算机"));
@@ -147,6 +148,7 @@ namespace BudgetCompile.Library
             vs.Add(new Csla.NameValueListBase<string, string>.NameValuePair("0306", "工程监理"));
             vs.Add(new Csla.NameValueListBase<string, string>.NameValuePair("0307", "机关办公场所物业管理"));
             vs.Add(new Csla.NameValueListBase<string, string>.NameValuePair("0308", "其他服务"));
+            vs.IsReadOnly = true;
             return vs;
         }
     }
