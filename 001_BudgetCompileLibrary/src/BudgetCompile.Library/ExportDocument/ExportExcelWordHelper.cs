@@ -36,7 +36,7 @@ namespace BudgetCompile.Library.ExportDocument
         {
             if (_isexcel)
             {
-                return _eeh.GetGZSDsReport(linetoshow);
+                return _eeh.GetGZSDsReport(linetoshow) && _eeh.GetReportFile();
             }
             else
             {
