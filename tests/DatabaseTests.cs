@@ -62,7 +62,7 @@ namespace BudgetCompile.Tests
             var chlf = Budget_CHLF.NewBudget_CHLF(); chlf.CCLC = "a"; chlf.CCBYXSM = "b"; chlf.CCZYNR = "c"; chlf.Days = 5; chlf.PersonNum = 3;
             chlf.CSJJTF = 1000m; chlf.ZSFZCBZ = 300m; chlf.HSFZCBZ = 100m; chlf.GZFZCBZ = 80m; chlf.Other = 50m; pb.CHLFs.InsertItem(chlf);
             var hyf = Budget_HYF.NewBudget_HYF(); hyf.HYMC = "a"; hyf.HYBYXSM = "b"; hyf.HYZYNR = "c"; hyf.Days = 2; hyf.PersonNum = 20;
-            hyf.ZSFZCBZ = 200m; hyf.HSFZCBZ = 100m; hyf.JTF = 10m; hyf.CDZJ = 11m; hyf.ZLF = 12m; hyf.Other = 13m; pb.HYFs.InsertItem(hyf);
+            hyf.ZSFZCBZ = 200m; hyf.HSFZCBZ = 100m; hyf.JTF = 0.1m; hyf.CDZJ = 0.11m; hyf.ZLF = 0.12m; hyf.Other = 0.13m; pb.HYFs.InsertItem(hyf);   // 1.66 万元, 415 元/人天 (at most 450)
             var pxf = Budget_PXF.NewBudget_PXF(); pxf.PXMC = "a"; pxf.PXBYXSM = "b"; pxf.PXZYNR = "c"; pxf.Days = 3; pxf.PersonNum = 10;
             pxf.ZSFZCBZ = 180m; pxf.HSFZCBZ = 90m; pxf.JTF = 14m; pxf.CDZJ = 15m; pxf.ZLF = 16m; pxf.Other = 17m; pxf.Sequence = 10m; pb.PXFs.Assign(pxf);
             var clf = Budget_CLF.NewBudget_CLF(); clf.Name = "n"; clf.MeasurementUnits = "u"; clf.EcoClassId = "e"; clf.Price = 35m; clf.Number = 400m; pb.CLFs.InsertItem(clf);
@@ -109,9 +109,10 @@ namespace BudgetCompile.Tests
             Same(qtf, Assert.Single(b.QTFs), "Name ZCBYXSM ZYNRJCSYJ MeasurementUnits EcoClassId Price GZL");
             Same(cgf, Assert.Single(b.CGFs), "CCLC CCBYXSM CCZYNR Days PersonNum CSJJTF ZSFZCBZ HSFZCBZ GZFZCBZ");
             Same(wxf, Assert.Single(b.WXFs), "WXXM WXBYXSM ZYJSYQ WXGZJH Price Number");
-            // ZFCG: the table keeps the code, the unit and the three fund sources (Budget is their sum)
-            Same(zf, Assert.Single(b.ZFCGs), "NameCode MeasurementUnits CZBK YSWZJ QTZJ");
+            // ZFCG: Budget is the sum of the three fund sources; number and price come back, so the item stays valid
+            Same(zf, Assert.Single(b.ZFCGs), "NameCode MeasurementUnits Number Price CZBK YSWZJ QTZJ");
             Assert.Equal(2.7m, b.ZFCGs[0].Budget);
+            Assert.True(b.ZFCGs[0].IsValid);
         }
 
         [Fact]
@@ -258,6 +259,12 @@ namespace BudgetCompile.Tests
             var r = Assert.Single(ProjectBudget.GetProjectBudget(a.Id).RYFs);
             Assert.Equal(new object[] { person.Id, "wang", "unit", "eng", "field", 3m, 2000m, 5000m, 3m },
                 new object[] { r.PersonId, r.Name, r.WorkUnit, r.Duty, r.WorkEffect, r.WorkTime, r.ZCBZ, r.RYFZCBZ, r.PersonWorkTime });
+            // the fetched row is valid (the age comes with the person) and is updated, not inserted again, on the next Save
+            var fa = ProjectBudget.GetProjectBudget(a.Id);
+            Assert.Equal(person.Age, fa.RYFs[0].Age);
+            fa.RYFs[0].Remark = "again";
+            fa.Save();
+            Assert.Equal("again", ProjectBudget.GetProjectBudget(a.Id).RYFs[0].Remark);
 
             // the same person in a second project: each Save reads back the work time over both projects
             var b = ProjectBudget.NewProjectBudget();

@@ -342,7 +342,8 @@ CREATE TABLE Budget_ZFCGs (
     PBudgetId TEXT NOT NULL,
     NameCode TEXT,
     MeasurementUnits TEXT,
-    Number INTEGER,
+    Number NUMERIC,
+    Price NUMERIC,
     CZBK NUMERIC,
     YSWZJ NUMERIC,
     QTZJ NUMERIC,
@@ -391,6 +392,7 @@ CREATE TABLE Persons (
     WorkUnit TEXT,
     Duty TEXT,
     IsFanPin BIT,
+    Age INTEGER,
     LastChanged BLOB
 );
 
@@ -421,7 +423,7 @@ SELECT Id, Code, Name, IsOther, Condition, ArearDegree, BudgetStandard, SysBudge
 SELECT pa.PersonId, p.Name, p.Code, p.WorkUnit, p.Duty,
     (SELECT CAST(COALESCE(SUM(w.WorkTime), 0) AS REAL) FROM PersonAssignments w WHERE w.PersonId = pa.PersonId) AS PersonWorkTime,
     p.IsFanPin AS Isfanpin, pa.RYFZCBZ, pa.ZCBZ, pa.JBGZ, pa.JTBT, pa.JJ, pa.SHBZJF, pa.Classify AS classify, pa.Remark,
-    pa.Sequnce AS sequnce, pa.LastChanged, pa.WorkEffect, pa.WorkTime
+    pa.Sequnce AS sequnce, pa.LastChanged, pa.WorkEffect, pa.WorkTime, p.Age
 FROM PersonAssignments pa LEFT JOIN Persons p ON p.Id = pa.PersonId
 WHERE pa.PBudgetId = @id ORDER BY pa.Sequnce, pa.PersonId;
 SELECT Id, Name, MeasurementUnits, Price, Number, Remark, Sequence, Classify, LastChanged FROM Budget_BGFs WHERE PBudgetId = @id ORDER BY Sequence, Id;
@@ -439,7 +441,7 @@ SELECT Id, NameCode, SBXH, CD, ZYJSXNZB, SBBYXSM, SBSYJH, EcoclassCode, Price, N
 SELECT Id, Name, ZCBYXSM, ZYNRJCSYJ, MeasurementUnits, EcoclassCode, Price, GZL, Remark, Sequence, Classify, LastChanged FROM Budget_QTFs WHERE PBudgetId = @id ORDER BY Sequence, Id;
 SELECT Id, CCLC, CCBYXSM, CCZYNR, Days, PersonNum, CSJJTF, ZSFZCBZ, HSFZCBZ, GZFZCBZ, Remark, Sequence, Classify, LastChanged FROM Budget_CGFs WHERE PBudgetId = @id ORDER BY Sequence, Id;
 SELECT Id, WXXM, WXBYXSM, ZYJSYQ, WXGZJH, Price, Number, Remark, Sequence, Classify, LastChanged FROM Budget_WXFs WHERE PBudgetId = @id ORDER BY Sequence, Id;
-SELECT Id, NameCode, MeasurementUnits, CZBK, YSWZJ, QTZJ, Remark, Sequence, Classify, LastChanged FROM Budget_ZFCGs WHERE PBudgetId = @id ORDER BY Sequence, Id;
+SELECT Id, NameCode, MeasurementUnits, Number, Price, CZBK, YSWZJ, QTZJ, Remark, Sequence, Classify, LastChanged FROM Budget_ZFCGs WHERE PBudgetId = @id ORDER BY Sequence, Id;
 SELECT Id, WorkWayName, MeasurementUnits, Standard, Description, LastChanged FROM Budget_Land_NewWorkWays WHERE PBudgetId = @id ORDER BY Id;
 ');
 INSERT INTO Procedures (Name, Body) VALUES ('prApp_projectbudget_Insert', '
@@ -721,12 +723,12 @@ DELETE FROM Budget_WXFs WHERE Id = @id;
 
 -- Budget_ZFCGs ---------------------------------------------------------------
 INSERT INTO Procedures (Name, Body) VALUES ('prApp_Budget_ZFCGs_Insert', '
-INSERT INTO Budget_ZFCGs (PBudgetId, NameCode, MeasurementUnits, Number, CZBK, YSWZJ, QTZJ, Remark, Sequence, Classify, LastChanged)
-VALUES (@PBudgetId, @NameCode, @MeasurementUnits, @Number, @CZBK, @YSWZJ, @QTZJ, @Remark, @Sequence, @Classify, randomblob(8));
+INSERT INTO Budget_ZFCGs (PBudgetId, NameCode, MeasurementUnits, Number, Price, CZBK, YSWZJ, QTZJ, Remark, Sequence, Classify, LastChanged)
+VALUES (@PBudgetId, @NameCode, @MeasurementUnits, @Number, @Price, @CZBK, @YSWZJ, @QTZJ, @Remark, @Sequence, @Classify, randomblob(8));
 SELECT Id AS newId, LastChanged AS newLastChanged FROM Budget_ZFCGs WHERE Id = last_insert_rowid();
 ');
 INSERT INTO Procedures (Name, Body) VALUES ('prApp_Budget_ZFCGs_Update', '
-UPDATE Budget_ZFCGs SET PBudgetId = @PBudgetId, NameCode = @NameCode, MeasurementUnits = @MeasurementUnits, Number = @Number, CZBK = @CZBK, YSWZJ = @YSWZJ, QTZJ = @QTZJ, Remark = @Remark, Sequence = @Sequence, Classify = @Classify, LastChanged = randomblob(8)
+UPDATE Budget_ZFCGs SET PBudgetId = @PBudgetId, NameCode = @NameCode, MeasurementUnits = @MeasurementUnits, Number = @Number, Price = @Price, CZBK = @CZBK, YSWZJ = @YSWZJ, QTZJ = @QTZJ, Remark = @Remark, Sequence = @Sequence, Classify = @Classify, LastChanged = randomblob(8)
 WHERE Id = @Id;
 SELECT LastChanged AS newLastChanged FROM Budget_ZFCGs WHERE Id = @Id;
 ');
@@ -770,12 +772,12 @@ SELECT CAST(COALESCE(SUM(WorkTime), 0) AS REAL) AS WorkTime FROM PersonAssignmen
 
 -- Persons -----------------------------------------------------------------------------
 INSERT INTO Procedures (Name, Body) VALUES ('prApp_Persons_Insert', '
-INSERT INTO Persons (Name, Code, Sex, WorkUnit, Duty, IsFanPin, LastChanged)
-VALUES (@Name, @Code, @Sex, @WorkUnit, @Duty, @IsFanPin, randomblob(8));
+INSERT INTO Persons (Name, Code, Sex, WorkUnit, Duty, IsFanPin, Age, LastChanged)
+VALUES (@Name, @Code, @Sex, @WorkUnit, @Duty, @IsFanPin, @Age, randomblob(8));
 SELECT Id AS newId, LastChanged AS newLastChanged FROM Persons WHERE Id = last_insert_rowid();
 ');
 INSERT INTO Procedures (Name, Body) VALUES ('prApp_Persons_Update', '
-UPDATE Persons SET Name = @Name, Code = @Code, Sex = @Sex, WorkUnit = @WorkUnit, Duty = @Duty, IsFanPin = @IsFanPin, LastChanged = randomblob(8)
+UPDATE Persons SET Name = @Name, Code = @Code, Sex = @Sex, WorkUnit = @WorkUnit, Duty = @Duty, IsFanPin = @IsFanPin, Age = @Age, LastChanged = randomblob(8)
 WHERE Id = @id;
 SELECT LastChanged AS newLastChanged FROM Persons WHERE Id = @id;
 ');

@@ -478,6 +478,8 @@ namespace BudgetCompile.Library
             _id = dr.GetInt32("Id");
             _namecode = dr.GetString("NameCode");
             _measurementunits = dr.GetString("MeasurementUnits");
+            _numberDec = dr.GetDecimal("Number");
+            _Price = dr.GetDecimal("Price");
             _CZBK = dr.GetDecimal("CZBK");
             _YSWZJ = dr.GetDecimal("YSWZJ");
             _QTZJ = dr.GetDecimal("QTZJ");
@@ -516,7 +518,8 @@ namespace BudgetCompile.Library
             cm.Parameters.AddWithValue("@PBudgetId", pbid);
             cm.Parameters.AddWithValue("@NameCode", _namecode);
             cm.Parameters.AddWithValue("@MeasurementUnits", _measurementunits);
-            cm.Parameters.AddWithValue("@Number", _number);
+            cm.Parameters.AddWithValue("@Number", _numberDec);
+            cm.Parameters.AddWithValue("@Price", _Price);
             cm.Parameters.AddWithValue("@CZBK", _CZBK);
             cm.Parameters.AddWithValue("@YSWZJ", _YSWZJ);
             cm.Parameters.AddWithValue("@QTZJ", _QTZJ);

@@ -479,6 +479,7 @@ namespace BudgetCompile.Library
                     cm.Parameters.AddWithValue("@WorkUnit", _workunit);
                     cm.Parameters.AddWithValue("@Duty",_duty);
                     cm.Parameters.AddWithValue("@IsFanPin", _isfanpin);
+                    cm.Parameters.AddWithValue("@Age", Age);
 
                     SqlParameter outputId = new SqlParameter(
                         "@newId", SqlDbType.Int);
@@ -526,6 +527,7 @@ namespace BudgetCompile.Library
                         cm.Parameters.AddWithValue("@WorkUnit", _workunit);
                         cm.Parameters.AddWithValue("@Duty", _duty);
                         cm.Parameters.AddWithValue("@IsFanPin", _isfanpin);
+                        cm.Parameters.AddWithValue("@Age", Age);
                         cm.Parameters.AddWithValue("@lastChanged", _timestamp);
 
                         SqlParameter outputTimestamp = new SqlParameter(

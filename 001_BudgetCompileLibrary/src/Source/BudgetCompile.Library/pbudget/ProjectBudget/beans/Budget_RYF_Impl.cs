@@ -79,6 +79,7 @@ namespace BudgetCompile.Library {
 
             _workeffect = dr.GetString("WorkEffect");
             _worktime = dr.GetDecimal("WorkTime");
+            _age = dr.GetInt32("Age");
             MarkOld();
         }
 
