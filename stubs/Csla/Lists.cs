@@ -92,8 +92,10 @@ namespace Csla
         }
     }
 
+    // The read-only guard both read-only lists share (Csla.Core.ReadOnlyBindingList in CSLA): changes throw
+    // while IsReadOnly is true; Items.Clear() goes round it.
     [Serializable]
-    public abstract class ReadOnlyListBase<T, C> : BindingList<C> where T : ReadOnlyListBase<T, C>
+    public abstract class ReadOnlyBindingList<C> : BindingList<C>
     {
         private bool _isReadOnly = true;
 
@@ -133,16 +135,13 @@ namespace Csla
     }
 
     [Serializable]
-    public abstract class NameValueListBase<K, V> : BindingList<NameValueListBase<K, V>.NameValuePair>
+    public abstract class ReadOnlyListBase<T, C> : ReadOnlyBindingList<C> where T : ReadOnlyListBase<T, C>
     {
-        private bool _isReadOnly = true;
+    }
 
-        public bool IsReadOnly
-        {
-            get { return _isReadOnly; }
-            protected set { _isReadOnly = value; }
-        }
-
+    [Serializable]
+    public abstract class NameValueListBase<K, V> : ReadOnlyBindingList<NameValueListBase<K, V>.NameValuePair>
+    {
         public V Value(K key)
         {
             NameValuePair item = GetItemByKey(key);
@@ -179,34 +178,6 @@ namespace Csla
                 if (EqualityComparer<V>.Default.Equals(item.Value, value))
                     return item;
             return null;
-        }
-
-        protected override void InsertItem(int index, NameValuePair item)
-        {
-            if (_isReadOnly)
-                throw new NotSupportedException("Insert is an invalid operation");
-            base.InsertItem(index, item);
-        }
-
-        protected override void SetItem(int index, NameValuePair item)
-        {
-            if (_isReadOnly)
-                throw new NotSupportedException("Change is an invalid operation");
-            base.SetItem(index, item);
-        }
-
-        protected override void RemoveItem(int index)
-        {
-            if (_isReadOnly)
-                throw new NotSupportedException("Remove is an invalid operation");
-            base.RemoveItem(index);
-        }
-
-        protected override void ClearItems()
-        {
-            if (_isReadOnly)
-                throw new NotSupportedException("Clear is an invalid operation");
-            base.ClearItems();
         }
 
         [Serializable]
