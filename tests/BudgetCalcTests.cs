@@ -134,12 +134,15 @@ namespace BudgetCompile.Tests
             h.GetFYGJHZ("F15").AllYearBudget = 100; // replaced by its children
             h.GetFYGJHZ("F15100100").AllYearBudget = 1;
             h.GetFYGJHZ("F15100200").AllYearBudget = 2;
+            h.GetFYGJHZ("F20100100").AllYearBudget = 0.5m; // 水费, 电费 under 四、水电暖费
+            h.GetFYGJHZ("F20100200").AllYearBudget = 0.8m;
             h.GetFYGJHZ("F70100100100100").AllYearBudget = 4;
             h.GetFYGJHZ("F70100300").AllYearBudget = 5;
             var cds = new CostDirectoryHelp().GetOriginCostDirectory();
-            // F05 10 + F15 (1+2) + F70 (F70100100 = 4, + 5)
-            Assert.Equal(22m, LPBgtSumHelp.GetSumAllYearBudget(pb, cds));
+            // F05 10 + F15 (1+2) + F20 (0.5+0.8) + F70 (F70100100 = 4, + 5)
+            Assert.Equal(23.3m, LPBgtSumHelp.GetSumAllYearBudget(pb, cds));
             Assert.Equal(3m, h.GetFYGJHZ("F15").AllYearBudget);
+            Assert.Equal(1.3m, h.GetFYGJHZ("F20").AllYearBudget);
             Assert.Equal(4m, h.GetFYGJHZ("F70100100").AllYearBudget);
             Assert.Equal(9m, h.GetFYGJHZ("F70").AllYearBudget);
             Assert.False(h.GetFYGJHZ("F05").IsClassify);
@@ -414,6 +417,7 @@ namespace BudgetCompile.Tests
             outs.Add(new CostDirectory("专家评审", "F50100401", "", CostDtyState.TwoThisDelEdit));
             var load = NewPb();
             load.LWFs.InsertItem(Lwf(1000, 5, "F50100401", "评审"));
+            load.LWFs.InsertItem(Lwf(1000, 2, "F50100401", "复审")); // two items under one new code
             load.GZSDs.InsertItem(Gzsd("G0101", 1000, 1, 10, 10, true));
             load.GeoInfo = new List<string> { "1", "2", "3", "4" };
             load.GDJZ_Dgree_Budget = 0.3m; load.BKYJF_All_Budget = 0.4m;
@@ -426,8 +430,10 @@ namespace BudgetCompile.Tests
             var el = new ExpenseCodeDataELHelper();
             var sel = new Dictionary<string, bool> { { YG2, true }, { LWF, true }, { CGF, true } };
             Assert.True(el.LoadProBgtFile(load, pb, sel, false, now, outs));
-            Assert.Equal(2, pb.LWFs.Count);
+            Assert.Equal(3, pb.LWFs.Count);
             Assert.Equal("F50100402", pb.LWFs[1].Classify); // new user code after 甲
+            Assert.Equal("F50100402", pb.LWFs[2].Classify);
+            Assert.Equal("F50100401", outs.Last().Code); // the outside catalogue keeps its code
             Assert.Equal("专家评审", pb.FYGJHZs.GetFYGJHZ("F50100402").Name);
             Assert.Single(pb.GZSDs);
             Assert.Equal(9, pb.GeoInfo.Count); // 4 + separator + 4
@@ -439,6 +445,8 @@ namespace BudgetCompile.Tests
             Assert.Equal(Budget_CGF.FYCode, q.Classify);
             Assert.Equal(1.2m, q.Budget);
             // cover: the table is replaced; without GZSD selected the result is false
+            load = NewPb(); // a loaded budget is consumed: its codes are rewritten
+            load.LWFs.InsertItem(Lwf(1000, 5, "F50100401", "评审"));
             Assert.False(el.LoadProBgtFile(load, pb, new Dictionary<string, bool> { { LWF, true } }, true, now, outs));
             Assert.Single(pb.LWFs);
         }

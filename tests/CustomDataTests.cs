@@ -89,13 +89,22 @@ namespace BudgetCompile.Tests
         public void MaterialFetchAndListFromLocalDb()
         {
             AddMaterial("钻头");
-            var m = AddMaterial("套管", "2.专用管材", 35.5m);
-            var back = CustomMaterial.GetCustomMaterial(m.Id);
-            Assert.Equal(1, back.Id);
+            var m = CustomMaterial.NewCustomMaterial();
+            m.Name = "套管"; m.Classify = "2.专用管材"; m.MeasurementUnits = "个"; m.Price = 35.5m;
+            Assert.Equal(1, m.Save().Id);
+            Assert.True(CustomMaterial.Exists("1"));
+            var back = CustomMaterial.GetCustomMaterial(1);
             Assert.Equal(new object[] { "套管", "2.专用管材", "个", 35.5m }, new object[] { back.Name, back.Classify, back.MeasurementUnits, back.Price });
+            back.Price = 40m;
+            back.Save();
+            Assert.Equal(40m, CustomMaterial.GetCustomMaterial(1).Price);
             var list = CustomMaterialList.GetCustomMaterialList();
             Assert.Equal(new[] { "钻头", "套管" }, list.Select(i => i.Name).ToArray());
             Assert.Equal("2.专用管材", list[1].Classify);
+            TestEnv.SignIn("Administrator");
+            CustomMaterial.DeleteCustomMaterial(1);
+            Assert.False(CustomMaterial.Exists("1"));
+            Assert.Equal(new[] { "钻头" }, Names(CustomMaterialList.GetCustomMaterialList()));
         }
 
         [Fact]

@@ -209,15 +209,16 @@ namespace BudgetCompile.Tests
             Assert.True(SysUser.Exists(name));
 
             var f = SysUser.GetSysUser(name);
-            Assert.Equal(new[] { name, "li", "pw", "U1", "rm" }, new[] { f.UserName, f.TrueName, f.PassWord, f.UnitCode, f.Remark });
+            Assert.Equal(new[] { name, "li", "pw", "u", "U1", "rm" }, new[] { f.UserName, f.TrueName, f.PassWord, f.UnitName, f.UnitCode, f.Remark });
             Assert.Equal(new[] { "AddProjUser", "EditUser" }, f.Roles.OrderBy(x => x));
             var p = Assert.Single(f.Projects);
             Assert.Equal(new object[] { pb.Id, "auth", "u-auth", 2014 }, new object[] { p.PBudgetId, p.PBudgetName, p.UnitName, p.TheYear });
 
-            f.TrueName = "li2"; f.Roles = new List<string> { "UnitUser" }; f.Projects.Remove(pb.Id);
+            f.TrueName = "li2"; f.UnitName = "u2"; f.Roles = new List<string> { "UnitUser" }; f.Projects.Remove(pb.Id);
             f.Save();
             var g = SysUser.GetSysUser(name);
             Assert.Equal("li2", g.TrueName);
+            Assert.Equal("u2", g.UnitName);
             Assert.Equal(new[] { "UnitUser" }, g.Roles);
             Assert.Empty(g.Projects);
 

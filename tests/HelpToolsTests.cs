@@ -91,6 +91,7 @@ namespace BudgetCompile.Tests
             long size;
             string text = help.FileContentToString(src, out size, zip);
             Assert.Equal(data.Length, size);
+            if (!zip) Assert.Equal(data, Convert.FromBase64String(text)); // the file's bytes, no more
 
             string dst = Path.Combine(_dir, "out.bin");
             help.StringToFile(dst, size, text, zip);
@@ -98,15 +99,19 @@ namespace BudgetCompile.Tests
             Assert.Contains(messages, m => m.EndsWith("KB"));
         }
 
-        [Fact]
-        public void StreamToZippedStringAndBack()
+        [Theory]
+        [InlineData(false)]
+        [InlineData(true)]
+        public void StreamToStringAndBack(bool zip)
         {
             byte[] data = Encoding.UTF8.GetBytes(new string('预', 5000));
             var help = new FileHelp();
-            string text = help.StreamContentToString(new MemoryStream(data), true);
-            Assert.True(text.Length < data.Length);
-            MemoryStream back = help.StringToMemoryStream(text, true);
-            Assert.Equal(data, back.ToArray().Take(data.Length).ToArray());
+            var ms = new MemoryStream(64 * 1024); // its buffer is larger than its data
+            ms.Write(data, 0, data.Length);
+            string text = help.StreamContentToString(ms, zip);
+            Assert.Equal(zip, text.Length < data.Length);
+            MemoryStream back = help.StringToMemoryStream(text, zip);
+            Assert.Equal(data, back.ToArray());
         }
     }
 }

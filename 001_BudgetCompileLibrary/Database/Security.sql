@@ -1,7 +1,6 @@
 -- Security database (connection string "Security"): users and their roles. SQLite dialect; create with
 --   sqlite3 Security.db < Security.sql
 -- Stored procedures are rows of table Procedures (see stubs/SqlServer). No user is shipped.
--- UnitName is not sent by prApp_User_Insert/Update; it stays empty unless set here directly.
 
 CREATE TABLE Users (
     UserName TEXT PRIMARY KEY,
@@ -32,11 +31,11 @@ SELECT UserName, TrueName, Password, UnitName, UnitCode, Remark FROM Users WHERE
 SELECT Role FROM Roles WHERE UserName = @UserName ORDER BY Role;
 ');
 INSERT INTO Procedures (Name, Body) VALUES ('prApp_User_Insert', '
-INSERT INTO Users (UserName, TrueName, Password, UnitCode, Remark)
-VALUES (@UserName, @TrueName, @Password, @UnitCode, @Remark);
+INSERT INTO Users (UserName, TrueName, Password, UnitName, UnitCode, Remark)
+VALUES (@UserName, @TrueName, @Password, @UnitName, @UnitCode, @Remark);
 ');
 INSERT INTO Procedures (Name, Body) VALUES ('prApp_User_Update', '
-UPDATE Users SET TrueName = @TrueName, Password = @Password, UnitCode = @UnitCode, Remark = @Remark
+UPDATE Users SET TrueName = @TrueName, Password = @Password, UnitName = @UnitName, UnitCode = @UnitCode, Remark = @Remark
 WHERE UserName = @UserName;
 ');
 INSERT INTO Procedures (Name, Body) VALUES ('prApp_User_Delete', '

@@ -380,6 +380,7 @@ namespace BudgetCompile.Library
                 if (ncd == null)
                 {
                     CostDirectory tcostdir = Nowcostdirectorys.FindLast(cdt => cdt.Code.StartsWith(cxcode) && cdt.Code.Length == cdelength);
+                    OutCostDirectory = OutCostDirectory.Clone();
                     OutCostDirectory.GetNewCode(tcostdir.Code);
                     Nowcostdirectorys.Add(OutCostDirectory);
                     pb.FYGJHZs.AddNewBudget_FYGJHZs(OutCostDirectory.Name, OutCostDirectory.Code);

@@ -48,7 +48,7 @@ namespace BudgetCompile.Library
                 if (_name != value)
                 {
                     _name = value;
-                   
+                    PropertyHasChanged();
                 }
             }
         }
@@ -67,6 +67,7 @@ namespace BudgetCompile.Library
                 if (_price != value)
                 {
                     _price = value;                 
+                    PropertyHasChanged();
                 }
             }
         }
@@ -87,7 +88,7 @@ namespace BudgetCompile.Library
                 if (_ecoclass != value)
                 {
                     _ecoclass = value;
-                    
+                    PropertyHasChanged();
                 }
             }
         }
@@ -106,6 +107,7 @@ namespace BudgetCompile.Library
                 if (_sequence != value)
                 {
                     _sequence = value;                   
+                    PropertyHasChanged();
                 }
             }
         }
@@ -127,7 +129,7 @@ namespace BudgetCompile.Library
                 if (!_classify.Equals(value))
                 {
                     _classify = value;
-
+                    PropertyHasChanged();
                 }
             }
         }
@@ -149,6 +151,7 @@ namespace BudgetCompile.Library
                 if (_measurementunits != value)
                 {
                     _measurementunits = value;
+                    PropertyHasChanged();
                 }
             }
         }
@@ -176,7 +179,7 @@ namespace BudgetCompile.Library
                 if (this._timestamp != value)
                 {
                     this._timestamp = value;
-                    
+                    PropertyHasChanged();
                 }
             }
         }
@@ -322,12 +325,13 @@ namespace BudgetCompile.Library
         [Transactional(TransactionalTypes.TransactionScope)]
         protected override void DataPortal_Insert()
         {           
-        
+            SingleCustomDataBaseHelp.AddCustomMaterial(this);
         }
 
         [Transactional(TransactionalTypes.TransactionScope)]
         protected override void DataPortal_Update()
         {
+            SingleCustomDataBaseHelp.ModifyCustomMaterial(this);
         }
 
         [Transactional(TransactionalTypes.TransactionScope)]
@@ -340,6 +344,7 @@ namespace BudgetCompile.Library
         private void DataPortal_Delete(Criteria criteria)
         {
             //单机版本
+            SingleCustomDataBaseHelp.DelCustomMaterial(SingleCustomDataBaseHelp.FindCustomMaterial(criteria.Id));
         }
         #endregion
 
@@ -425,7 +430,7 @@ namespace BudgetCompile.Library
             #region  实现数据门户方法
             protected override void DataPortal_Execute()
             {
-               
+                _exists = SingleCustomDataBaseHelp.FindCustomMaterial(Convert.ToInt32(_id)) != null;
             }
             #endregion
         }

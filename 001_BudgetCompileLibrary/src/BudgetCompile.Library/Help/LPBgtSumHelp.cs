@@ -38,7 +38,7 @@ namespace BudgetCompile.Library.Help
                 curlinecode = item.Code;
                 selcdt = listcdt.Find(cdt => cdt.Code.Equals(curlinecode));
 
-                if (selcdt.State == CostDtyState.OneNextAddOR)//子代相关
+                if (selcdt.State == CostDtyState.OneNextAddOR || selcdt.Code.Equals(CostDirectoryHelp.SDNcode))//子代相关
                 {
                     //提前循环子代计算子代总额
                     foreach (Budget_FYGJHZ detailvar in listfygjhzitems)

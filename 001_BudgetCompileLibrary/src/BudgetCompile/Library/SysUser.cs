@@ -381,6 +381,7 @@ namespace BudgetCompile.Library.Authorization
                     cm.Parameters.AddWithValue("@TrueName", _truename);
                     cm.Parameters.AddWithValue("@Password", _password);
                     cm.Parameters.AddWithValue("@UnitCode", _unitcode);
+                    cm.Parameters.AddWithValue("@UnitName", _unitname);
                     cm.Parameters.AddWithValue("@Remark", _remark);
                     cm.ExecuteNonQuery();
 
@@ -413,6 +414,7 @@ namespace BudgetCompile.Library.Authorization
                         cm.Parameters.AddWithValue("@TrueName", _truename);
                         cm.Parameters.AddWithValue("@Password", _password);
                         cm.Parameters.AddWithValue("@UnitCode", _unitcode);
+                        cm.Parameters.AddWithValue("@UnitName", _unitname);
                         cm.Parameters.AddWithValue("@Remark", _remark);
                         cm.ExecuteNonQuery();
 

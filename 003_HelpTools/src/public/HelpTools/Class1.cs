@@ -73,7 +73,7 @@ namespace BudgetCenter.HelpTools
 					if(count == 0)
 						count = EVENTREQ;
 				}
-				buffer = memStream.GetBuffer();
+				buffer = memStream.ToArray();
 				string s = Convert.ToBase64String(buffer);
 			
 				fileStream.Close();
@@ -128,7 +128,7 @@ namespace BudgetCenter.HelpTools
 				zipOut.Finish();
 				zipOut.Close();
 				fileStream.Close();
-				buffer = memStreamReader.GetBuffer();
+				buffer = memStreamReader.ToArray();
 				string s = Convert.ToBase64String(buffer);
 
 				memStreamReader.Close();
@@ -239,7 +239,7 @@ namespace BudgetCenter.HelpTools
 			read.Position = 0;
 			if(!iszip)
 			{
-				byte[] buffer = read.GetBuffer();
+				byte[] buffer = read.ToArray();
 				string s = Convert.ToBase64String(buffer);
 				return s;
 			}
@@ -285,7 +285,7 @@ namespace BudgetCenter.HelpTools
 
 				zipOut.Finish();
 				zipOut.Close();
-				buffer = memStreamReader.GetBuffer();
+				buffer = memStreamReader.ToArray();
 				string s = Convert.ToBase64String(buffer);
 
 				memStreamReader.Close();
