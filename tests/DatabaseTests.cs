@@ -54,6 +54,8 @@ namespace BudgetCompile.Tests
             var ryf = Budget_RYF.NewBudget_RYF();
             ryf.Name = "n"; ryf.WorkUnit = "u"; ryf.Duty = "d"; ryf.Age = 40; ryf.WorkEffect = "e"; ryf.WorkTime = 6m; ryf.RYFZCBZ = 8000m;
             ryf.ZCBZ = 3000m; ryf.JBGZ = 1m; ryf.JTBT = 2m; ryf.JJ = 3m; ryf.SHBZJF = 4m; ryf.Remark = "r"; ryf.Classify = "F05"; pb.RYFs.InsertItem(ryf);
+            var ryf2 = Budget_RYF.NewBudget_RYF(); // a second person of this budget, no Persons row
+            ryf2.Name = "m"; ryf2.WorkUnit = "v"; ryf2.Duty = "e"; ryf2.Age = 30; ryf2.WorkEffect = "f"; ryf2.WorkTime = 2m; pb.RYFs.InsertItem(ryf2);
             var bgf = Budget_BGF.NewBudget_BGF(); bgf.Name = "纸"; bgf.MeasurementUnits = "箱"; bgf.Price = 120m; bgf.Number = 5m; bgf.Remark = "r"; bgf.Classify = "F10"; pb.BGFs.InsertItem(bgf);
             var ysf = Budget_YSF.NewBudget_YSF(); ysf.Name = "n"; ysf.MeasurementUnits = "u"; ysf.Price = 200m; ysf.Number = 7m; pb.YSFs.InsertItem(ysf);
             var sdf = Budget_SDF.NewBudget_SDF(); sdf.Name = "n"; sdf.MeasurementUnits = "u"; sdf.EcoClassId = "e"; sdf.Price = 1.5m; sdf.Number = 900m; pb.SDFs.InsertItem(sdf);
@@ -91,8 +93,10 @@ namespace BudgetCompile.Tests
             Assert.Empty(b.Land_NewWorkWays);
             var g = Assert.Single(b.GZSDs);
             Same(gz, g, "Code Name Condition ArearDegree BudgetStandard SysBudgetStandard Reason GZL_MeasurementUnits GZL_All GZL_ThisYear IsCooperation GDJZ_Base Remark ConditionDescription ReportName");
-            // RYF: the assignment's own columns (name, unit and duty come from the Persons table, see the person test)
-            Same(ryf, Assert.Single(b.RYFs), "WorkEffect WorkTime RYFZCBZ ZCBZ JBGZ JTBT JJ SHBZJF Remark Classify Sequnce");
+            // RYF: each row keeps the person it was saved with
+            Assert.Equal(2, b.RYFs.Count);
+            Same(ryf, b.RYFs[0], "Name Code WorkUnit Duty IsFanPin Age WorkEffect WorkTime RYFZCBZ ZCBZ JBGZ JTBT JJ SHBZJF Remark Classify Sequnce");
+            Same(ryf2, b.RYFs[1], "Name Code WorkUnit Duty IsFanPin Age WorkEffect WorkTime");
             Same(bgf, Assert.Single(b.BGFs), "Name MeasurementUnits Price Number Remark Classify Sequence");
             Assert.Equal(0.06m, b.BGFs[0].Budget);   // 120 * 5 / 10000
             Same(ysf, Assert.Single(b.YSFs), "Name MeasurementUnits Price Number");
@@ -113,6 +117,9 @@ namespace BudgetCompile.Tests
             Same(zf, Assert.Single(b.ZFCGs), "NameCode MeasurementUnits Number Price CZBK YSWZJ QTZJ");
             Assert.Equal(2.7m, b.ZFCGs[0].Budget);
             Assert.True(b.ZFCGs[0].IsValid);
+            b.RYFs[1].WorkTime = 3m;
+            b.Save(); // the fetched budget saves again
+            Assert.Equal(new object[] { "m", 3m }, new object[] { ProjectBudget.GetProjectBudget(pb.Id).RYFs[1].Name, ProjectBudget.GetProjectBudget(pb.Id).RYFs[1].WorkTime });
         }
 
         [Fact]

@@ -380,6 +380,12 @@ CREATE TABLE PersonAssignments (
     Remark TEXT,
     Sequnce NUMERIC,
     Classify TEXT,
+    Name TEXT,
+    Code TEXT,
+    WorkUnit TEXT,
+    Duty TEXT,
+    IsFanPin BIT,
+    Age INTEGER,
     LastChanged BLOB,
     PRIMARY KEY (PBudgetId, PersonId)
 );
@@ -420,10 +426,10 @@ INSERT INTO Procedures (Name, Body) VALUES ('prApp_projectbudget_Select', '
 SELECT Id, TheYear, Name, Code, UnitLongName, TheType, GeoInfo, ArearDgrees, LandformDgrees, CompilePerson, CheckPerson, Description, LY_SB_CZBK, LY_SB_YSWZJ, LY_SB_QTZJ, LY_SB_CZBK_DNYS, LY_SB_QTZJ_ZXJY, LY_SB_QTZJ_JJY, LY_PF_CZBK, LY_PF_YSWZJ, LY_PF_QTZJ, LY_PF_CZBK_DNYS, LY_PF_QTZJ_ZXJY, LY_PF_QTZJ_JJY, RYF_ALL, BGF_ALL, YSF_ALL, SDF_ALL, YDF_ALL, JTF_ALL, CHLF_ALL, HYF_ALL, PXF_ALL, CLF_ALL, LWF_ALL, WTYWF_ALL, SBGZF_ALL, WXF_ALL, QTF_ALL, CGF_ALL, Remark, Land_ProjecttypeCode, Land_BudgetLevel, Land_LevelConditions, Land_Gzl_All, Land_Gzl_ThisYear, GDJZ_Dgree, ThisyearBudget, AllyearBudget, Version, LastChanged
 FROM ProjectBudget WHERE Id = @id;
 SELECT Id, Code, Name, IsOther, Condition, ArearDegree, BudgetStandard, SysBudgetStandard, Reason, GZL_MeasurementUnits, GZL_All, GZL_ThisYear, IsCooperation, GDJZ_Base, Remark, ConditionDescription, ReportName, LastChanged FROM Budget_GZSDs WHERE PBudgetId = @id ORDER BY Id;
-SELECT pa.PersonId, p.Name, p.Code, p.WorkUnit, p.Duty,
+SELECT pa.PersonId, COALESCE(pa.Name, p.Name) AS Name, COALESCE(pa.Code, p.Code) AS Code, COALESCE(pa.WorkUnit, p.WorkUnit) AS WorkUnit, COALESCE(pa.Duty, p.Duty) AS Duty,
     (SELECT CAST(COALESCE(SUM(w.WorkTime), 0) AS REAL) FROM PersonAssignments w WHERE w.PersonId = pa.PersonId) AS PersonWorkTime,
-    p.IsFanPin AS Isfanpin, pa.RYFZCBZ, pa.ZCBZ, pa.JBGZ, pa.JTBT, pa.JJ, pa.SHBZJF, pa.Classify AS classify, pa.Remark,
-    pa.Sequnce AS sequnce, pa.LastChanged, pa.WorkEffect, pa.WorkTime, p.Age
+    COALESCE(pa.IsFanPin, p.IsFanPin) AS Isfanpin, pa.RYFZCBZ, pa.ZCBZ, pa.JBGZ, pa.JTBT, pa.JJ, pa.SHBZJF, pa.Classify AS classify, pa.Remark,
+    pa.Sequnce AS sequnce, pa.LastChanged, pa.WorkEffect, pa.WorkTime, COALESCE(pa.Age, p.Age) AS Age
 FROM PersonAssignments pa LEFT JOIN Persons p ON p.Id = pa.PersonId
 WHERE pa.PBudgetId = @id ORDER BY pa.Sequnce, pa.PersonId;
 SELECT Id, Name, MeasurementUnits, Price, Number, Remark, Sequence, Classify, LastChanged FROM Budget_BGFs WHERE PBudgetId = @id ORDER BY Sequence, Id;
@@ -753,12 +759,12 @@ DELETE FROM Budget_Land_NewWorkWays WHERE Id = @id;
 
 -- PersonAssignments (Budget_RYF, PersonAssignment) -----------------------------------------
 INSERT INTO Procedures (Name, Body) VALUES ('prApp_PersonAssignments_Insert', '
-INSERT INTO PersonAssignments (PBudgetId, PersonId, WorkEffect, WorkTime, RYFZCBZ, ZCBZ, JBGZ, JTBT, JJ, SHBZJF, Remark, Sequnce, Classify, LastChanged)
-VALUES (@PBudgetId, @PersonId, @WorkEffect, @WorkTime, @RYFZCBZ, @ZCBZ, @JBGZ, @JTBT, @JJ, @SHBZJF, @Remark, @Sequnce, @Classify, randomblob(8));
+INSERT INTO PersonAssignments (PBudgetId, PersonId, WorkEffect, WorkTime, RYFZCBZ, ZCBZ, JBGZ, JTBT, JJ, SHBZJF, Remark, Sequnce, Classify, Name, Code, WorkUnit, Duty, IsFanPin, Age, LastChanged)
+VALUES (@PBudgetId, @PersonId, @WorkEffect, @WorkTime, @RYFZCBZ, @ZCBZ, @JBGZ, @JTBT, @JJ, @SHBZJF, @Remark, @Sequnce, @Classify, @Name, @Code, @WorkUnit, @Duty, @IsFanPin, @Age, randomblob(8));
 SELECT LastChanged AS newLastChanged FROM PersonAssignments WHERE PBudgetId = @PBudgetId AND PersonId = @PersonId;
 ');
 INSERT INTO Procedures (Name, Body) VALUES ('prApp_PersonAssignments_Update', '
-UPDATE PersonAssignments SET WorkEffect = @WorkEffect, WorkTime = @WorkTime, RYFZCBZ = @RYFZCBZ, ZCBZ = @ZCBZ, JBGZ = @JBGZ, JTBT = @JTBT, JJ = @JJ, SHBZJF = @SHBZJF, Remark = @Remark, Sequnce = @Sequnce, Classify = @Classify, LastChanged = randomblob(8)
+UPDATE PersonAssignments SET WorkEffect = @WorkEffect, WorkTime = @WorkTime, RYFZCBZ = @RYFZCBZ, ZCBZ = @ZCBZ, JBGZ = @JBGZ, JTBT = @JTBT, JJ = @JJ, SHBZJF = @SHBZJF, Remark = @Remark, Sequnce = @Sequnce, Classify = @Classify, Name = @Name, Code = @Code, WorkUnit = @WorkUnit, Duty = @Duty, IsFanPin = @IsFanPin, Age = @Age, LastChanged = randomblob(8)
 WHERE PBudgetId = @PBudgetId AND PersonId = @PersonId;
 SELECT LastChanged AS newLastChanged FROM PersonAssignments WHERE PBudgetId = @PBudgetId AND PersonId = @PersonId;
 ');

@@ -9,31 +9,34 @@ namespace BudgetCompile.Library
     {
         public static Byte[] AddAssignment(SqlConnection cn, Guid pbudgetId, int personId,
 string workeffect, decimal worktime, decimal ryfzcbz, decimal zcbz, decimal jbgz, decimal jtbt,
-decimal jj, decimal shbzjf, string remark, string classrify, decimal sequnce)
+decimal jj, decimal shbzjf, string remark, string classrify, decimal sequnce,
+string name = null, string code = null, string workunit = null, string duty = null, bool? isfanpin = null, int? age = null)
         {
             using (SqlCommand cm = cn.CreateCommand())
             {
                 cm.CommandText = "prApp_PersonAssignments_Insert";
                 return DoAddUpdate(cm, pbudgetId, personId, workeffect, worktime, ryfzcbz, zcbz, jbgz, jtbt,
-                    jj, shbzjf, remark, classrify, sequnce);
+                    jj, shbzjf, remark, classrify, sequnce, name, code, workunit, duty, isfanpin, age);
             }
         }
 
         public static Byte[] UpdateAssignment(SqlConnection cn, Guid pbudgetId, int personId,
 string workeffect, decimal worktime, decimal ryfzcbz, decimal zcbz, decimal jbgz, decimal jtbt,
-decimal jj, decimal shbzjf, string remark, string classrify, decimal sequnce, Byte[] timestamp)
+decimal jj, decimal shbzjf, string remark, string classrify, decimal sequnce, Byte[] timestamp,
+string name = null, string code = null, string workunit = null, string duty = null, bool? isfanpin = null, int? age = null)
         {
             using (SqlCommand cm = cn.CreateCommand())
             {
                 cm.CommandText = "prApp_PersonAssignments_Update";
                 cm.Parameters.AddWithValue("@lastChanged", timestamp);
                 return DoAddUpdate(cm, pbudgetId, personId, workeffect, worktime, ryfzcbz, zcbz, jbgz, jtbt,
-                    jj, shbzjf, remark, classrify, sequnce);
+                    jj, shbzjf, remark, classrify, sequnce, name, code, workunit, duty, isfanpin, age);
             }
         }
         private static Byte[] DoAddUpdate(SqlCommand cm, Guid pbudgetId, int personId,
 string workeffect, decimal worktime, decimal ryfzcbz, decimal zcbz, decimal jbgz, decimal jtbt,
-decimal jj, decimal shbzjf, string remark, string classrify, decimal sequnce)
+decimal jj, decimal shbzjf, string remark, string classrify, decimal sequnce,
+string name, string code, string workunit, string duty, bool? isfanpin, int? age)
         {
             cm.CommandType = System.Data.CommandType.StoredProcedure;
             cm.Parameters.AddWithValue("@PBudgetId", pbudgetId);
@@ -49,6 +52,13 @@ decimal jj, decimal shbzjf, string remark, string classrify, decimal sequnce)
             cm.Parameters.AddWithValue("@Remark", remark);
             cm.Parameters.AddWithValue("@Sequnce", sequnce);
             cm.Parameters.AddWithValue("@Classify", classrify);
+            //人员自身信息随分配保存，为空时取Persons中的
+            cm.Parameters.AddWithValue("@Name", (object)name ?? DBNull.Value);
+            cm.Parameters.AddWithValue("@Code", (object)code ?? DBNull.Value);
+            cm.Parameters.AddWithValue("@WorkUnit", (object)workunit ?? DBNull.Value);
+            cm.Parameters.AddWithValue("@Duty", (object)duty ?? DBNull.Value);
+            cm.Parameters.AddWithValue("@IsFanPin", (object)isfanpin ?? DBNull.Value);
+            cm.Parameters.AddWithValue("@Age", (object)age ?? DBNull.Value);
             SqlParameter param = new SqlParameter("@newLastChanged", System.Data.SqlDbType.Timestamp);
             param.Direction = System.Data.ParameterDirection.Output;
             cm.Parameters.Add(param);

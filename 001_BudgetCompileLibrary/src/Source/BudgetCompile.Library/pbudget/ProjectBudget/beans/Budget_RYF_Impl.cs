@@ -96,7 +96,7 @@ namespace BudgetCompile.Library {
             using (SqlConnection conn = new SqlConnection(Database.BudgetCompileConnection)) {
                 conn.Open();
                 //此处对person的操作在assignment的存储过程中实现
-                _timestamp = Assignment.AddAssignment(conn, pbudget.Id, _personId, _workeffect, _worktime, _ryfzcbz, _zcbz, _jbgz, _jtbt, _jj, _shbzjf, _remark, _classify, _sequence);
+                _timestamp = Assignment.AddAssignment(conn, pbudget.Id, _personId, _workeffect, _worktime, _ryfzcbz, _zcbz, _jbgz, _jtbt, _jj, _shbzjf, _remark, _classify, _sequence, _name, _code, _workunit, _duty, _isfanpin, _age);
                 using (SqlCommand command = conn.CreateCommand()) {
                     //更新Person中的WorkTime
                     command.CommandText = "prApp_person_WorkTime";
@@ -121,7 +121,7 @@ namespace BudgetCompile.Library {
             using (SqlConnection conn = new SqlConnection(Database.BudgetCompileConnection)) {
                 conn.Open();
                 //此处对person的操作在assignment的存储过程中实现
-                _timestamp = Assignment.UpdateAssignment(conn, pbudget.Id, _personId, _workeffect, _worktime, _ryfzcbz, _zcbz, _jbgz, _jtbt, _jj, _shbzjf, _remark, _classify, _sequence, _timestamp);
+                _timestamp = Assignment.UpdateAssignment(conn, pbudget.Id, _personId, _workeffect, _worktime, _ryfzcbz, _zcbz, _jbgz, _jtbt, _jj, _shbzjf, _remark, _classify, _sequence, _timestamp, _name, _code, _workunit, _duty, _isfanpin, _age);
                 using (SqlCommand command = conn.CreateCommand()) {
                     //更新Person中的WorkTime
                     command.CommandText = "prApp_person_WorkTime";
