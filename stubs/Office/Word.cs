@@ -294,29 +294,18 @@ namespace Microsoft.Office.Interop.Word
         }
 
         /// <summary>
-        /// Adds an empty row with the same cells and formatting directly after the range's row
-        /// (BeforeRow is not given by the callers).
+        /// Adds an empty row with as many cells as the range's row directly after it (BeforeRow is not
+        /// given by the callers). Not a copy of the row: NPOI's deep copy of a CT_Row takes its table and
+        /// document along, and grows with every added row.
         /// </summary>
         public Row Add(ref object BeforeRow)
         {
             XWPFTable table = _range.TableOf;
-            int pos = table.Rows.IndexOf(_range.RowOf);
-            XWPFTableRow row = new XWPFTableRow(_range.RowOf.GetCTRow().Copy(), table);
-            foreach (XWPFTableCell cell in row.GetTableCells())
+            XWPFTableRow row = table.InsertNewTableRow(table.Rows.IndexOf(_range.RowOf) + 1);
+            foreach (XWPFTableCell cell in _range.RowOf.GetTableCells())
             {
-                for (int i = cell.Paragraphs.Count - 1; i > 0; i--)
-                {
-                    cell.RemoveParagraph(i);
-                }
-                foreach (XWPFParagraph p in cell.Paragraphs)
-                {
-                    for (int i = p.Runs.Count - 1; i >= 0; i--)
-                    {
-                        p.RemoveRun(i);
-                    }
-                }
+                row.CreateCell();
             }
-            table.AddRow(row, pos + 1);
             return new Row();
         }
     }
