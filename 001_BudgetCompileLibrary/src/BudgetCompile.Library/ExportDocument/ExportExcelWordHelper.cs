@@ -30,7 +30,14 @@ namespace BudgetCompile.Library.ExportDocument
 
         public bool GetFYGJHZsReport(Budget_FYGJHZs linetoshow, List<CostDirectory> CurCostDirectorys)
         {
-            return true;
+            if (_isexcel)
+            {
+                return _eeh.GetFYGJHZsReport(linetoshow, CurCostDirectorys) && _eeh.GetReportFile();
+            }
+            else
+            {
+                return _mwh.GetFYGJHZsReport(linetoshow, CurCostDirectorys);
+            }
         }
         public bool GetGZSDsReport(Budget_GZSDs linetoshow)
         {

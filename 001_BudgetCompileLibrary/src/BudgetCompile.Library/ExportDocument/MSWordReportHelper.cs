@@ -1,4 +1,5 @@
 using System;
+using System.Collections.Generic;
 using System.IO;
 using Word = Microsoft.Office.Interop.Word;
 
@@ -15,7 +16,8 @@ namespace BudgetCompile.Library.ExportDocument
         private Word._Application _wordApp;
         private Word._Document _wordDoc;
         private MSWordReport _msword;
-        private int _GZSDsTableIndex = 1;
+        private int _FYGJHZsTableIndex = 1;
+        private int _GZSDsTableIndex = 2;
         private string _wordpathname = string.Empty;
 
         /// <summary>
@@ -86,6 +88,26 @@ namespace BudgetCompile.Library.ExportDocument
             object missing = System.Reflection.Missing.Value;
             _wordDoc.Close(ref savechanges);
             _wordApp.Quit(ref missing);
+        }
+
+        /// <summary>
+        /// 输出经费预算总表，保存报表，退出word
+        /// </summary>
+        public bool GetFYGJHZsReport(Budget_FYGJHZs linetoshow, List<CostDirectory> CurCostDirectorys)
+        {
+            try
+            {
+                if (_prjbgt.FYGJHZs != null && _prjbgt.FYGJHZs.Count > 0 && linetoshow != null && linetoshow.Count > 0)
+                {
+                    Word.Table table = GetTable(_FYGJHZsTableIndex);
+                    _msword.GetBudget_FYGJHZExcelReport(ref table, linetoshow, CurCostDirectorys);
+                }
+                return GetReportFile();
+            }
+            finally
+            {
+                Quit();
+            }
         }
 
         /// <summary>
