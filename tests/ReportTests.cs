@@ -60,7 +60,7 @@ namespace BudgetCompile.Tests
 
         static HSSFWorkbook Xls(string file) { using (var fs = File.OpenRead(file)) return new HSSFWorkbook(fs); }
 
-        static XWPFTable Docx(string file) { using (var fs = File.OpenRead(file)) return new XWPFDocument(fs).Tables[0]; }
+        static XWPFTable Docx(string file, int i) { using (var fs = File.OpenRead(file)) return new XWPFDocument(fs).Tables[i]; }
 
         static string C(ISheet s, int r, int c)
         {
@@ -114,6 +114,18 @@ namespace BudgetCompile.Tests
             Assert.Equal("1.10", C(s, 12, 6));
             Assert.Equal("预算编制人:张三", C(s, 13, 0));
             Assert.Equal("预算审核人:李四", C(s, 13, 5));
+
+            // the summary through the Excel-or-Word switch; Word: first table, lines from row 8 (1-based) as in the sheet
+            string xls = Out(".xls"), docx = Out(".docx");
+            Assert.True(new ExportExcelWordHelper(pb, TestEnv.Templates, xls, true).GetFYGJHZsReport(sum, Cds));
+            Assert.True(new ExportExcelWordHelper(pb, TestEnv.Templates, docx, false).GetFYGJHZsReport(sum, Cds));
+            Assert.Equal("1.11", C(Xls(xls).GetSheet("预工-1"), 12, 2));
+            XWPFTable t = Docx(docx, 0);
+            Assert.Equal("4.50", W(t, 7, 1));
+            Assert.Equal("支出合计", W(t, 12, 0));
+            Assert.Equal("1.11", W(t, 12, 2));
+            Assert.Equal("十、咨询劳务费", W(t, 40, 0));
+            Assert.Equal("预算编制人：张三", W(t, sum.Count + 8, 0));
         }
 
         [Fact] // J7/J8/J11/J12: a template that is not there, or no output path
@@ -162,7 +174,7 @@ namespace BudgetCompile.Tests
             Assert.Equal("预算审核人:李四", C(s, 10, 6));
 
             // Word: lines from table row 8 (1-based), one row added for the third line
-            XWPFTable t = Docx(docx);
+            XWPFTable t = Docx(docx, 1);
             Assert.Equal(11, t.Rows.Count);
             Assert.Equal("（2016年度）", W(t, 2, 0));
             Assert.Equal("起止年限：2015年至2017年", W(t, 3, 1));
@@ -187,12 +199,16 @@ namespace BudgetCompile.Tests
             var app = new Word.ApplicationClass();
             object template = Path.Combine(TestEnv.Templates, "88YTemplet.doc"), file = Out(".docx");
             Word._Document doc = app.Documents.Add(ref template);
-            Word.Table table = doc.Tables[1];
+            Word.Table table = doc.Tables[12], chlf = doc.Tables[9];   // 预工附表10(劳务), 预工附表7（差旅）
             Assert.True(new MSWordReport(pb, app, doc).GetLWFExcelReport(ref table, lines));
+            var ch = Budget_CHLF.NewBudget_CHLF();
+            ch.CCLC = "北京-拉萨"; ch.Classify = "F35"; ch.Days = 10; ch.PersonNum = 2; ch.ZSFZCBZ = 300;   // 300 × 10 × 2 / 10000 = 0.60
+            pb.CHLFs.InsertItem(ch);
+            Assert.True(new MSWordReport(pb, app, doc).GetCHLFExcelReport(ref chlf, LPrjBgtHelp.linetoshowCHLFs(pb, new CostDirectoryHelp().GetFrame(Cds, "F35"))));
             doc.SaveAs(ref file);
 
             // [A][B][合计] from row 7 (1-based); one row added; signature two rows after the last line
-            XWPFTable t = Docx((string)file);
+            XWPFTable t = Docx((string)file, 11);
             Assert.Equal(11, t.Rows.Count);
             Assert.Equal("子项目名称：测试项目", W(t, 3, 0));
             Assert.Equal("专家咨询", W(t, 6, 1));
@@ -204,6 +220,16 @@ namespace BudgetCompile.Tests
             Assert.True(Bold(t, 8, 1));
             Assert.Equal("1.10", W(t, 8, 6));
             Assert.Equal("预算编制人：张三", W(t, 10, 0));
+
+            // [item][合计] from row 9 (1-based), under the captions of row 8
+            t = Docx((string)file, 8);
+            Assert.Equal(12, t.Rows.Count);
+            Assert.Equal("出差路线", W(t, 7, 1));
+            Assert.Equal("北京-拉萨", W(t, 8, 1));
+            Assert.Equal("0.60", W(t, 8, 6));
+            Assert.Equal("合  计", W(t, 9, 1));
+            Assert.Equal("0.60", W(t, 9, 6));
+            Assert.Equal("预算编制人：张三", W(t, 11, 0));
         }
 
         [Fact] // J10: the compile-description .docx, five headed sections
