@@ -119,7 +119,8 @@ namespace BudgetCompile.Tests
             Assert.True(b.ZFCGs[0].IsValid);
             b.RYFs[1].WorkTime = 3m;
             b.Save(); // the fetched budget saves again
-            Assert.Equal(new object[] { "m", 3m }, new object[] { ProjectBudget.GetProjectBudget(pb.Id).RYFs[1].Name, ProjectBudget.GetProjectBudget(pb.Id).RYFs[1].WorkTime });
+            var r2 = ProjectBudget.GetProjectBudget(pb.Id).RYFs[1];
+            Assert.Equal(new object[] { "m", 3m }, new object[] { r2.Name, r2.WorkTime });
         }
 
         [Fact]
