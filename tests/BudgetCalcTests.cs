@@ -75,6 +75,10 @@ namespace BudgetCompile.Tests
             Assert.Equal(cds.Count, pb.FYGJHZs.Count);
             // 15-digit codes sort after their parent: 70100100100200 / 10^6
             Assert.Equal(70100100.1002m, pb.FYGJHZs.GetFYGJHZ("F70100100100200").Sequence);
+            var last = pb.FYGJHZs[pb.FYGJHZs.Count - 1]; // each line is its own item
+            Assert.Equal(pb.FYGJHZs.Count - 1, pb.FYGJHZs.IndexOf(last));
+            last.AllYearBudget = -1;
+            Assert.False(last.IsValid); // 总预算不能小于0
         }
 
         [Fact]
@@ -104,6 +108,10 @@ namespace BudgetCompile.Tests
             var frame = cdh.GetFrame(now, "F50");
             Assert.Equal("5.甲", frame["F50100401"]);
             Assert.Equal("6.乙", frame["F50100402"]);
+            var cd = new CostDirectory("丙", "F50000401");
+            cd.GetNewCode(cd.Code);
+            Assert.Equal("F50000402", cd.Code); // the six digits keep their width
+            Assert.IsType<InvalidCastException>(Assert.Throws<Exception>(() => cd.CompareTo("F50")).InnerException);
         }
 
         // ---- J4 summary sums ----
@@ -174,6 +182,8 @@ namespace BudgetCompile.Tests
             Assert.Equal(1.90m, LPrjBgtHelp.GetBudgetAllYear_GDJZ_Max(pb)); // 8%: 1.9024
             pb.TheType = BT.JIALEI_JISHIZHUBAN; // alias of JIALEI_JICHU
             Assert.Equal(0.59m, LPrjBgtHelp.GetBudgetThisYear_GDJZ_Max(pb));
+            // 四舍五入 both ways from zero
+            Assert.Equal(new[] { 1.3m, -1.3m, -1.3m }, new[] { 1.25m, -1.25m, -1.26m }.Select(v => Budget_GZSD.ChinaRound.MyRound(v, 1)).ToArray());
         }
 
         // ---- J5 report lines ----
@@ -449,6 +459,10 @@ namespace BudgetCompile.Tests
             load.LWFs.InsertItem(Lwf(1000, 5, "F50100401", "评审"));
             Assert.False(el.LoadProBgtFile(load, pb, new Dictionary<string, bool> { { LWF, true } }, true, now, outs));
             Assert.Single(pb.LWFs);
+            load = NewPb(); // covering the GZSD table replaces its totals too
+            load.GDJZ_Dgree_Budget = 0.3m;
+            Assert.True(el.LoadProBgtFile(load, pb, new Dictionary<string, bool> { { YG2, true } }, true, now, outs));
+            Assert.Equal(0.3m, pb.GDJZ_Dgree_Budget);
         }
     }
 }

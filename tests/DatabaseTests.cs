@@ -71,12 +71,12 @@ namespace BudgetCompile.Tests
             var lwf = Budget_LWF.NewBudget_LWF(); lwf.Name = "n"; lwf.FWNR = "f"; lwf.ZCYQ = "z"; lwf.MeasurementUnits = "u"; lwf.Price = 1000m; lwf.Number = 5m; pb.LWFs.InsertItem(lwf);
             var wt = Budget_WTYWF.NewBudget_WTYWF(); wt.Name = "n"; wt.WTYWNR = "a"; wt.WTYWCDDW = "b"; wt.MeasurementUnits = "u"; wt.Price = 90m; wt.WXGZL = 300m; pb.WTYWFs.InsertItem(wt);
             var sb = Budget_SBGZF.NewBudget_SBGZF(); sb.Name = "n"; sb.SBXH = "a"; sb.CD = "b"; sb.ZYJSXNZB = "c"; sb.SBBYXSM = "d"; sb.SBSYJH = "e";
-            sb.EcoClassId = "f"; sb.Price = 50000m; sb.Number = 2m; sb.SYSJ = 12m; sb.NZJL = 10m; pb.SBGZFs.InsertItem(sb);
+            sb.EcoClassId = "f"; sb.Price = 50000m; sb.Number = 2.5m; sb.SYSJ = 12m; sb.NZJL = 10m; pb.SBGZFs.InsertItem(sb);
             var qtf = Budget_QTF.NewBudget_QTF(); qtf.Name = "n"; qtf.ZCBYXSM = "a"; qtf.ZYNRJCSYJ = "b"; qtf.MeasurementUnits = "u"; qtf.EcoClassId = "e"; qtf.Price = 800m; qtf.GZL = 15m; pb.QTFs.InsertItem(qtf);
             var cgf = Budget_CGF.NewBudget_CGF(); cgf.CCLC = "a"; cgf.CCBYXSM = "b"; cgf.CCZYNR = "c"; cgf.Days = 7; cgf.PersonNum = 2;
-            cgf.CSJJTF = 12000m; cgf.ZSFZCBZ = 900m; cgf.HSFZCBZ = 400m; cgf.GZFZCBZ = 100m; pb.CGFs.InsertItem(cgf);
+            cgf.CSJJTF = 12000m; cgf.ZSFZCBZ = 900m; cgf.HSFZCBZ = 400m; cgf.GZFZCBZ = 100m; cgf.Other = 60m; pb.CGFs.InsertItem(cgf);
             var wxf = Budget_WXF.NewBudget_WXF(); wxf.WXXM = "a"; wxf.WXBYXSM = "b"; wxf.ZYJSYQ = "c"; wxf.WXGZJH = "d"; wxf.Price = 3000m; wxf.Number = 2m; pb.WXFs.InsertItem(wxf);
-            var zf = Budget_ZFCG.NewBudget_ZFCG(); zf.NameCode = "A02"; zf.MeasurementUnits = "u"; zf.Price = 6000m; zf.Number = 4m; zf.CZBK = 2.4m; zf.YSWZJ = 0.1m; zf.QTZJ = 0.2m; pb.ZFCGs.InsertItem(zf);
+            var zf = Budget_ZFCG.NewBudget_ZFCG(); zf.NameCode = "A02"; zf.MeasurementUnits = "u"; zf.Price = 6000m; zf.Number = 4m; zf.CZBK = 2.4m; zf.YSWZJ = 0.1m; zf.QTZJ = 0.2m; zf.SBXH = "x"; zf.CD = "y"; zf.ZYJSXNZB = "z"; pb.ZFCGs.InsertItem(zf);
             var land = Budget_Land_NewWorkWay.NewBudget_Land_NewWorkWay(); land.WorkWayName = "n"; land.MeasurementUnits = "u"; land.Standard = 30m; land.Description = "d"; pb.Land_NewWorkWays.Assign(land);
 
             pb = pb.Save();
@@ -111,10 +111,13 @@ namespace BudgetCompile.Tests
             Same(wt, Assert.Single(b.WTYWFs), "Name WTYWNR WTYWCDDW MeasurementUnits Price WXGZL");
             Same(sb, Assert.Single(b.SBGZFs), "Name SBXH CD ZYJSXNZB SBBYXSM SBSYJH EcoClassId Price Number SYSJ NZJL");
             Same(qtf, Assert.Single(b.QTFs), "Name ZCBYXSM ZYNRJCSYJ MeasurementUnits EcoClassId Price GZL");
-            Same(cgf, Assert.Single(b.CGFs), "CCLC CCBYXSM CCZYNR Days PersonNum CSJJTF ZSFZCBZ HSFZCBZ GZFZCBZ");
+            b.CGFs[0].Timestamp = (byte[])b.CGFs[0].Timestamp.Clone(); // the same bytes are no change
+            b.CLFs[0].Timestamp = (byte[])b.CLFs[0].Timestamp.Clone();
+            Assert.False(b.CGFs[0].IsDirty || b.CLFs[0].IsDirty);
+            Same(cgf, Assert.Single(b.CGFs), "CCLC CCBYXSM CCZYNR Days PersonNum CSJJTF ZSFZCBZ HSFZCBZ GZFZCBZ Other");
             Same(wxf, Assert.Single(b.WXFs), "WXXM WXBYXSM ZYJSYQ WXGZJH Price Number");
             // ZFCG: Budget is the sum of the three fund sources; number and price come back, so the item stays valid
-            Same(zf, Assert.Single(b.ZFCGs), "NameCode MeasurementUnits Number Price CZBK YSWZJ QTZJ");
+            Same(zf, Assert.Single(b.ZFCGs), "NameCode MeasurementUnits Number Price SBXH CD ZYJSXNZB CZBK YSWZJ QTZJ");
             Assert.Equal(2.7m, b.ZFCGs[0].Budget);
             Assert.True(b.ZFCGs[0].IsValid);
             b.RYFs[1].WorkTime = 3m;

@@ -64,6 +64,14 @@ namespace BudgetCompile.Tests
         }
 
         [Fact]
+        public void IdCardNumbers()
+        {
+            Assert.True(CheckDataHelper.CheckIDCard("110101198005060015"));
+            Assert.False(CheckDataHelper.CheckIDCard("110101198005060011")); // check digit
+            Assert.False(CheckDataHelper.CheckIDCard("11010119800230001X")); // 2月30日
+        }
+
+        [Fact]
         public void TemplateChosenByTypeAndStage()
         {
             TestEnv.SignIn("Administrator");

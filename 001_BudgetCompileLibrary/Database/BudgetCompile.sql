@@ -275,7 +275,7 @@ CREATE TABLE Budget_SBGZFs (
     SBSYJH TEXT,
     EcoclassCode TEXT,
     Price NUMERIC,
-    Number INTEGER,
+    Number NUMERIC,
     Remark TEXT,
     Sequence NUMERIC,
     Classify TEXT,
@@ -314,6 +314,7 @@ CREATE TABLE Budget_CGFs (
     ZSFZCBZ NUMERIC,
     HSFZCBZ NUMERIC,
     GZFZCBZ NUMERIC,
+    Other NUMERIC,
     Remark TEXT,
     Sequence NUMERIC,
     Classify TEXT,
@@ -344,6 +345,9 @@ CREATE TABLE Budget_ZFCGs (
     MeasurementUnits TEXT,
     Number NUMERIC,
     Price NUMERIC,
+    SBXH TEXT,
+    CD TEXT,
+    ZYJSXNZB TEXT,
     CZBK NUMERIC,
     YSWZJ NUMERIC,
     QTZJ NUMERIC,
@@ -445,9 +449,9 @@ SELECT Id, Name, FWNR, ZCYQ, MeasurementUnits, Price, Number, Remark, Sequence, 
 SELECT Id, Name, WTYWNR, WTYWCDDW, MeasurementUnits, Price, WXGZL, Remark, Sequence, Classify, LastChanged FROM Budget_WTYWFs WHERE PBudgetId = @id ORDER BY Sequence, Id;
 SELECT Id, NameCode, SBXH, CD, ZYJSXNZB, SBBYXSM, SBSYJH, EcoclassCode, Price, Number, Remark, Sequence, Classify, SYSJ, NZJL, LastChanged FROM Budget_SBGZFs WHERE PBudgetId = @id ORDER BY Sequence, Id;
 SELECT Id, Name, ZCBYXSM, ZYNRJCSYJ, MeasurementUnits, EcoclassCode, Price, GZL, Remark, Sequence, Classify, LastChanged FROM Budget_QTFs WHERE PBudgetId = @id ORDER BY Sequence, Id;
-SELECT Id, CCLC, CCBYXSM, CCZYNR, Days, PersonNum, CSJJTF, ZSFZCBZ, HSFZCBZ, GZFZCBZ, Remark, Sequence, Classify, LastChanged FROM Budget_CGFs WHERE PBudgetId = @id ORDER BY Sequence, Id;
+SELECT Id, CCLC, CCBYXSM, CCZYNR, Days, PersonNum, CSJJTF, ZSFZCBZ, HSFZCBZ, GZFZCBZ, Other, Remark, Sequence, Classify, LastChanged FROM Budget_CGFs WHERE PBudgetId = @id ORDER BY Sequence, Id;
 SELECT Id, WXXM, WXBYXSM, ZYJSYQ, WXGZJH, Price, Number, Remark, Sequence, Classify, LastChanged FROM Budget_WXFs WHERE PBudgetId = @id ORDER BY Sequence, Id;
-SELECT Id, NameCode, MeasurementUnits, Number, Price, CZBK, YSWZJ, QTZJ, Remark, Sequence, Classify, LastChanged FROM Budget_ZFCGs WHERE PBudgetId = @id ORDER BY Sequence, Id;
+SELECT Id, NameCode, MeasurementUnits, Number, Price, SBXH, CD, ZYJSXNZB, CZBK, YSWZJ, QTZJ, Remark, Sequence, Classify, LastChanged FROM Budget_ZFCGs WHERE PBudgetId = @id ORDER BY Sequence, Id;
 SELECT Id, WorkWayName, MeasurementUnits, Standard, Description, LastChanged FROM Budget_Land_NewWorkWays WHERE PBudgetId = @id ORDER BY Id;
 ');
 INSERT INTO Procedures (Name, Body) VALUES ('prApp_projectbudget_Insert', '
@@ -699,12 +703,12 @@ DELETE FROM Budget_QTFs WHERE Id = @id;
 
 -- Budget_CGFs ---------------------------------------------------------------
 INSERT INTO Procedures (Name, Body) VALUES ('prApp_Budget_CGFs_Insert', '
-INSERT INTO Budget_CGFs (PBudgetId, CCLC, CCBYXSM, CCZYNR, Days, PersonNum, CSJJTF, ZSFZCBZ, HSFZCBZ, GZFZCBZ, Remark, Sequence, Classify, LastChanged)
-VALUES (@PBudgetId, @CCLC, @CCBYXSM, @CCZYNR, @Days, @PersonNum, @CSJJTF, @ZSFZCBZ, @HSFZCBZ, @GZFZCBZ, @Remark, @Sequence, @Classify, randomblob(8));
+INSERT INTO Budget_CGFs (PBudgetId, CCLC, CCBYXSM, CCZYNR, Days, PersonNum, CSJJTF, ZSFZCBZ, HSFZCBZ, GZFZCBZ, Other, Remark, Sequence, Classify, LastChanged)
+VALUES (@PBudgetId, @CCLC, @CCBYXSM, @CCZYNR, @Days, @PersonNum, @CSJJTF, @ZSFZCBZ, @HSFZCBZ, @GZFZCBZ, @Other, @Remark, @Sequence, @Classify, randomblob(8));
 SELECT Id AS newId, LastChanged AS newLastChanged FROM Budget_CGFs WHERE Id = last_insert_rowid();
 ');
 INSERT INTO Procedures (Name, Body) VALUES ('prApp_Budget_CGFs_Update', '
-UPDATE Budget_CGFs SET PBudgetId = @PBudgetId, CCLC = @CCLC, CCBYXSM = @CCBYXSM, CCZYNR = @CCZYNR, Days = @Days, PersonNum = @PersonNum, CSJJTF = @CSJJTF, ZSFZCBZ = @ZSFZCBZ, HSFZCBZ = @HSFZCBZ, GZFZCBZ = @GZFZCBZ, Remark = @Remark, Sequence = @Sequence, Classify = @Classify, LastChanged = randomblob(8)
+UPDATE Budget_CGFs SET PBudgetId = @PBudgetId, CCLC = @CCLC, CCBYXSM = @CCBYXSM, CCZYNR = @CCZYNR, Days = @Days, PersonNum = @PersonNum, CSJJTF = @CSJJTF, ZSFZCBZ = @ZSFZCBZ, HSFZCBZ = @HSFZCBZ, GZFZCBZ = @GZFZCBZ, Other = @Other, Remark = @Remark, Sequence = @Sequence, Classify = @Classify, LastChanged = randomblob(8)
 WHERE Id = @Id;
 SELECT LastChanged AS newLastChanged FROM Budget_CGFs WHERE Id = @Id;
 ');
@@ -729,12 +733,12 @@ DELETE FROM Budget_WXFs WHERE Id = @id;
 
 -- Budget_ZFCGs ---------------------------------------------------------------
 INSERT INTO Procedures (Name, Body) VALUES ('prApp_Budget_ZFCGs_Insert', '
-INSERT INTO Budget_ZFCGs (PBudgetId, NameCode, MeasurementUnits, Number, Price, CZBK, YSWZJ, QTZJ, Remark, Sequence, Classify, LastChanged)
-VALUES (@PBudgetId, @NameCode, @MeasurementUnits, @Number, @Price, @CZBK, @YSWZJ, @QTZJ, @Remark, @Sequence, @Classify, randomblob(8));
+INSERT INTO Budget_ZFCGs (PBudgetId, NameCode, MeasurementUnits, Number, Price, SBXH, CD, ZYJSXNZB, CZBK, YSWZJ, QTZJ, Remark, Sequence, Classify, LastChanged)
+VALUES (@PBudgetId, @NameCode, @MeasurementUnits, @Number, @Price, @SBXH, @CD, @ZYJSXNZB, @CZBK, @YSWZJ, @QTZJ, @Remark, @Sequence, @Classify, randomblob(8));
 SELECT Id AS newId, LastChanged AS newLastChanged FROM Budget_ZFCGs WHERE Id = last_insert_rowid();
 ');
 INSERT INTO Procedures (Name, Body) VALUES ('prApp_Budget_ZFCGs_Update', '
-UPDATE Budget_ZFCGs SET PBudgetId = @PBudgetId, NameCode = @NameCode, MeasurementUnits = @MeasurementUnits, Number = @Number, Price = @Price, CZBK = @CZBK, YSWZJ = @YSWZJ, QTZJ = @QTZJ, Remark = @Remark, Sequence = @Sequence, Classify = @Classify, LastChanged = randomblob(8)
+UPDATE Budget_ZFCGs SET PBudgetId = @PBudgetId, NameCode = @NameCode, MeasurementUnits = @MeasurementUnits, Number = @Number, Price = @Price, SBXH = @SBXH, CD = @CD, ZYJSXNZB = @ZYJSXNZB, CZBK = @CZBK, YSWZJ = @YSWZJ, QTZJ = @QTZJ, Remark = @Remark, Sequence = @Sequence, Classify = @Classify, LastChanged = randomblob(8)
 WHERE Id = @Id;
 SELECT LastChanged AS newLastChanged FROM Budget_ZFCGs WHERE Id = @Id;
 ');

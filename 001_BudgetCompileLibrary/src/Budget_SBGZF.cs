@@ -647,7 +647,7 @@ namespace BudgetCompile.Library
             this._SBSYJH = dr.GetString("SBSYJH");
             this._ecoclass = dr.GetString("EcoclassCode");
             _price = dr.GetDecimal("Price");
-            _number = dr.GetInt32("Number");
+            _number = dr.GetDecimal("Number");
             _remark = dr.GetString("Remark");
             _sequence = dr.GetDecimal("Sequence");
             _classify = dr.GetString("Classify");

@@ -71,13 +71,13 @@ namespace BudgetCompile.Library
             {
                 int num=Convert.ToInt32(oldcode.Substring(3, 6));
                 num += 1;
-                Code = oldcode.Substring(0, 3) + num;
+                Code = oldcode.Substring(0, 3) + num.ToString("D6");
             }
             else if (oldcode.Length == 15)
             {
                 int num = Convert.ToInt32(oldcode.Substring(9, 6));
                 num += 1;
-                Code = oldcode.Substring(0, 9) + num;
+                Code = oldcode.Substring(0, 9) + num.ToString("D6");
             }
             else
             {
@@ -100,7 +100,7 @@ namespace BudgetCompile.Library
             }
             catch (Exception ex)
             {
-                throw new Exception("比较异常", ex.InnerException);
+                throw new Exception("比较异常", ex);
             }
             return retcom;
         }

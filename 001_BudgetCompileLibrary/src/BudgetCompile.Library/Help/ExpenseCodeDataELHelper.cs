@@ -304,6 +304,11 @@ namespace BudgetCompile.Library.Help
                                 {
                                     newpb.GeoInfo.Clear();
                                 }
+                                newpb.GDJZ_Dgree_Budget = 0;
+                                newpb.GDJZ_Dgree_All_Budget = 0;
+                                newpb.BKYJF_Budget = 0;
+                                newpb.BKYJF_All_Budget = 0;
+                                newpb.SBGZF_ALL = 0;
                             }
                             foreach (Budget_GZSD gzsd in loadpb.GZSDs)
                             {

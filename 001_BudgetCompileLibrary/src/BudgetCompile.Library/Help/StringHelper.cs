@@ -61,6 +61,10 @@ namespace BudgetCompile.Library.Help
                     return false;
                 }
             }
+            else
+            {
+                return false;
+            }
             if (month > 12 || day > 31)
             {
                 return false;

@@ -480,6 +480,9 @@ namespace BudgetCompile.Library
             _measurementunits = dr.GetString("MeasurementUnits");
             _numberDec = dr.GetDecimal("Number");
             _Price = dr.GetDecimal("Price");
+            _SBXH = dr.GetString("SBXH");
+            _CD = dr.GetString("CD");
+            _ZYJSXNZB = dr.GetString("ZYJSXNZB");
             _CZBK = dr.GetDecimal("CZBK");
             _YSWZJ = dr.GetDecimal("YSWZJ");
             _QTZJ = dr.GetDecimal("QTZJ");
@@ -520,6 +523,9 @@ namespace BudgetCompile.Library
             cm.Parameters.AddWithValue("@MeasurementUnits", _measurementunits);
             cm.Parameters.AddWithValue("@Number", _numberDec);
             cm.Parameters.AddWithValue("@Price", _Price);
+            cm.Parameters.AddWithValue("@SBXH", _SBXH);
+            cm.Parameters.AddWithValue("@CD", _CD);
+            cm.Parameters.AddWithValue("@ZYJSXNZB", _ZYJSXNZB);
             cm.Parameters.AddWithValue("@CZBK", _CZBK);
             cm.Parameters.AddWithValue("@YSWZJ", _YSWZJ);
             cm.Parameters.AddWithValue("@QTZJ", _QTZJ);

@@ -2,6 +2,7 @@ using System;
 using System.ComponentModel;
 using System.Runtime.CompilerServices;
 using System.Security;
+using System.Linq;
 using System.Text;
 using Csla;
 using Csla.Data;
@@ -88,7 +89,7 @@ namespace BudgetCompile.Library
                 if (value == null)
                     throw new ArgumentNullException("参数时间戳为空");
 
-                if (!_timestamp.Equals(value))
+                if (!_timestamp.SequenceEqual(value))
                 {
                     _timestamp = value;
                     PropertyHasChanged();
@@ -551,6 +552,7 @@ namespace BudgetCompile.Library
             _ZSFZCBZ = dr.GetDecimal("ZSFZCBZ");
             _HSFZCBZ = dr.GetDecimal("HSFZCBZ");
             _GZFZCBZ = dr.GetDecimal("GZFZCBZ");
+            _other = dr.GetDecimal("Other");
             _remark = dr.GetString("Remark");
             _sequence = dr.GetDecimal("Sequence");
             _classify = dr.GetString("Classify");
@@ -593,6 +595,7 @@ namespace BudgetCompile.Library
             cm.Parameters.AddWithValue("@ZSFZCBZ", _ZSFZCBZ);
             cm.Parameters.AddWithValue("@HSFZCBZ", _HSFZCBZ);
             cm.Parameters.AddWithValue("@GZFZCBZ", _GZFZCBZ);
+            cm.Parameters.AddWithValue("@Other", _other);
             cm.Parameters.AddWithValue("@Remark", _remark);
             cm.Parameters.AddWithValue("@Sequence", _sequence);
             cm.Parameters.AddWithValue("@Classify", _classify);

@@ -949,6 +949,8 @@ namespace BudgetCompile.Library.Help
                     decimal value_this = 0;
                     string curlinecode = one.Code;
                     Budget_FYGJHZ onelist = Budget_FYGJHZ.NewBudget_FYGJHZ();
+                    onelist.Name = one.Name;
+                    onelist.Code = one.Code;
                     if (curlinecode.StartsWith(Budget_CHLF.FYCode))
                     {
                         foreach (Budget_CHLF chlf in probdg.CHLFs)

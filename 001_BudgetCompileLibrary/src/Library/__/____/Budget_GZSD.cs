@@ -31,7 +31,7 @@ namespace BudgetCompile.Library
             {
                 if (value < 0.0M)
                 {
-                    return Math.Round(value + (decimal)(5.0 / Math.Pow(10, decimals + 1)), decimals, MidpointRounding.AwayFromZero);
+                    return -Math.Round(-value, decimals, MidpointRounding.AwayFromZero);
                 }
                 else
                 {

@@ -1,5 +1,6 @@
 using System;
 using System.Data;
+using System.Linq;
 using System.Security;
 using System.Data.SqlClient;
 using System.ComponentModel;
@@ -45,7 +46,7 @@ namespace BudgetCompile.Library
                 {
                     throw new System.ArgumentNullException("参数时间戳为空");
                 }
-                if (!_timestamp.Equals(value))
+                if (!_timestamp.SequenceEqual(value))
                 {
                     _timestamp = value;
                     PropertyHasChanged();

@@ -233,7 +233,7 @@ namespace BudgetCompile.Library
         {
             ValidationRules.AddRule(CommonRules.StringRequired, new RuleArgs("Name", "名称 不能为空！"));
             ValidationRules.AddRule(CommonRules.StringRequired, new RuleArgs("Code", "代码 不能为空！"));
-            ValidationRules.AddRule(CommonRules.MinValue<decimal>, new CommonRules.MinValueRuleArgs<decimal>("AllBudget", "总预算不能小于0！", 0m));
+            ValidationRules.AddRule(CommonRules.MinValue<decimal>, new CommonRules.MinValueRuleArgs<decimal>("AllYearBudget", "总预算不能小于0！", 0m));
             ValidationRules.AddRule(CommonRules.MinValue<decimal>, new CommonRules.MinValueRuleArgs<decimal>("ThisYearBudget", "本年预算不能小于0！", 0m));
         }
         // 授权逻辑

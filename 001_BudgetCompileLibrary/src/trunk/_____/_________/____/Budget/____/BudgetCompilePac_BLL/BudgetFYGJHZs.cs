@@ -72,6 +72,7 @@ namespace BudgetCompile.Library
                 bf.Name = cd.Name;
                 bf.Code = cd.Code;
                 bf.Sequence = GetSequenceFromCode(cd.Code);
+                bf.SetID(bfgs.Getnewid());
 
                 bfgs.Add(bf);
             }
