@@ -58,6 +58,13 @@ namespace BudgetCompile.Tests
             var ex = Assert.Throws<InvalidDataException>(() => new UnZipClass().UnZipFile(zip, ".bgz"));
             Assert.Equal("文件类型不正确", ex.Message);
             Assert.Throws<FileNotFoundException>(() => new ZipClass().ZipFile(Path.Combine(_dir, "none.txt"), ".zip"));
+
+            File.WriteAllBytes(src, Content(50000)); // a cut-off archive: the error, and both files let go
+            byte[] cut = File.ReadAllBytes(new ZipClass().ZipFile(src, ".zip"));
+            File.WriteAllBytes(zip, cut.Take(cut.Length / 2).ToArray());
+            Assert.ThrowsAny<Exception>(() => new UnZipClass().UnZipFile(zip, ".zip"));
+            File.Open(zip, FileMode.Open, FileAccess.ReadWrite, FileShare.None).Close();
+            File.Open(src, FileMode.Open, FileAccess.ReadWrite, FileShare.None).Close();
         }
 
         [Fact]
@@ -74,6 +81,12 @@ namespace BudgetCompile.Tests
             new UnZipClass().UnZip(new[] { zip, outdir + Path.DirectorySeparatorChar });
             Assert.Equal(Content(3000), File.ReadAllBytes(Path.Combine(outdir, "one.dat")));
             Assert.Equal("两个文件", File.ReadAllText(Path.Combine(outdir, "two.txt")));
+
+            byte[] cut = File.ReadAllBytes(zip); // a cut-off archive: the error, and both files let go
+            File.WriteAllBytes(zip, cut.Take(cut.Length / 2).ToArray());
+            Assert.ThrowsAny<Exception>(() => new UnZipClass().UnZip(new[] { zip, outdir + Path.DirectorySeparatorChar }));
+            File.Open(zip, FileMode.Open, FileAccess.ReadWrite, FileShare.None).Close();
+            File.Open(Path.Combine(outdir, "one.dat"), FileMode.Open, FileAccess.ReadWrite, FileShare.None).Close();
         }
 
         [Theory]
@@ -97,6 +110,11 @@ namespace BudgetCompile.Tests
             help.StringToFile(dst, size, text, zip);
             Assert.Equal(data, File.ReadAllBytes(dst));
             Assert.Contains(messages, m => m.EndsWith("KB"));
+
+            if (zip) return; // a size larger than the content writes the content and ends
+            var larger = System.Threading.Tasks.Task.Run(() => help.StringToFile(dst, size + 5, text, false));
+            Assert.True(larger.Wait(5000));
+            Assert.Equal(data, File.ReadAllBytes(dst));
         }
 
         [Theory]
@@ -112,6 +130,11 @@ namespace BudgetCompile.Tests
             Assert.Equal(zip, text.Length < data.Length);
             MemoryStream back = help.StringToMemoryStream(text, zip);
             Assert.Equal(data, back.ToArray());
+
+            if (!zip) return; // an archive without entries gives an empty stream
+            var empty = new MemoryStream();
+            new ICSharpCode.SharpZipLib.Zip.ZipOutputStream(empty).Close();
+            Assert.Equal(0, help.StringToMemoryStream(Convert.ToBase64String(empty.ToArray()), true).Length);
         }
     }
 }

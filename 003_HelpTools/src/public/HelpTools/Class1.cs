@@ -157,7 +157,7 @@ namespace BudgetCenter.HelpTools
 					buffer = binRead.ReadBytes(BLOCKSIZE);
 				long readsize = 0;
 				int count = EVENTREQ;
-				while(true)
+				while(buffer.Length > 0)
 				{
 					readsize += buffer.Length;
 					binWriter.Write(buffer);
@@ -304,7 +304,7 @@ namespace BudgetCenter.HelpTools
 			}
 			else
 			{
-				MemoryStream memStream = null;
+				MemoryStream memStream = new MemoryStream();
 				MemoryStream memRead = new MemoryStream(Convert.FromBase64String(stringcontent));
 				ICSharpCode.SharpZipLib.Zip.ZipInputStream zipIn = new ICSharpCode.SharpZipLib.Zip.ZipInputStream(memRead);
 				ICSharpCode.SharpZipLib.Zip.ZipEntry entry;
