@@ -95,35 +95,47 @@ namespace BudgetCenter.HelpTools
 		public void UnZip(string[] args) 
 		{
 			ZipInputStream s = new ZipInputStream(File.OpenRead(args[0]));
-			ZipEntry theEntry;
-			while ((theEntry = s.GetNextEntry()) != null) 
+			try
 			{
-				string directoryName = Path.GetDirectoryName(args[1]);
-				string fileName      = Path.GetFileName(theEntry.Name);
-				//生成解压目录
-				Directory.CreateDirectory(directoryName);
-				if(fileName != String.Empty)
+				ZipEntry theEntry;
+				while ((theEntry = s.GetNextEntry()) != null) 
 				{
-					//解压文件到指定的目录
-					FileStream streamWriter = File.Create(Path.Combine(directoryName, fileName));
-					int size = 2048;
-					byte[] data = new byte[2048];
-					while (true) 
+					string directoryName = Path.GetDirectoryName(args[1]);
+					string fileName      = Path.GetFileName(theEntry.Name);
+					//生成解压目录
+					Directory.CreateDirectory(directoryName);
+					if(fileName != String.Empty)
 					{
-						size = s.Read(data, 0, data.Length);
-						if (size > 0)
+						//解压文件到指定的目录
+						FileStream streamWriter = File.Create(Path.Combine(directoryName, fileName));
+						try
 						{
-							streamWriter.Write(data, 0, size);
+							int size = 2048;
+							byte[] data = new byte[2048];
+							while (true) 
+							{
+								size = s.Read(data, 0, data.Length);
+								if (size > 0)
+								{
+									streamWriter.Write(data, 0, size);
+								}
+								else 
+								{
+									break;
+								}
+							}
 						}
-						else 
+						finally
 						{
-							break;
+							streamWriter.Close();
 						}
 					}
-					streamWriter.Close();
 				}
 			}
-			s.Close();
+			finally
+			{
+				s.Close();
+			}
 		}
 
 		public string UnZipFile(string zipfilename,string extention)
@@ -133,34 +145,46 @@ namespace BudgetCenter.HelpTools
 			if(info.Extension.ToLower() != extention)
 				throw new System.IO.InvalidDataException("文件类型不正确");
 			ZipInputStream s = new ZipInputStream(File.OpenRead(zipfilename));
-			ZipEntry theEntry;
-			while ((theEntry = s.GetNextEntry()) != null) 
+			try
 			{
-				string directoryName = info.DirectoryName;
-				string fileName      = Path.GetFileName(theEntry.Name);
-				if(fileName != String.Empty)
+				ZipEntry theEntry;
+				while ((theEntry = s.GetNextEntry()) != null) 
 				{
-					outfilename = Path.Combine(directoryName, fileName);
-					//解压文件到指定的目录
-					FileStream streamWriter = File.Create(outfilename );
-					int size = 2048;
-					byte[] data = new byte[2048];
-					while (true) 
+					string directoryName = info.DirectoryName;
+					string fileName      = Path.GetFileName(theEntry.Name);
+					if(fileName != String.Empty)
 					{
-						size = s.Read(data, 0, data.Length);
-						if (size > 0)
+						outfilename = Path.Combine(directoryName, fileName);
+						//解压文件到指定的目录
+						FileStream streamWriter = File.Create(outfilename );
+						try
 						{
-							streamWriter.Write(data, 0, size);
+							int size = 2048;
+							byte[] data = new byte[2048];
+							while (true) 
+							{
+								size = s.Read(data, 0, data.Length);
+								if (size > 0)
+								{
+									streamWriter.Write(data, 0, size);
+								}
+								else 
+								{
+									break;
+								}
+							}
 						}
-						else 
+						finally
 						{
-							break;
+							streamWriter.Close();
 						}
 					}
-					streamWriter.Close();
 				}
 			}
-			s.Close();
+			finally
+			{
+				s.Close();
+			}
 
 			return outfilename;
 		}
