@@ -3,6 +3,7 @@ using System.Collections.Generic;
 using System.Data;
 using System.Drawing;
 using System.Linq;
+using System.Reflection;
 using System.Windows.Forms;
 using BudgetCompile.Control;
 using BudgetCompile.Library.Map;
@@ -111,6 +112,7 @@ namespace BudgetCompile.Tests
                 Image img = c.GetImage();
                 Assert.NotNull(img);
                 Assert.Equal(c.Size, img.Size);
+                Assert.Equal(Color.FromArgb(162, 139, 199), ((Bitmap)img).GetPixel(50, 80)); // drawn, not read off the screen
 
                 // beacon centred on the outline's bounds (60,65)-(97,86): centre (78,75), 64x64 form
                 var beacons = form.OwnedForms.ToList();
@@ -137,9 +139,43 @@ namespace BudgetCompile.Tests
                 Assert.Equal(Color.FromArgb(162, 139, 199), img.GetPixel(50, 80)); // sheet 1, colour 1015 / 100 = 10
                 Assert.Equal(Color.FromArgb(0, 0, 0), img.GetPixel(60, 86));       // outline at the first vertex
                 c.LandFormColor = true;
-                c.Refresh();
+                using (var cover = new Form { StartPosition = FormStartPosition.Manual, Bounds = form.Bounds })
+                {
+                    cover.Show(); // another window over the control: the image is still the map
+                    Application.DoEvents();
+                    c.Refresh();
+                }
                 img = (Bitmap)c.GetImage();
                 Assert.Equal(Color.FromArgb(0, 128, 0), img.GetPixel(50, 80));     // 1015 % 100 = 15: green
+            }
+        }
+
+        [Fact]
+        public void HoverAndLeave()
+        {
+            using (var form = new Form())
+            {
+                var c = OnForm(form, Sheets(), Triangle);
+                c.Start();
+                c.Refresh();
+                Action<string, EventArgs> raise = (on, a) =>
+                    typeof(System.Windows.Forms.Control).GetMethod(on, BindingFlags.NonPublic | BindingFlags.Instance).Invoke(c, new object[] { a });
+                Func<Color> at5080 = () =>
+                {
+                    using (var b = new Bitmap(1, 1))
+                    {
+                        using (var g = Graphics.FromImage(b))
+                            g.CopyFromScreen(c.PointToScreen(new Point(50, 80)), Point.Empty, new Size(1, 1));
+                        return b.GetPixel(0, 0);
+                    }
+                };
+                Color sheet1 = Color.FromArgb(162, 139, 199);
+                raise("OnMouseMove", new MouseEventArgs(MouseButtons.None, 0, 40, 80, 0)); // margin left of sheet 1
+                Assert.Equal(sheet1, at5080());
+                raise("OnMouseMove", new MouseEventArgs(MouseButtons.None, 0, 50, 80, 0)); // on sheet 1: highlighted
+                Assert.NotEqual(sheet1, at5080());
+                raise("OnMouseLeave", EventArgs.Empty);                                     // its own colour back
+                Assert.Equal(sheet1, at5080());
             }
         }
 

@@ -244,6 +244,7 @@ namespace BudgetCompile.Control {
             bool firstfen = true;
             StringFormat sf = new StringFormat();
             sf.FormatFlags = StringFormatFlags.FitBlackBox;
+            Font font = new Font("Arial Unicode MS", 9f);
             bool finished = false;
             int changedheight = 0;
             while ((curdu * 60 + curfen) <= _eastsheet.WSP_JINGDU_DU * 60 + _eastsheet.WSP_JINGDU_FEN + 15)  //开始考虑15这个值
@@ -267,11 +268,11 @@ namespace BudgetCompile.Control {
                 }
                 changedheight++;
                 g.DrawString(y,
-                    new Font("Arial Unicode MS", 9f), Brushes.Black,
+                    font, Brushes.Black,
                     new PointF(
                     Panelwidth + jushu * x - 15, curheight), sf);
                 g.DrawString(y,
-                    new Font("Arial Unicode MS", 9f), Brushes.Black,
+                    font, Brushes.Black,
                     new PointF(Panelwidth + jushu * x - 15, heightup), sf);
                 if (curfen > 0 && firstfen != false) {
                     curdu++;
@@ -312,9 +313,9 @@ namespace BudgetCompile.Control {
                 int cursdu = curweidu * 60 + curweifen;
                 int jushu = (cursdu - southdu) / 10;
                 g.DrawLine(Pens.Black, new Point(Panelwidth, Panelwidth + dtaY - jushu * y), new Point(Panelwidth + dtaX, Panelwidth + dtaY - jushu * y));
-                g.DrawString(curWEIDU, new Font("Arial Unicode MS", 9f), Brushes.Black, new PointF(8f, (float)(Panelwidth + dtaY - jushu * y - 7)), sf);
+                g.DrawString(curWEIDU, font, Brushes.Black, new PointF(8f, (float)(Panelwidth + dtaY - jushu * y - 7)), sf);
                 if (!weifen && !finished) {
-                    g.DrawString(curWEIDU, new Font("Arial Unicode MS", 9f), Brushes.Black, new PointF((float)((Panelwidth + dtaX + 3)), (float)(Panelwidth + dtaY - jushu * y - 7)), sf);
+                    g.DrawString(curWEIDU, font, Brushes.Black, new PointF((float)((Panelwidth + dtaX + 3)), (float)(Panelwidth + dtaY - jushu * y - 7)), sf);
                 } else {
                     weifen = false;
                 }
@@ -337,6 +338,9 @@ namespace BudgetCompile.Control {
                 }
             }
             frame.Dispose();
+            font.Dispose();
+            sf.Dispose();
+            panel.Dispose();
         }
 
         public Image GetImage() {
@@ -357,6 +361,8 @@ namespace BudgetCompile.Control {
             Graphics gs = Graphics.FromImage(img);
             PaintEventArgs e = new PaintEventArgs(gs, new Rectangle());
             if (!start) {
+                gs.Dispose();
+                img.Dispose();
                 return;
             }
             try {
@@ -368,6 +374,7 @@ namespace BudgetCompile.Control {
             if (imgs.ContainsKey(this.Width.ToString() + "@" + this.Height.ToString() + "@" + _landformcolor.ToString())) {
                 e.Graphics.DrawImage(imgs[this.Width.ToString() + "@" + this.Height.ToString() + "@" + _landformcolor.ToString()], new Point(0, 0));
                 e.Graphics.Dispose();
+                img.Dispose();
                 ShowEffect();
                 return;
             }
@@ -391,16 +398,18 @@ namespace BudgetCompile.Control {
             //get image
             Image image = new Bitmap(this.Width, this.Height);
             Graphics g = Graphics.FromImage(image);
-            g.CopyFromScreen(this.PointToScreen(new Point(0, 0)), new Point(0, 0), new Size(this.Width, this.Height));
+            g.DrawImage(img, new Point(0, 0));
 
             IntPtr dc1 = g.GetHdc();
             g.ReleaseHdc(dc1);
+            g.Dispose();
             if (!imgs.ContainsKey(this.Width.ToString() + "@" + this.Height.ToString() + "@" + _landformcolor.ToString())) {
                 imgs.Add(this.Width.ToString() + "@" + this.Height.ToString() + "@" + _landformcolor.ToString(), image);
             }
 
             if (!firstpaint) {
                 e.Graphics.Dispose();
+                img.Dispose();
                 ShowEffect();
                 return;
             }
@@ -424,14 +433,21 @@ namespace BudgetCompile.Control {
                         num++;
                     }
                 }
+                r.Dispose();
             }
             if (firstpaint) {
                 firstpaint = false;
             }
             if (_sysbrushes.Count > 0) {
+                foreach (Brush b in _sysbrushes.Values) {
+                    if (!((SolidBrush)b).Color.IsKnownColor) {  //系统画刷(Brushes)不能释放
+                        b.Dispose();
+                    }
+                }
                 _sysbrushes = new Dictionary<int, Brush>();
             }
             e.Graphics.Dispose();
+            img.Dispose();
             ShowEffect();
         }
 
@@ -447,11 +463,13 @@ namespace BudgetCompile.Control {
             MakeProjPath();
             if (imgs.ContainsKey(this.Width.ToString() + "@" + this.Height.ToString() + "@" + _landformcolor.ToString())) {
                 e.Graphics.DrawImage(imgs[this.Width.ToString() + "@" + this.Height.ToString() + "@" + _landformcolor.ToString()], new Point(0, 0));
-                e.Graphics.Dispose();
                 ShowEffect();
                 return;
             }
-            DrawPanel(e.Graphics);
+            //get image
+            Image image = new Bitmap(this.Width, this.Height);
+            Graphics g = Graphics.FromImage(image);
+            DrawPanel(g);
             if (firstpaint) {
                 num = 0;
                 arear_list = new List<decimal>();
@@ -462,27 +480,23 @@ namespace BudgetCompile.Control {
                 int col;
                 int row;
                 GetColRow(_maplist[i], out col, out row);
-                Add(_maplist[i], col, row, e.Graphics);
+                Add(_maplist[i], col, row, g);
             }
             if (ProjPen == null) {
                 ProjPen = new Pen(Color.Black);
                 ProjPen.Width = 3;
             }
-            e.Graphics.DrawPath(ProjPen, projpath);
-
-            //get image
-            Image image = new Bitmap(this.Width, this.Height);
-            Graphics g = Graphics.FromImage(image);
-            g.CopyFromScreen(this.PointToScreen(new Point(0, 0)), new Point(0, 0), new Size(this.Width, this.Height));
+            g.DrawPath(ProjPen, projpath);
+            e.Graphics.DrawImage(image, new Point(0, 0));
 
             IntPtr dc1 = g.GetHdc();
             g.ReleaseHdc(dc1);
+            g.Dispose();
             if (!imgs.ContainsKey(this.Width.ToString() + "@" + this.Height.ToString() + "@" + _landformcolor.ToString())) {
                 imgs.Add(this.Width.ToString() + "@" + this.Height.ToString() + "@" + _landformcolor.ToString(), image);
             }
 
             if (!firstpaint) {
-                e.Graphics.Dispose();
                 ShowEffect();
                 return;
             }
@@ -506,14 +520,19 @@ namespace BudgetCompile.Control {
                         num++;
                     }
                 }
+                r.Dispose();
             }
             if (firstpaint) {
                 firstpaint = false;
             }
             if (_sysbrushes.Count > 0) {
+                foreach (Brush b in _sysbrushes.Values) {
+                    if (!((SolidBrush)b).Color.IsKnownColor) {  //系统画刷(Brushes)不能释放
+                        b.Dispose();
+                    }
+                }
                 _sysbrushes = new Dictionary<int, Brush>();
             }
-            e.Graphics.Dispose();
             ShowEffect();
         }
 
@@ -611,8 +630,8 @@ namespace BudgetCompile.Control {
             if (!start) {
                 return;
             }
-            int i = (e.X - Panelwidth) / x;
-            int k = (e.Y - Panelwidth) / y;
+            int i = (int)Math.Floor((double)(e.X - Panelwidth) / x);
+            int k = (int)Math.Floor((double)(e.Y - Panelwidth) / y);
             
             if (sheet.ContainsKey(i.ToString() + "@" + k.ToString())) {
                 Graphics g = this.CreateGraphics();
@@ -631,6 +650,7 @@ namespace BudgetCompile.Control {
                     }
                 }
                 g.DrawPath(ProjPen, projpath);
+                g.Dispose();
             }
         }
 
@@ -638,8 +658,8 @@ namespace BudgetCompile.Control {
             if (!start) {
                 return;
             }
-            int i = (e.X - Panelwidth) / x;
-            int k = (e.Y - Panelwidth) / y;
+            int i = (int)Math.Floor((double)(e.X - Panelwidth) / x);
+            int k = (int)Math.Floor((double)(e.Y - Panelwidth) / y);
             if (sheet.ContainsKey(i.ToString() + "@" + k.ToString())) {
                 string str = "\n";
                 List<MapSheet> list = sheet[i.ToString() + "@" + k.ToString()];
@@ -662,9 +682,10 @@ namespace BudgetCompile.Control {
             Graphics g = this.CreateGraphics();
             if (last_col != -1) {
                 Rectangle rect = new Rectangle(x * last_col + 1 + Panelwidth, y * last_row + 1 + Panelwidth, x - 2, y - 2);
-                g.FillRectangle(Brushes.Yellow, rect);
+                g.FillRectangle(GetBrush(last_color), rect);
             }
             g.DrawPath(ProjPen, projpath);
+            g.Dispose();
         }
 
         private void ProjectSheetControl_Resize(object sender, EventArgs e) {
