@@ -87,8 +87,8 @@ namespace BudgetCompile.Example
             int id = 1;
             for (int i = 0; i < 3; i++)
                 for (int j = 0; j < 3; j++)
-                    table.Rows.Add(id, "J50E00" + id, 400m, 80m, "示例地区", 1m + i, 1.1m + j / 10m, 100 + id++,
-                        116, i * 15, 116 * 60 + i * 15, 40, j * 10, 40 * 60 + j * 10, "图幅" + id, "示例省", "示例县");
+                    table.Rows.Add(id, "J50E00" + id, 400m, 80m, "示例地区", 1m + i, 1.1m + j / 10m, 100 + id,
+                        116, i * 15, 116 * 60 + i * 15, 40, j * 10, 40 * 60 + j * 10, "图幅" + id++, "示例省", "示例县");
             MapSheetList maps = MapSheetList.GetMapSheetList(table, 116, 0, 40, 0, 116, 30, 40, 20);
 
             var control = new ProjectSheetControl { Dock = DockStyle.Fill, Maplist = maps };
