@@ -350,6 +350,16 @@ namespace BudgetCompile.Tests
             Assert.Equal("咨询劳务费预算明细表中专家咨询的对接科目为空!", e.Message);
             foreach (Budget_LWF l in pb.LWFs) l.InterfaceClassify = "30226 劳务费";
             Assert.True(helper.IsCanConnect(pb));
+
+            // no 办公费 items: the other tables still get their defaults and are still checked
+            pb = Budget(ProjectBudget.BudgetType.YILEI, ProjectBudget.BudgetStage.Design);
+            sdf = Budget_SDF.NewBudget_SDF(); sdf.Name = "电"; sdf.Classify = CostDirectoryHelp.SDFDF;
+            pb.SDFs.InsertItem(sdf);
+            AddLwfs(pb);
+            helper.GetDefaultMSCode(pb);
+            Assert.Equal("30206 电费", sdf.InterfaceClassify);
+            e = Assert.Throws<Exception>(() => helper.IsCanConnect(pb));
+            Assert.Equal("咨询劳务费预算明细表中专家咨询的对接科目为空!", e.Message);
         }
 
         static ProjectBudget WithPersons()

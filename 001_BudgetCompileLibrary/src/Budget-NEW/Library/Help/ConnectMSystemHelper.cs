@@ -53,95 +53,95 @@ namespace BudgetCompile.Library.Help
                         bgf.InterfaceClassify = this.codeBGF;
                     }
                 }
+            }
 
-                foreach (Budget_YSF ysf in pb.YSFs)
+            foreach (Budget_YSF ysf in pb.YSFs)
+            {
+                if (string.IsNullOrEmpty(ysf.InterfaceClassify))
                 {
-                    if (string.IsNullOrEmpty(ysf.InterfaceClassify))
-                    {
-                        ysf.InterfaceClassify = this.codeYSF;
-                    }
+                    ysf.InterfaceClassify = this.codeYSF;
                 }
-                foreach (Budget_SDF sdf in pb.SDFs)
+            }
+            foreach (Budget_SDF sdf in pb.SDFs)
+            {
+                if (string.IsNullOrEmpty(sdf.InterfaceClassify))
                 {
-                    if (string.IsNullOrEmpty(sdf.InterfaceClassify))
-                    {
-                        if (sdf.Classify.Equals(CostDirectoryHelp.SDFSF))
+                    if (sdf.Classify.Equals(CostDirectoryHelp.SDFSF))
 	                    {
-                            sdf.InterfaceClassify = this.codeSDF1;
+                        sdf.InterfaceClassify = this.codeSDF1;
 	                    }
-                        else if (sdf.Classify.Equals(CostDirectoryHelp.SDFDF))
+                    else if (sdf.Classify.Equals(CostDirectoryHelp.SDFDF))
 	                    {
-                            sdf.InterfaceClassify = this.codeSDF2;
+                        sdf.InterfaceClassify = this.codeSDF2;
 	                    }
-                        else if (sdf.Classify.Equals(CostDirectoryHelp.SDFNF))
+                    else if (sdf.Classify.Equals(CostDirectoryHelp.SDFNF))
 	                    {
-                            sdf.InterfaceClassify = this.codeSDF3;
+                        sdf.InterfaceClassify = this.codeSDF3;
 	                    }
+                }
+            }
+            foreach (Budget_YDF ydf in pb.YDFs)
+            {
+                if (string.IsNullOrEmpty(ydf.InterfaceClassify))
+                {
+                    ydf.InterfaceClassify = this.codeYDF;
+                }
+            }
+            foreach (Budget_CHLF chlf in pb.CHLFs)
+            {
+                if (string.IsNullOrEmpty(chlf.InterfaceClassify))
+                {
+                    chlf.InterfaceClassify = this.codeCHLF;
+                }
+            }
+            foreach (Budget_CLF clf in pb.CLFs)
+            {
+                if (string.IsNullOrEmpty(clf.InterfaceClassify))
+                {
+                    if (clf.Classify.Equals(CostDirectoryHelp.CLF5code))
+                    {
+                        clf.InterfaceClassify = this.codeCLF2;
+                    }
+                    else
+                    {
+                        clf.InterfaceClassify = this.codeCLF1;
                     }
                 }
-                foreach (Budget_YDF ydf in pb.YDFs)
+            }
+            foreach (Budget_WTYWF wtywf in pb.WTYWFs)
+            {
+                if (string.IsNullOrEmpty(wtywf.InterfaceClassify))
                 {
-                    if (string.IsNullOrEmpty(ydf.InterfaceClassify))
+                    wtywf.InterfaceClassify = this.codeWTYWF;
+                }
+            }
+            foreach (Budget_SBGZF sbgzf in pb.SBGZFs)
+            {
+                if (string.IsNullOrEmpty(sbgzf.InterfaceClassify))
+                {
+                    if (sbgzf.Classify.Equals(CostDirectoryHelp.ZYSBZLFcode))
                     {
-                        ydf.InterfaceClassify = this.codeYDF;
+                        sbgzf.InterfaceClassify = this.codeZLF;
+                    }
+                    if (sbgzf.Classify.Equals(CostDirectoryHelp.ZYRJGZCode))
+                    {
+                        sbgzf.InterfaceClassify = this.codeBGSBGZ;
                     }
                 }
-                foreach (Budget_CHLF chlf in pb.CHLFs)
+            }
+            foreach (Budget_WXF wxf in pb.WXFs)
+            {
+                if (string.IsNullOrEmpty(wxf.InterfaceClassify))
                 {
-                    if (string.IsNullOrEmpty(chlf.InterfaceClassify))
-                    {
-                        chlf.InterfaceClassify = this.codeCHLF;
-                    }
+                    wxf.InterfaceClassify = this.codeWXF;
                 }
-                foreach (Budget_CLF clf in pb.CLFs)
+            }
+            foreach (Budget_CGF cgf in pb.CGFs)
+            {
+                if (string.IsNullOrEmpty(cgf.InterfaceClassify) && cgf.Classify.Equals(CostDirectoryHelp.CGFcode))
                 {
-                    if (string.IsNullOrEmpty(clf.InterfaceClassify))
-                    {
-                        if (clf.Classify.Equals(CostDirectoryHelp.CLF5code))
-                        {
-                            clf.InterfaceClassify = this.codeCLF2;
-                        }
-                        else
-                        {
-                            clf.InterfaceClassify = this.codeCLF1;
-                        }
-                    }
-                }
-                foreach (Budget_WTYWF wtywf in pb.WTYWFs)
-                {
-                    if (string.IsNullOrEmpty(wtywf.InterfaceClassify))
-                    {
-                        wtywf.InterfaceClassify = this.codeWTYWF;
-                    }
-                }
-                foreach (Budget_SBGZF sbgzf in pb.SBGZFs)
-                {
-                    if (string.IsNullOrEmpty(sbgzf.InterfaceClassify))
-                    {
-                        if (sbgzf.Classify.Equals(CostDirectoryHelp.ZYSBZLFcode))
-                        {
-                            sbgzf.InterfaceClassify = this.codeZLF;
-                        }
-                        if (sbgzf.Classify.Equals(CostDirectoryHelp.ZYRJGZCode))
-                        {
-                            sbgzf.InterfaceClassify = this.codeBGSBGZ;
-                        }
-                    }
-                }
-                foreach (Budget_WXF wxf in pb.WXFs)
-                {
-                    if (string.IsNullOrEmpty(wxf.InterfaceClassify))
-                    {
-                        wxf.InterfaceClassify = this.codeWXF;
-                    }
-                }
-                foreach (Budget_CGF cgf in pb.CGFs)
-                {
-                    if (string.IsNullOrEmpty(cgf.InterfaceClassify) && cgf.Classify.Equals(CostDirectoryHelp.CGFcode))
-                    {
-                        cgf.InterfaceClassify = this.codeCGF;
-                    } 
-                }
+                    cgf.InterfaceClassify = this.codeCGF;
+                } 
             }
         }
 
@@ -152,54 +152,51 @@ namespace BudgetCompile.Library.Help
                 throw new ArgumentNullException("项目信息为空!");
             }
 
-            if (pb.BGFs.Count > 0)
+            foreach (Budget_JTF jtf in pb.JTFs)
             {
-                foreach (Budget_JTF jtf in pb.JTFs)
+                if (string.IsNullOrEmpty(jtf.InterfaceClassify))
                 {
-                    if (string.IsNullOrEmpty(jtf.InterfaceClassify))
-                    {
-                        throw new Exception("交通费预算明细表中"+jtf.Name+"的对接科目为空!");
-                    }
+                    throw new Exception("交通费预算明细表中"+jtf.Name+"的对接科目为空!");
                 }
+            }
 
-                foreach (Budget_HYF hyf in pb.HYFs)
+            foreach (Budget_HYF hyf in pb.HYFs)
+            {
+                if (string.IsNullOrEmpty(hyf.InterfaceClassify))
                 {
-                    if (string.IsNullOrEmpty(hyf.InterfaceClassify))
-                    {
-                        throw new Exception("会议费预算明细表中" + hyf.HYMC + "的对接科目为空!"); ;
-                    }
+                    throw new Exception("会议费预算明细表中" + hyf.HYMC + "的对接科目为空!"); ;
                 }
+            }
 
-                foreach (Budget_LWF lwf in pb.LWFs)
+            foreach (Budget_LWF lwf in pb.LWFs)
+            {
+                if (string.IsNullOrEmpty(lwf.InterfaceClassify))
                 {
-                    if (string.IsNullOrEmpty(lwf.InterfaceClassify))
-                    {
-                        throw new Exception("咨询劳务费预算明细表中" + lwf.Name + "的对接科目为空!"); ;
-                    }
+                    throw new Exception("咨询劳务费预算明细表中" + lwf.Name + "的对接科目为空!"); ;
                 }
+            }
 
-                foreach (Budget_SBGZF sbgzf in pb.SBGZFs)
+            foreach (Budget_SBGZF sbgzf in pb.SBGZFs)
+            {
+                if (string.IsNullOrEmpty(sbgzf.InterfaceClassify))
                 {
-                    if (string.IsNullOrEmpty(sbgzf.InterfaceClassify))
-                    {
-                        throw new Exception("设备购置费预算明细表中" + sbgzf.Name + "的对接科目为空!"); ;
-                    }
+                    throw new Exception("设备购置费预算明细表中" + sbgzf.Name + "的对接科目为空!"); ;
                 }
+            }
 
-                foreach (Budget_QTF qtf in pb.QTFs)
+            foreach (Budget_QTF qtf in pb.QTFs)
+            {
+                if (!qtf.Classify.Equals(CostDirectoryHelp.CGFcode) && string.IsNullOrEmpty(qtf.InterfaceClassify))
                 {
-                    if (!qtf.Classify.Equals(CostDirectoryHelp.CGFcode) && string.IsNullOrEmpty(qtf.InterfaceClassify))
-                    {
-                        throw new Exception("其他费用预算明细表中" + qtf.Name + "的对接科目为空!"); ;
-                    }
+                    throw new Exception("其他费用预算明细表中" + qtf.Name + "的对接科目为空!"); ;
                 }
+            }
 
-                foreach (Budget_ZFCG zfcg in pb.ZFCGs)
+            foreach (Budget_ZFCG zfcg in pb.ZFCGs)
+            {
+                if (string.IsNullOrEmpty(zfcg.InterfaceClassify))
                 {
-                    if (string.IsNullOrEmpty(zfcg.InterfaceClassify))
-                    {
-                        throw new Exception("政府采购预算明细表中" + zfcg.Name + "的对接品目（项目）为空!"); ;
-                    }
+                    throw new Exception("政府采购预算明细表中" + zfcg.Name + "的对接品目（项目）为空!"); ;
                 }
             }
             return true;
