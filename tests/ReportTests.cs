@@ -250,7 +250,8 @@ namespace BudgetCompile.Tests
                 Assert.Equal(i < 2 || i % 2 == 1, runs[i].IsBold);   // headings bold, texts not
                 Assert.Equal(14, runs[i].FontSize);
             }
-            Assert.Throws<NotImplementedException>(() => ExportWord.GetBudgetCompileDoc(pb, Path.Combine(Out(""), "x.docx")));
+            var e = Assert.Throws<NotImplementedException>(() => ExportWord.GetBudgetCompileDoc(pb, Path.Combine(Out(""), "x.docx")));
+            Assert.IsType<DirectoryNotFoundException>(e.InnerException);   // the cause is kept
         }
 
         static List<ProManageFile> Files(params ProjectBudget[] pbs)

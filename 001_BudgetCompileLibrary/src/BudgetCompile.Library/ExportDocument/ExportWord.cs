@@ -99,14 +99,15 @@ namespace BudgetCompile.Library.ExportDocument
 
 
 
-                FileStream fs = new FileStream(path, FileMode.Create);
-                Document.Write(fs);
-                fs.Close();
+                using (FileStream fs = new FileStream(path, FileMode.Create))
+                {
+                    Document.Write(fs);
+                }
                 
             }
             catch (Exception ex)
             {
-                throw new NotImplementedException(ex.Message);
+                throw new NotImplementedException(ex.Message, ex);
             }
         }
     }
