@@ -392,6 +392,7 @@ namespace BudgetCompile.Tests
             Assert.Equal("赵六", C(s, 3, 0));
             Assert.Equal("1.80", C(s, 3, 9));    // 6 × 3000 / 10000
             Assert.True(string.IsNullOrEmpty(C(s, 4, 0)));
+            Assert.Equal(4, s.LastRowNum);       // the template's spare row; none inserted for the 合计 line
         }
 
         [Fact] // J12: Excel-automation variant, sheets by index and the 汇总 totals

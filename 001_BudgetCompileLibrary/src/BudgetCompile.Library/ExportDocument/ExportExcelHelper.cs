@@ -141,9 +141,10 @@ namespace BudgetCompile.Library.ExportDocument
         {
             try
             {
-                FileStream fs = new FileStream(_excelpathname, FileMode.Create);
-                this._hssfworkbook.Write(fs);
-                fs.Close();
+                using (FileStream fs = new FileStream(_excelpathname, FileMode.Create))
+                {
+                    this._hssfworkbook.Write(fs);
+                }
                 return true;
             }
             catch (Exception ex)

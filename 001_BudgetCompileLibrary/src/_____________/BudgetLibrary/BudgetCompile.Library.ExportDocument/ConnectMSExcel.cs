@@ -102,8 +102,10 @@ namespace BudgetCompile.Library.ExportDocument
                 }
 
                 string path = _ExcelTemplateFileName;
-                FileStream file = new FileStream(path, FileMode.Open, FileAccess.Read);
-                _hssfworkbook = new HSSFWorkbook(file);
+                using (FileStream file = new FileStream(path, FileMode.Open, FileAccess.Read))
+                {
+                    _hssfworkbook = new HSSFWorkbook(file);
+                }
             }
             catch (FileNotFoundException ex)
             {
@@ -164,7 +166,7 @@ namespace BudgetCompile.Library.ExportDocument
                 if (linq != null && linq.Count > 0)
                 {
                     {
-                        int rowcount = linq.Count - (_lineendrowindex - _linestartrowindex);
+                        int rowcount = linq.Count(l => !l.IsClassify) - (_lineendrowindex - _linestartrowindex);
                         if (rowcount > 0)
                         {
                             InsertRows(ref cursheet, this._linestartrowindex + 1, rowcount);
@@ -1382,10 +1384,11 @@ namespace BudgetCompile.Library.ExportDocument
         {
             try
             {
-                FileStream fs = new FileStream(_excelpathname, FileMode.Create);
+                using (FileStream fs = new FileStream(_excelpathname, FileMode.Create))
+                {
 
-                _hssfworkbook.Write(fs);
-                fs.Close();
+                    _hssfworkbook.Write(fs);
+                }
                 return true;
             }
             catch (Exception e)
