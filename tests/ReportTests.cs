@@ -404,6 +404,13 @@ namespace BudgetCompile.Tests
             AddLwfs(pb);
             new ConnectMSystemHelper().GetDefaultMSCode(pb);
             foreach (Budget_LWF l in pb.LWFs) l.InterfaceClassify = "30226 劳务费";
+            // meetings: 300 × 2 days × 10 persons / 10000 = 0.60; one with no days yet; a training with no persons yet
+            foreach (var m in new[] { new { N = "评审会", C = "30215 会议费", D = 2, P = 10 }, new { N = "座谈会", C = "30215 会议费", D = 0, P = 5 }, new { N = "培训班", C = "30216 培训费", D = 3, P = 0 } })
+            {
+                var h = Budget_HYF.NewBudget_HYF();
+                h.HYMC = m.N; h.InterfaceClassify = m.C; h.Days = m.D; h.PersonNum = m.P; h.ZSFZCBZ = 300; h.JTF = 0.2m;
+                pb.HYFs.InsertItem(h);
+            }
             string file = Out(".xls");
             new ConnextMSystemMSExcel(pb, Path.Combine(TestEnv.Templates, "ConnextMSTemplet.xls"), file).GetExcel();
 
@@ -417,6 +424,15 @@ namespace BudgetCompile.Tests
             Assert.Equal("300", C(s, 2, 3));
             Assert.Equal("0.00", s.GetRow(2).GetCell(3).CellStyle.GetDataFormatString());
             Assert.Equal("0.60", C(s, 2, 5));
+            s = wb.GetSheetAt(8);          // Sheets[9] 会议费: price per person-day left empty without days or persons
+            Assert.Equal("400.00", C(s, 2, 6)); // 0.80 × 10000 / 2 / 10
+            Assert.Equal("0.80", C(s, 2, 7));   // 0.60 + 交通费 0.20
+            Assert.Equal("座谈会", C(s, 3, 0));
+            Assert.Equal("", C(s, 3, 6));
+            Assert.Equal("0.20", C(s, 3, 7));
+            s = wb.GetSheetAt(20);         // Sheets[21] 其他费用
+            Assert.Equal("培训班", C(s, 2, 0));
+            Assert.Equal("", C(s, 2, 5));
             s = wb.GetSheetAt(13);         // Sheets[14] 劳务费
             Assert.Equal("专家咨询", C(s, 2, 0));
             Assert.Equal("30226 劳务费", C(s, 2, 1));

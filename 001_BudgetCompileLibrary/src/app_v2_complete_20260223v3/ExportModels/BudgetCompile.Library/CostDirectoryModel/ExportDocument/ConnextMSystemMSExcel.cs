@@ -295,7 +295,7 @@ namespace BudgetCompile.Library.ExportDocument
                     qtf.ZCBYXSM = item.HYBYXSM;
                     qtf.ZYNRJCSYJ = item.HYZYNR;
                     qtf.MeasurementUnits = "元/人天";
-                    qtf.Price = item.Budget * 10000 / item.Days / item.PersonNum;
+                    qtf.Price = item.Days == 0 || item.PersonNum == 0 ? 0 : item.Budget * 10000 / item.Days / item.PersonNum;
                     qtf.GZL = item.Days * item.PersonNum;
                     qtf.Remark = item.Remark;
                     qtfs.Add(qtf);
@@ -715,7 +715,7 @@ namespace BudgetCompile.Library.ExportDocument
                             cellindex2++;
                             FundSetCellValue(ws1sheet, rownumber, cellindex2, v.PersonNum.ToString());
                             cellindex2++;
-                            FundSetCellValue(ws1sheet, rownumber, cellindex2, (v.Budget * 10000 / v.Days / v.PersonNum).ToString());
+                            FundSetCellValue(ws1sheet, rownumber, cellindex2, v.Days == 0 || v.PersonNum == 0 ? "" : (v.Budget * 10000 / v.Days / v.PersonNum).ToString());
                             cellindex2++;
                             FundSetCellValue(ws1sheet, rownumber, cellindex2, this.GetStrFromDecimal(v.Budget));
                             cellindex2++;
