@@ -11,7 +11,7 @@ namespace Microsoft.Office.Interop.Excel
 {
     public enum XlFileFormat
     {
-        xlAddIn = 18
+        xlWorkbookNormal = -4143
     }
 
     public enum XlSaveAsAccessMode
@@ -71,11 +71,15 @@ namespace Microsoft.Office.Interop.Excel
             get { return _sheets; }
         }
 
-        /// <summary>Writes the workbook as .xls whatever FileFormat says.</summary>
+        /// <summary>Writes the workbook as .xls (xlWorkbookNormal); the stand-in writes no other format.</summary>
         public void SaveAs(object Filename, object FileFormat, object Password, object WriteResPassword,
             object ReadOnlyRecommended, object CreateBackup, XlSaveAsAccessMode AccessMode, object ConflictResolution,
             object AddToMru, object TextCodepage, object TextVisualLayout, object Local)
         {
+            if (!XlFileFormat.xlWorkbookNormal.Equals(FileFormat))
+            {
+                throw new NotSupportedException("The stand-in writes only xlWorkbookNormal (.xls), not " + FileFormat);
+            }
             using (FileStream fs = new FileStream((string)Filename, FileMode.Create, FileAccess.Write))
             {
                 Book.Write(fs);

@@ -133,186 +133,198 @@ namespace BudgetCompile.Library.ExportDocument
         public void GetExcel()
         {
             Excel._Worksheet sheet;
-            if (this._ProjectBudget.TheType != ProjectBudget.BudgetType.YILEI)
+            try
             {
-                sheet = this.GetSheet(2);
-                this.GetGZSDExcelReport(sheet, this._ProjectBudget);
+                if (this._ProjectBudget.TheType != ProjectBudget.BudgetType.YILEI)
+                {
+                    sheet = this.GetSheet(2);
+                    this.GetGZSDExcelReport(sheet, this._ProjectBudget);
+                    this.NAR(sheet);
+                }
+                //人员费
+                Budget_RYFs ryfs = this._ProjectBudget.RYFs;
+                sheet = this.GetSheet(3);
+                this.GetRYFExcelReport(sheet, ryfs);
+                this.NAR(sheet);
+                //办公费
+                SortedBindingList<Budget_BGF> bgfs = new SortedBindingList<Budget_BGF>(this._ProjectBudget.BGFs);
+                bgfs.ApplySort("Sequence", ListSortDirection.Ascending);
+                sheet = this.GetSheet(4);
+                this.GetFYsExcelReport<Budget_BGF>(sheet, bgfs, false, ref this._2BGFBudget, 3);
+                this.NAR(sheet);
+                //印刷费
+                SortedBindingList<Budget_YSF> ysfs = new SortedBindingList<Budget_YSF>(this._ProjectBudget.YSFs);
+                ysfs.ApplySort("Sequence", ListSortDirection.Ascending);
+                sheet = this.GetSheet(5);
+                this.GetFYsExcelReport<Budget_YSF>(sheet, ysfs, true, ref this._3YSFBudget, 3);
+                this.NAR(sheet);
+                //水电费
+                SortedBindingList<Budget_SDF> sdfs = new SortedBindingList<Budget_SDF>(this._ProjectBudget.SDFs);
+                sdfs.ApplySort("Sequence", ListSortDirection.Ascending);
+                sheet = this.GetSheet(6);
+                this.GetFYsExcelReport<Budget_SDF>(sheet, sdfs, true, ref this._4SDFBudget, 3);
+                this.NAR(sheet);
+                //邮电费
+                SortedBindingList<Budget_YDF> ydfs = new SortedBindingList<Budget_YDF>(this._ProjectBudget.YDFs);
+                ydfs.ApplySort("Sequence", ListSortDirection.Ascending);
+                sheet = this.GetSheet(7);
+                this.GetFYsExcelReport<Budget_YDF>(sheet, ydfs, false, ref this._5YDFBudget, 3);
+                this.NAR(sheet);
+                //差旅费
+                Budget_CHLFs chlfs = this._ProjectBudget.CHLFs;
+                sheet = this.GetSheet(8);
+                this.GetCHLFExcelReport(sheet, chlfs);
+                this.NAR(sheet);
+                //会议费
+                Budget_HYFs hyfs = Budget_HYFs.NewBudget_HYFs();
+                foreach (Budget_HYF item in this._ProjectBudget.HYFs)
+                {
+                    if (item.InterfaceClassify.Equals("30215 会议费"))
+                    {
+                        hyfs.Add(item);
+                    }
+                }
+                sheet = this.GetSheet(9);
+                this.GetHYFExcelReport(sheet, hyfs);
+                this.NAR(sheet);
+                //维修费
+                Budget_WXFs wxfs = this._ProjectBudget.WXFs;
+                sheet = this.GetSheet(10);
+                this.GetWXFExcelReport(sheet, wxfs);
+                this.NAR(sheet);
+                //租赁费
+                Budget_SBGZFs zlfs = Budget_SBGZFs.NewBudget_SBGZFs();
+                foreach (Budget_SBGZF item in this._ProjectBudget.SBGZFs)
+                {
+                    if (item.InterfaceClassify.Equals("30214 租赁费"))
+                    {
+                        zlfs.Add(item);
+                    }
+                }
+                sheet = this.GetSheet(11);
+                this.GetSBGZZLFFExcelReport(sheet, zlfs);
+                this.NAR(sheet);
+                //材料费
+                SortedBindingList<Budget_CLF> clfs = new SortedBindingList<Budget_CLF>(this._ProjectBudget.CLFs);
+                clfs.ApplySort("Sequence", ListSortDirection.Ascending);
+                sheet = this.GetSheet(12);
+                this.GetFYsExcelReport<Budget_CLF>(sheet, clfs, true, ref this._10CLFBudget, 3);
+                this.NAR(sheet);
+                //委托业务费
+                Budget_WTYWFs wtywfs = this._ProjectBudget.WTYWFs;
+                sheet = this.GetSheet(13);
+                this.GetWTYWFExcelReport(sheet, wtywfs);
+                this.NAR(sheet);
+                //劳务费
+                Budget_LWFs lwfs = this._ProjectBudget.LWFs;
+                sheet = this.GetSheet(14);
+                this.GetLWFExcelReport(sheet, lwfs);
+                this.NAR(sheet);
+                //出国费
+                Budget_CGFs cgfs = this._ProjectBudget.CGFs;
+                sheet = this.GetSheet(15);
+                this.GetCGFExcelReport(sheet, cgfs);
+                this.NAR(sheet);
+                //公务用车运行维护费
+                List<Budget_JTF> gcfList = new List<Budget_JTF>();
+                foreach (Budget_JTF item in this._ProjectBudget.JTFs)
+                {
+                    if (item.InterfaceClassify.Equals("30231 公务用车运行维护费"))
+                    {
+                        gcfList.Add(item);
+                    }
+                }
+                SortedBindingList<Budget_JTF> gcfs = new SortedBindingList<Budget_JTF>(gcfList);
+                sheet = this.GetSheet(16);
+                this.GetFYsExcelReport<Budget_JTF>(sheet, gcfs, true, ref this._14GCFBudget, 2);
+                this.NAR(sheet);
+                //招待费
+                sheet = this.GetSheet(17);
+                this.GetZDFExcelReport(sheet, this._ProjectBudget);
+                this.NAR(sheet);
+                //其他交通工具运行维护费
+                List<Budget_JTF> jtfList = new List<Budget_JTF>();
+                foreach (Budget_JTF item in this._ProjectBudget.JTFs)
+                {
+                    if (item.InterfaceClassify.Equals("30239 其他交通工具运行维护"))
+                    {
+                        jtfList.Add(item);
+                    }
+                }
+                SortedBindingList<Budget_JTF> jtfs = new SortedBindingList<Budget_JTF>(jtfList);
+                sheet = this.GetSheet(18);
+                this.GetFYsExcelReport<Budget_JTF>(sheet, jtfs, true, ref this._16JTFBudget, 2);
+                this.NAR(sheet);
+                //办公设备购置
+                Budget_SBGZFs bgsbs = Budget_SBGZFs.NewBudget_SBGZFs();
+                foreach (Budget_SBGZF item in this._ProjectBudget.SBGZFs)
+                {
+                    if (item.InterfaceClassify.Equals("31002 办公设备购置"))
+                    {
+                        bgsbs.Add(item);
+                    }
+                }
+                sheet = this.GetSheet(19);
+                this.GetSBGZFExcelReport(sheet, bgsbs, true);
+                this.NAR(sheet);
+                //专用设备购置
+                Budget_SBGZFs zysbs = Budget_SBGZFs.NewBudget_SBGZFs();
+                foreach (Budget_SBGZF item in this._ProjectBudget.SBGZFs)
+                {
+                    if (item.InterfaceClassify.Equals("31003 专用设备购置") || item.InterfaceClassify.Equals("31007 信息网络购建"))
+                    {
+                        zysbs.Add(item);
+                    }
+                }
+                sheet = this.GetSheet(20);
+                this.GetSBGZFExcelReport(sheet, zysbs, false);
+                this.NAR(sheet);
+                //其他费用
+                Budget_QTFs qtfs = Budget_QTFs.NewBudget_QTFs();
+                foreach (Budget_QTF item in this._ProjectBudget.QTFs)
+                {
+                    if (item.InterfaceClassify.Equals("30204 手续费") || item.InterfaceClassify.Equals("30209 物业管理费") || item.InterfaceClassify.Equals("30216 培训费") || item.InterfaceClassify.Equals("30229 福利费") || item.InterfaceClassify.Equals("30299 其他商品和服务支出"))
+                    {
+                        qtfs.Add(item);
+                    }
+                }
+                foreach (Budget_HYF item in this._ProjectBudget.HYFs)
+                {
+                    if (item.InterfaceClassify.Equals("30216 培训费"))
+                    {
+                        Budget_QTF qtf = Budget_QTF.NewBudget_QTF();
+                        qtf.Name = item.HYMC;
+                        qtf.InterfaceClassify = item.InterfaceClassify;
+                        qtf.ZCBYXSM = item.HYBYXSM;
+                        qtf.ZYNRJCSYJ = item.HYZYNR;
+                        qtf.MeasurementUnits = "元/人天";
+                        qtf.Price = item.Days == 0 || item.PersonNum == 0 ? 0 : item.Budget * 10000 / item.Days / item.PersonNum;
+                        qtf.GZL = item.Days * item.PersonNum;
+                        qtf.Remark = item.Remark;
+                        qtfs.Add(qtf);
+                    }
+                }
+                sheet = this.GetSheet(21);
+                this.GetQTFExcelReport(sheet, qtfs);
+                this.NAR(sheet);
+                //政府采购
+                Budget_ZFCGs zfcgs = this._ProjectBudget.ZFCGs;
+                sheet = this.GetSheet(23);
+                this.GetZFCGExcelReport(sheet, zfcgs, false);
+                this.NAR(sheet);
+                //汇总表
+                sheet = this.GetSheet(1);
+                this.GetFirstExcelReport(sheet);
                 this.NAR(sheet);
             }
-            //人员费
-            Budget_RYFs ryfs = this._ProjectBudget.RYFs;
-            sheet = this.GetSheet(3);
-            this.GetRYFExcelReport(sheet, ryfs);
-            this.NAR(sheet);
-            //办公费
-            SortedBindingList<Budget_BGF> bgfs = new SortedBindingList<Budget_BGF>(this._ProjectBudget.BGFs);
-            bgfs.ApplySort("Sequence", ListSortDirection.Ascending);
-            sheet = this.GetSheet(4);
-            this.GetFYsExcelReport<Budget_BGF>(sheet, bgfs, false, ref this._2BGFBudget, 3);
-            this.NAR(sheet);
-            //印刷费
-            SortedBindingList<Budget_YSF> ysfs = new SortedBindingList<Budget_YSF>(this._ProjectBudget.YSFs);
-            ysfs.ApplySort("Sequence", ListSortDirection.Ascending);
-            sheet = this.GetSheet(5);
-            this.GetFYsExcelReport<Budget_YSF>(sheet, ysfs, true, ref this._3YSFBudget, 3);
-            this.NAR(sheet);
-            //水电费
-            SortedBindingList<Budget_SDF> sdfs = new SortedBindingList<Budget_SDF>(this._ProjectBudget.SDFs);
-            sdfs.ApplySort("Sequence", ListSortDirection.Ascending);
-            sheet = this.GetSheet(6);
-            this.GetFYsExcelReport<Budget_SDF>(sheet, sdfs, true, ref this._4SDFBudget, 3);
-            this.NAR(sheet);
-            //邮电费
-            SortedBindingList<Budget_YDF> ydfs = new SortedBindingList<Budget_YDF>(this._ProjectBudget.YDFs);
-            ydfs.ApplySort("Sequence", ListSortDirection.Ascending);
-            sheet = this.GetSheet(7);
-            this.GetFYsExcelReport<Budget_YDF>(sheet, ydfs, false, ref this._5YDFBudget, 3);
-            this.NAR(sheet);
-            //差旅费
-            Budget_CHLFs chlfs = this._ProjectBudget.CHLFs;
-            sheet = this.GetSheet(8);
-            this.GetCHLFExcelReport(sheet, chlfs);
-            this.NAR(sheet);
-            //会议费
-            Budget_HYFs hyfs = Budget_HYFs.NewBudget_HYFs();
-            foreach (Budget_HYF item in this._ProjectBudget.HYFs)
+            catch
             {
-                if (item.InterfaceClassify.Equals("30215 会议费"))
-                {
-                    hyfs.Add(item);
-                }
+                this.NAR(this._workbook);
+                this.NAR(this._workbooks);
+                this._ExcelApp.Quit();
+                this.NAR(this._ExcelApp);
+                throw;
             }
-            sheet = this.GetSheet(9);
-            this.GetHYFExcelReport(sheet, hyfs);
-            //维修费
-            Budget_WXFs wxfs = this._ProjectBudget.WXFs;
-            sheet = this.GetSheet(10);
-            this.GetWXFExcelReport(sheet, wxfs);
-            this.NAR(sheet);
-            //租赁费
-            Budget_SBGZFs zlfs = Budget_SBGZFs.NewBudget_SBGZFs();
-            foreach (Budget_SBGZF item in this._ProjectBudget.SBGZFs)
-            {
-                if (item.InterfaceClassify.Equals("30214 租赁费"))
-                {
-                    zlfs.Add(item);
-                }
-            }
-            sheet = this.GetSheet(11);
-            this.GetSBGZZLFFExcelReport(sheet, zlfs);
-            this.NAR(sheet);
-            //材料费
-            SortedBindingList<Budget_CLF> clfs = new SortedBindingList<Budget_CLF>(this._ProjectBudget.CLFs);
-            clfs.ApplySort("Sequence", ListSortDirection.Ascending);
-            sheet = this.GetSheet(12);
-            this.GetFYsExcelReport<Budget_CLF>(sheet, clfs, true, ref this._10CLFBudget, 3);
-            this.NAR(sheet);
-            //委托业务费
-            Budget_WTYWFs wtywfs = this._ProjectBudget.WTYWFs;
-            sheet = this.GetSheet(13);
-            this.GetWTYWFExcelReport(sheet, wtywfs);
-            this.NAR(sheet);
-            //劳务费
-            Budget_LWFs lwfs = this._ProjectBudget.LWFs;
-            sheet = this.GetSheet(14);
-            this.GetLWFExcelReport(sheet, lwfs);
-            this.NAR(sheet);
-            //出国费
-            Budget_CGFs cgfs = this._ProjectBudget.CGFs;
-            sheet = this.GetSheet(15);
-            this.GetCGFExcelReport(sheet, cgfs);
-            this.NAR(sheet);
-            //公务用车运行维护费
-            List<Budget_JTF> gcfList = new List<Budget_JTF>();
-            foreach (Budget_JTF item in this._ProjectBudget.JTFs)
-            {
-                if (item.InterfaceClassify.Equals("30231 公务用车运行维护费"))
-                {
-                    gcfList.Add(item);
-                }
-            }
-            SortedBindingList<Budget_JTF> gcfs = new SortedBindingList<Budget_JTF>(gcfList);
-            sheet = this.GetSheet(16);
-            this.GetFYsExcelReport<Budget_JTF>(sheet, gcfs, true, ref this._14GCFBudget, 2);
-            this.NAR(sheet);
-            //招待费
-            sheet = this.GetSheet(17);
-            this.GetZDFExcelReport(sheet, this._ProjectBudget);
-            this.NAR(sheet);
-            //其他交通工具运行维护费
-            List<Budget_JTF> jtfList = new List<Budget_JTF>();
-            foreach (Budget_JTF item in this._ProjectBudget.JTFs)
-            {
-                if (item.InterfaceClassify.Equals("30239 其他交通工具运行维护"))
-                {
-                    jtfList.Add(item);
-                }
-            }
-            SortedBindingList<Budget_JTF> jtfs = new SortedBindingList<Budget_JTF>(jtfList);
-            sheet = this.GetSheet(18);
-            this.GetFYsExcelReport<Budget_JTF>(sheet, jtfs, true, ref this._16JTFBudget, 2);
-            this.NAR(sheet);
-            //办公设备购置
-            Budget_SBGZFs bgsbs = Budget_SBGZFs.NewBudget_SBGZFs();
-            foreach (Budget_SBGZF item in this._ProjectBudget.SBGZFs)
-            {
-                if (item.InterfaceClassify.Equals("31002 办公设备购置"))
-                {
-                    bgsbs.Add(item);
-                }
-            }
-            sheet = this.GetSheet(19);
-            this.GetSBGZFExcelReport(sheet, bgsbs, true);
-            this.NAR(sheet);
-            //专用设备购置
-            Budget_SBGZFs zysbs = Budget_SBGZFs.NewBudget_SBGZFs();
-            foreach (Budget_SBGZF item in this._ProjectBudget.SBGZFs)
-            {
-                if (item.InterfaceClassify.Equals("31003 专用设备购置") || item.InterfaceClassify.Equals("31007 信息网络购建"))
-                {
-                    zysbs.Add(item);
-                }
-            }
-            sheet = this.GetSheet(20);
-            this.GetSBGZFExcelReport(sheet, zysbs, false);
-            this.NAR(sheet);
-            //其他费用
-            Budget_QTFs qtfs = Budget_QTFs.NewBudget_QTFs();
-            foreach (Budget_QTF item in this._ProjectBudget.QTFs)
-            {
-                if (item.InterfaceClassify.Equals("30204 手续费") || item.InterfaceClassify.Equals("30209 物业管理费") || item.InterfaceClassify.Equals("30216 培训费") || item.InterfaceClassify.Equals("30229 福利费") || item.InterfaceClassify.Equals("30299 其他商品和服务支出"))
-                {
-                    qtfs.Add(item);
-                }
-            }
-            foreach (Budget_HYF item in this._ProjectBudget.HYFs)
-            {
-                if (item.InterfaceClassify.Equals("30216 培训费"))
-                {
-                    Budget_QTF qtf = Budget_QTF.NewBudget_QTF();
-                    qtf.Name = item.HYMC;
-                    qtf.InterfaceClassify = item.InterfaceClassify;
-                    qtf.ZCBYXSM = item.HYBYXSM;
-                    qtf.ZYNRJCSYJ = item.HYZYNR;
-                    qtf.MeasurementUnits = "元/人天";
-                    qtf.Price = item.Days == 0 || item.PersonNum == 0 ? 0 : item.Budget * 10000 / item.Days / item.PersonNum;
-                    qtf.GZL = item.Days * item.PersonNum;
-                    qtf.Remark = item.Remark;
-                    qtfs.Add(qtf);
-                }
-            }
-            sheet = this.GetSheet(21);
-            this.GetQTFExcelReport(sheet, qtfs);
-            this.NAR(sheet);
-            //政府采购
-            Budget_ZFCGs zfcgs = this._ProjectBudget.ZFCGs;
-            sheet = this.GetSheet(23);
-            this.GetZFCGExcelReport(sheet, zfcgs, false);
-            this.NAR(sheet);
-            //汇总表
-            sheet = this.GetSheet(1);
-            this.GetFirstExcelReport(sheet);
-            this.NAR(sheet);
             this.GetReportFile();
         }
 
@@ -453,6 +465,7 @@ namespace BudgetCompile.Library.ExportDocument
             }
             catch (Exception)
             {
+                throw;
             }
         }
 
@@ -522,6 +535,7 @@ namespace BudgetCompile.Library.ExportDocument
             }
             catch (Exception)
             {
+                throw;
             }
         }
 
@@ -1679,16 +1693,19 @@ namespace BudgetCompile.Library.ExportDocument
             {
                 this._ExcelApp.DisplayAlerts = false;//不显示任何警告信息,如果为true那么在关闭是会出现类似“文件已修改，是否保存”的提示
                 this._ExcelApp.AlertBeforeOverwriting = false;
-                this._workbook.SaveAs(this._excelpathname, Excel.XlFileFormat.xlAddIn, Type.Missing, Type.Missing, Type.Missing, Type.Missing, Excel.XlSaveAsAccessMode.xlNoChange, Type.Missing, Type.Missing, Type.Missing, Type.Missing, Type.Missing);
-                this.NAR(this._workbook);
-                this.NAR(this._workbooks);
-                this._ExcelApp.Quit();
-                this.NAR(this._ExcelApp);
+                this._workbook.SaveAs(this._excelpathname, Excel.XlFileFormat.xlWorkbookNormal, Type.Missing, Type.Missing, Type.Missing, Type.Missing, Excel.XlSaveAsAccessMode.xlNoChange, Type.Missing, Type.Missing, Type.Missing, Type.Missing, Type.Missing);
                 return true;
             }
             catch (Exception ex)
             {
                 throw new NotImplementedException("未能输出报表" + ex.Message);
+            }
+            finally
+            {
+                this.NAR(this._workbook);
+                this.NAR(this._workbooks);
+                this._ExcelApp.Quit();
+                this.NAR(this._ExcelApp);
             }
         }
         /// <summary>
