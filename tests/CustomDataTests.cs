@@ -76,9 +76,17 @@ namespace BudgetCompile.Tests
         {
             AddPerson("张三");
             var lisi = AddPerson("李四", "1975-01-01", "205");
+            TestEnv.CreateDatabases();
+            TestEnv.SignIn("Administrator");
+            var pb = ProjectBudget.NewProjectBudget();
+            pb.ProjectName = "A"; pb.UnitLongName = "u";
+            lisi.Assignments.AssignTo(pb.Save().Id);
             TestEnv.SignIn(); // reading is open to every caller
             var back = Person.GetPerson(lisi.Id);
             Assert.Equal(1, back.Id);
+            Assert.Single(back.Assignments);
+            Assert.Equal("人员不存在！", Assert.Throws<ApplicationException>(() => Person.GetPerson(5)).Message);
+            Assert.IsType<InvalidCastException>(Assert.Throws<Exception>(() => back.CompareTo("李四")).InnerException);
             Assert.Equal(new object[] { "李四", "1975-01-01", "地调院", "205" }, new object[] { back.Name, back.Birthday, back.WorkUnit, back.Duty });
             var list = PersonList.GetPersonList();
             Assert.Equal(new[] { "张三", "李四" }, list.Select(i => i.Name).ToArray());
@@ -95,6 +103,7 @@ namespace BudgetCompile.Tests
             Assert.True(CustomMaterial.Exists("1"));
             var back = CustomMaterial.GetCustomMaterial(1);
             Assert.Equal(new object[] { "套管", "2.专用管材", "个", 35.5m }, new object[] { back.Name, back.Classify, back.MeasurementUnits, back.Price });
+            Assert.IsType<InvalidCastException>(Assert.Throws<Exception>(() => back.CompareTo("套管")).InnerException);
             back.Price = 40m;
             back.Save();
             Assert.Equal(40m, CustomMaterial.GetCustomMaterial(1).Price);
@@ -127,6 +136,9 @@ namespace BudgetCompile.Tests
             var ms = SingleCustomDataBaseHelp.GetSingleCustomMaterials();
             Assert.Single(ms);
             Assert.Equal(new object[] { "钻头", "1.原材料", "个", 120.5m }, new object[] { ms[0].Name, ms[0].Classify, ms[0].MeasurementUnits, ms[0].Price });
+
+            File.WriteAllText(DbFile, "not a database"); // an unreadable file is reported, not taken as no database
+            Assert.StartsWith("加载自定义库失败,", Assert.Throws<Exception>(() => SingleCustomDataBaseHelp.Load()).Message);
         }
 
         [Fact]
@@ -182,6 +194,7 @@ namespace BudgetCompile.Tests
 
             var ex = Assert.Throws<Exception>(() => SingleCustomDataBaseHelp.savePersons(Table(new[] { "Name", "Birthday", "Unit" }, new[] { "甲", "1980-01-01", "局" })));
             Assert.Equal("表头不符合,操作失败!", ex.Message);
+            Assert.IsType<IndexOutOfRangeException>(ex.InnerException);
         }
 
         [Fact]
@@ -204,6 +217,7 @@ namespace BudgetCompile.Tests
         public void ListFiltersByNameOrPinyinInitials()
         {
             Assert.Empty(PersonList.GetPersonList());
+            Assert.True(PersonList.GetPersonList().RaiseListChangedEvents);
             Assert.Empty(CustomMaterialList.GetCustomMaterialList("z"));
             AddPerson("张三"); AddPerson("李四");
             Assert.Equal(new[] { "张三" }, Names(PersonList.GetPersonList("zs")));   // initials ZS, any case
@@ -274,13 +288,23 @@ namespace BudgetCompile.Tests
             Assert.Equal(new[] { "本地人员" }, Names(PersonList.GetPersonList()));
             Assert.Equal(new[] { "本地材料" }, Names(CustomMaterialList.GetCustomMaterialList()));
 
-            // a file that is not an encrypted database, and an export into a missing folder, fail without a box
+            // a file that is not an encrypted database, and an export into a missing folder, fail with a box that gives the cause
             string junk = Path.Combine(_dir, "junk.cgsdb");
             File.WriteAllText(junk, "not a database");
             shown.Clear();
             Assert.False(TestEnv.CloseMessageBoxes(() => SingleCustomDataBaseHelp.GetDataBase(junk, 0), shown));
             Assert.False(TestEnv.CloseMessageBoxes(() => SingleCustomDataBaseHelp.ExportDataBase(Path.Combine(_dir, "no", "x.cgsdb")), shown));
-            Assert.Empty(shown);
+            Assert.Equal(2, shown.Count);
+            Assert.True(shown[0].StartsWith("导入自定义库失败!") && shown[0] != "导入自定义库失败!");
+            Assert.True(shown[1].StartsWith("导出自定义库失败!") && shown[1].Contains(Path.Combine(_dir, "no")));
+
+            // the local file cannot be written: the import says so and fails, and the database stays to be saved
+            PathField.SetValue(null, Path.Combine(_dir, "no", "SingleDataBase.cgsdb"));
+            shown.Clear();
+            Assert.False(TestEnv.CloseMessageBoxes(() => SingleCustomDataBaseHelp.GetDataBase(empty, 0), shown));
+            Assert.Equal(new[] { "导入自定义库失败!" }, shown);
+            Assert.False(SingleCustomDataBaseHelp.Save());
+            Assert.True(SingleCustomDataBaseHelp.IsNeedSave);
         }
 
         [Fact]

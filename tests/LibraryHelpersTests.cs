@@ -2,6 +2,7 @@ using System;
 using System.Collections.Generic;
 using System.Data;
 using System.IO;
+using System.Runtime.Serialization;
 using System.Text;
 using BudgetCompile.Library;
 using BudgetCompile.Library.Help;
@@ -22,6 +23,15 @@ namespace BudgetCompile.Tests
             ObjStore.SaveObj(file, codes);
             Assert.DoesNotContain("区域地质调查", File.ReadAllText(file, Encoding.Unicode));   // encrypted
             Assert.Null(ObjStore.LoadObj(file + ".none"));
+            // a file that is no stored object, or an object that cannot be stored: the call fails and the file can be saved again
+            string junk = file + ".junk";
+            File.WriteAllText(junk, "not a stored object");
+            Assert.ThrowsAny<Exception>(() => new OtherHelper().GetData(junk));
+            Assert.ThrowsAny<Exception>(() => ObjStore.LoadObj1(junk));
+            ObjStore.SaveObj(junk, codes);
+            Assert.Throws<SerializationException>(() => ObjStore.SaveObj(file, new System.Diagnostics.Stopwatch()));
+            ObjStore.SaveObj(file, codes);
+            File.Delete(junk);
 
             List<JHGCXMZXM> back = new OtherHelper().GetData(file);
             Assert.Equal(2, back.Count);

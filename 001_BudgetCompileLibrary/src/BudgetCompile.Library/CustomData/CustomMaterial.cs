@@ -450,7 +450,7 @@ namespace BudgetCompile.Library
             }
             catch (Exception ex)
             {
-                throw new Exception("比较异常", ex.InnerException);
+                throw new Exception("比较异常", ex);
             }
 
             return nRes;

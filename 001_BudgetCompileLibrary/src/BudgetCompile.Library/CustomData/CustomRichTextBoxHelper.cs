@@ -53,10 +53,12 @@ namespace BudgetCompile.Library
         {
             try
             {
-                RichTextBox obj = new RichTextBox();
-                obj.Text = rtf;
-                byte[] temp = System.Text.Encoding.UTF8.GetBytes(obj.Rtf);
-                return temp;
+                using (RichTextBox obj = new RichTextBox())
+                {
+                    obj.Text = rtf;
+                    byte[] temp = System.Text.Encoding.UTF8.GetBytes(obj.Rtf);
+                    return temp;
+                }
 
             }
             catch (Exception ex)

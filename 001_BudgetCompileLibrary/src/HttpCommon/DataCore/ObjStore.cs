@@ -25,12 +25,14 @@ namespace BudgetCompile.Library
             MD5 mD5 = MD5.Create();
             byte[] key = mD5.ComputeHash(System.Text.Encoding.ASCII.GetBytes(keyStr));
             byte[] iv = mD5.ComputeHash(System.Text.Encoding.ASCII.GetBytes(ivStr));
-            FileStream f1 = new FileStream(uFilename, FileMode.Create, FileAccess.Write, FileShare.None);
-            CryptoStream cs = new CryptoStream(f1, rijndael.CreateEncryptor(key, iv), CryptoStreamMode.Write);
-            IFormatter b = new BinaryFormatter();
-            b.Serialize(cs, uTarget);
-            cs.Close();
-            f1.Close();
+            using (FileStream f1 = new FileStream(uFilename, FileMode.Create, FileAccess.Write, FileShare.None))
+            {
+                CryptoStream cs = new CryptoStream(f1, rijndael.CreateEncryptor(key, iv), CryptoStreamMode.Write);
+                IFormatter b = new BinaryFormatter();
+                b.Serialize(cs, uTarget);
+                cs.Close();
+                f1.Close();
+            }
         }
         /// <summary>
         /// 解密加载对象
@@ -49,13 +51,15 @@ namespace BudgetCompile.Library
             MD5 mD5 = MD5.Create();
             byte[] key = mD5.ComputeHash(System.Text.Encoding.ASCII.GetBytes(keyStr));
             byte[] iv = mD5.ComputeHash(System.Text.Encoding.ASCII.GetBytes(ivStr));
-            FileStream f1 = new FileStream(uFilename, FileMode.Open, FileAccess.Read, FileShare.Read);
-            CryptoStream cs = new CryptoStream(f1, rijndael.CreateDecryptor(key, iv), CryptoStreamMode.Read);
-            object s = null;
-            s = b.Deserialize(cs);
-            cs.Close();
-            f1.Close();
-            return s;
+            using (FileStream f1 = new FileStream(uFilename, FileMode.Open, FileAccess.Read, FileShare.Read))
+            {
+                CryptoStream cs = new CryptoStream(f1, rijndael.CreateDecryptor(key, iv), CryptoStreamMode.Read);
+                object s = null;
+                s = b.Deserialize(cs);
+                cs.Close();
+                f1.Close();
+                return s;
+            }
         }
 
 
@@ -86,17 +90,19 @@ namespace BudgetCompile.Library
             MD5 mD5 = MD5.Create();
             byte[] key = mD5.ComputeHash(System.Text.Encoding.ASCII.GetBytes(keyStr));
             byte[] iv = mD5.ComputeHash(System.Text.Encoding.ASCII.GetBytes(ivStr));
-            FileStream f1 = new FileStream(uFilename, FileMode.Open, FileAccess.Read, FileShare.Read);
-            CryptoStream cs = new CryptoStream(f1, rijndael.CreateDecryptor(key, iv), CryptoStreamMode.Read);
-            MemoryStream memoryStream = new MemoryStream();
-            cs.CopyTo(memoryStream);
-            memoryStream.Position = 0;
-            object s = null;
-            s = b.Deserialize(memoryStream);
-            cs.Close();
-            f1.Close();
-            memoryStream.Close();
-            return s;
+            using (FileStream f1 = new FileStream(uFilename, FileMode.Open, FileAccess.Read, FileShare.Read))
+            {
+                CryptoStream cs = new CryptoStream(f1, rijndael.CreateDecryptor(key, iv), CryptoStreamMode.Read);
+                MemoryStream memoryStream = new MemoryStream();
+                cs.CopyTo(memoryStream);
+                memoryStream.Position = 0;
+                object s = null;
+                s = b.Deserialize(memoryStream);
+                cs.Close();
+                f1.Close();
+                memoryStream.Close();
+                return s;
+            }
         }
     }
 }

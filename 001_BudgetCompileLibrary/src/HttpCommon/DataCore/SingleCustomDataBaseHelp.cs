@@ -69,12 +69,14 @@ namespace BudgetCompile.Library
                 else
                 {
                     MessageBox.Show("导入自定义库失败!", "失败提示", MessageBoxButtons.OK, MessageBoxIcon.Information);
+                    return false;
                 }
 
                 return true;
             }
             catch(Exception ex)
             {
+                 MessageBox.Show("导入自定义库失败!" + ex.Message, "失败提示", MessageBoxButtons.OK, MessageBoxIcon.Information);
                  return false;
             }
         }
@@ -95,11 +97,13 @@ namespace BudgetCompile.Library
                 else
                 {
                     MessageBox.Show("导出自定义库失败!", "失败提示", MessageBoxButtons.OK, MessageBoxIcon.Information);
+                    return false;
                 }
                 return true;
             }
             catch (Exception ex)
             {
+                MessageBox.Show("导出自定义库失败!" + ex.Message, "失败提示", MessageBoxButtons.OK, MessageBoxIcon.Information);
                 return false;
             }
         }
@@ -115,7 +119,10 @@ namespace BudgetCompile.Library
                 {
                     return false;
                 }
-                SaveLoadObj.SaveObjToLocal(_singleDatabase, SingleDataBasePath, false);
+                if (!SaveLoadObj.SaveObjToLocal(_singleDatabase, SingleDataBasePath, false))
+                {
+                    return false;
+                }
                 IsNeedSave = false;
             }
             catch (Exception ex)
@@ -154,6 +161,7 @@ namespace BudgetCompile.Library
             }
             catch (Exception ex)
             {
+                throw new Exception("加载自定义库失败," + ex.Message, ex);
             }
         }
         #region  单机自定义人员库
@@ -202,7 +210,7 @@ namespace BudgetCompile.Library
             }
             catch (Exception ex)
             {
-                throw new Exception("表头不符合,操作失败!");
+                throw new Exception("表头不符合,操作失败!", ex);
             }
         }
         public static DataTable ExportPersonToTable()
@@ -391,7 +399,7 @@ namespace BudgetCompile.Library
             }
             catch (Exception ex)
             {
-                throw new Exception("表头不符合,操作失败!");
+                throw new Exception("表头不符合,操作失败!", ex);
             }
         }
         public static DataTable ExportMaterialToTable()

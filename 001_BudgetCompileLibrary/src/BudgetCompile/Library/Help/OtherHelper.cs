@@ -37,7 +37,7 @@ namespace BudgetCompile.Library.Help
             }
             catch (Exception)
             {
-                return _jhgcxmzxms;
+                throw;
             }
         }
     }

@@ -447,7 +447,8 @@ namespace BudgetCompile.Library
         private void DataPortal_Fetch(Criteria criteria)
         {
             Person tmp = SingleCustomDataBaseHelp.FindPerson(criteria.Id);
-            if (tmp == null) return;
+            if (tmp == null)
+                throw new ApplicationException("人员不存在！");
             _id = tmp.Id ;
             _name = tmp._name ;
             _age= tmp._age;
@@ -458,6 +459,8 @@ namespace BudgetCompile.Library
             _duty = tmp._duty;
             _isfanpin = tmp._isfanpin ;
             _timestamp = tmp._timestamp ;
+            _assignments = tmp._assignments;
+            _assignments.ListChanged += new System.ComponentModel.ListChangedEventHandler(ListChanged);
         }
 
         /// <summary> /// 人员信息有效，将该数据插入数据库。 /// </summary> 
@@ -669,7 +672,7 @@ namespace BudgetCompile.Library
             }
             catch (Exception ex)
             {
-                throw new Exception("比较异常", ex.InnerException);
+                throw new Exception("比较异常", ex);
             } 
             return flag;
         }

@@ -47,7 +47,11 @@ namespace BudgetCompile.Library
         {
             this.RaiseListChangedEvents = false;
             List<PersonInfo> itemList = SingleCustomDataBaseHelp.GetPersonList();
-            if (itemList == null || itemList.Count == 0) return;
+            if (itemList == null || itemList.Count == 0)
+            {
+                this.RaiseListChangedEvents = true;
+                return;
+            }
             this.IsReadOnly = false;
             foreach (PersonInfo item in itemList)
             {
