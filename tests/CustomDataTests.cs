@@ -113,6 +113,7 @@ namespace BudgetCompile.Tests
             TestEnv.SignIn("Administrator");
             CustomMaterial.DeleteCustomMaterial(1);
             Assert.False(CustomMaterial.Exists("1"));
+            Assert.Equal("材料不存在！", Assert.Throws<ApplicationException>(() => CustomMaterial.GetCustomMaterial(1)).Message);
             Assert.Equal(new[] { "钻头" }, Names(CustomMaterialList.GetCustomMaterialList()));
         }
 

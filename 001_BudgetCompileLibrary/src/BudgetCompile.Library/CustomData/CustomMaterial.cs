@@ -310,7 +310,7 @@ namespace BudgetCompile.Library
         {
             CustomMaterial temp  = SingleCustomDataBaseHelp.FindCustomMaterial(criteria.Id);
             if (temp == null)
-                return;
+                throw new ApplicationException("材料不存在！");
 
             this._id = temp.Id;
             this._name = temp._name;
