@@ -447,8 +447,7 @@ namespace BudgetCompile.Library
         private void DataPortal_Fetch(Criteria criteria)
         {
             Person tmp = SingleCustomDataBaseHelp.FindPerson(criteria.Id);
-            if (tmp == null)
-                throw new ApplicationException("人员不存在！");
+            if (tmp == null) throw new ApplicationException("人员不存在！");
             _id = tmp.Id ;
             _name = tmp._name ;
             _age= tmp._age;
