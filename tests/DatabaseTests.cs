@@ -224,16 +224,20 @@ namespace BudgetCompile.Tests
 
             f.TrueName = "li2"; f.UnitName = "u2"; f.Roles = new List<string> { "UnitUser" }; f.Projects.Remove(pb.Id);
             f.Save();
+            Assert.False(f.IsDirty); // the saved roles are the new original ones
             var g = SysUser.GetSysUser(name);
             Assert.Equal("li2", g.TrueName);
             Assert.Equal("u2", g.UnitName);
             Assert.Equal(new[] { "UnitUser" }, g.Roles);
             Assert.Empty(g.Projects);
 
-            // only Administrator adds and deletes users; AssignUser may list them
+            // only Administrator adds, reads, edits and deletes users; AssignUser may list them
             TestEnv.SignIn("AssignUser", "EditUser");
             Assert.Equal("用户未授权添加系统用户！", Assert.Throws<SecurityException>(() => SysUser.NewSysUser()).Message);
             Assert.Equal("用户未授权删除系统用户！", Assert.Throws<SecurityException>(() => SysUser.DeleteSysUser(name)).Message);
+            Assert.Equal("用户未授权查看系统用户信息！", Assert.Throws<SecurityException>(() => SysUser.GetSysUser(name)).Message);
+            g.PassWord = "pw2";
+            Assert.Equal("用户未授权编辑系统用户信息！", Assert.Throws<SecurityException>(() => g.Save()).Message);
             Assert.Contains(UserList.GetUserList(), x => x.UserName == name && x.TrueName == "li2");
             TestEnv.SignIn("EditUser");
             Assert.Equal("用户没有对用户授权权限！", Assert.Throws<SecurityException>(() => UserList.GetUserList()).Message);

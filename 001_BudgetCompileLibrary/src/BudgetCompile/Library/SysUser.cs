@@ -223,8 +223,12 @@ namespace BudgetCompile.Library.Authorization
 
         public static bool CanGetObject()
         {
-            ApplicationContext.User.IsInRole("Administrator");
-            return true;
+            bool result = false;
+            if (ApplicationContext.User.IsInRole("Administrator"))
+            {
+                result = true;
+            }
+            return result;
         }
 
         public static bool CanDeleteObject()
@@ -239,7 +243,12 @@ namespace BudgetCompile.Library.Authorization
 
         public static bool CanEditObject()
         {
-            return true;
+            bool result = false;
+            if (ApplicationContext.User.IsInRole("Administrator"))
+            {
+                result = true;
+            }
+            return result;
         }
 
         #endregion
@@ -395,6 +404,7 @@ namespace BudgetCompile.Library.Authorization
                     }
                 }
                 _projects.Update(this);
+                _roles_yuanshi = new List<string>(_roles);
             }
         }
 
@@ -434,6 +444,7 @@ namespace BudgetCompile.Library.Authorization
                     }
                 }
                 _projects.Update(this);
+                _roles_yuanshi = new List<string>(_roles);
             }
         }
 
