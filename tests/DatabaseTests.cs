@@ -185,6 +185,10 @@ namespace BudgetCompile.Tests
             TestEnv.SignIn("EditUser");
             Assert.Equal("用户没有权限添加项目预算！", Assert.Throws<SecurityException>(() => pb.Save()).Message);
             TestEnv.SignIn("AddProjUser", "EditUser");
+            // a 甲类 budget (the default type) needs at least four coordinates, area and landform coefficients
+            Assert.False(pb.IsValid);
+            Assert.Throws<Csla.Validation.ValidationException>(() => pb.Save());
+            pb.TheType = BT.YILEI;
             pb = pb.Save();
             Assert.Equal("用户没有权限删除项目预算！", Assert.Throws<SecurityException>(() => ProjectBudget.DeleteProjectBudget(pb.Id)).Message);
             Assert.True(ProjectBudget.Exists(pb.Id));
@@ -197,7 +201,7 @@ namespace BudgetCompile.Tests
         private static ProjectBudget SavedBudget(string name)
         {
             var pb = ProjectBudget.NewProjectBudget();
-            pb.ProjectName = name; pb.UnitLongName = "u-" + name; pb.TheYear = 2014;
+            pb.ProjectName = name; pb.UnitLongName = "u-" + name; pb.TheYear = 2014; pb.TheType = BT.YILEI;
             return pb.Save();
         }
 
@@ -281,7 +285,7 @@ namespace BudgetCompile.Tests
 
             // the same person in a second project: each Save reads back the work time over both projects
             var b = ProjectBudget.NewProjectBudget();
-            b.ProjectName = "B"; b.UnitLongName = "u";
+            b.ProjectName = "B"; b.UnitLongName = "u"; b.TheType = BT.YILEI;
             var ryf = Budget_RYF.NewBudget_RYF();
             ryf.Name = "wang"; ryf.WorkUnit = "unit"; ryf.Duty = "eng"; ryf.Age = 38; ryf.WorkEffect = "office"; ryf.WorkTime = 2m;
             b.RYFs.InsertItem(ryf);

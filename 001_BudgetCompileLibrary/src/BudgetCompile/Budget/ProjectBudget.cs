@@ -2331,6 +2331,11 @@ namespace BudgetCompile.Library
             ValidationRules.AddRule(CommonRules.StringRequired, new RuleArgs("ProjectName", "项目名称 不能为空!"));
             ValidationRules.AddRule(CommonRules.StringMaxLength, new CommonRules.MaxLengthRuleArgs("ProjectName", 300));
             ValidationRules.AddRule(CommonRules.StringRequired, new RuleArgs("UnitLongName", "项目承担单位全称 不能为空!"));
+            ValidationRules.AddRule<ProjectBudget>(HaveGeoInfoDate<ProjectBudget>, "GeoInfo");
+            ValidationRules.AddRule<ProjectBudget>(GDJZ_Dgree_Valid<ProjectBudget>, "GDJZ_Dgree");
+            ValidationRules.AddRule<ProjectBudget>(BKYJF_Valid<ProjectBudget>, "BKYJF");
+            ValidationRules.AddRule<ProjectBudget>(HaveArearDegreeDate<ProjectBudget>, "ArearDgrees");
+            ValidationRules.AddRule<ProjectBudget>(HaveLandformDegreeDate<ProjectBudget>, "LandformDgrees");
         }
 
         private static bool HaveGeoInfoDate<T>(T target, RuleArgs e) where T : ProjectBudget
