@@ -167,6 +167,7 @@ namespace BudgetCompile.Tests
             TestEnv.SignIn("DeleteProjUser");
             ProjectBudget.DeleteProjectBudget(pb.Id);
             Assert.False(ProjectBudget.Exists(pb.Id));
+            Assert.Equal("项目预算不存在！", Assert.Throws<ArgumentException>(() => ProjectBudget.GetProjectBudget(pb.Id)).Message);
             foreach (var t in new[] { "Budget_BGFs", "Budget_YSFs", "Budget_Land_NewWorkWays" })
                 Assert.Equal(0L, Scalar("SELECT COUNT(*) FROM " + t + " WHERE PBudgetId = '" + pb.Id + "'"));
         }

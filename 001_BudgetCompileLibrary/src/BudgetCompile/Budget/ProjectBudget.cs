@@ -2645,7 +2645,10 @@ namespace BudgetCompile.Library
                     cm.Parameters.AddWithValue("@id", criteria.Id);
                     using (SafeDataReader dr = new SafeDataReader(cm.ExecuteReader()))
                     {
-                        dr.Read();
+                        if (!dr.Read())
+                        {
+                            throw new ArgumentException("项目预算不存在！");
+                        }
                         _id = dr.GetGuid("Id");
                         _theyear = dr.GetInt32("TheYear");
                         _projectname = dr.GetString("Name");
