@@ -336,8 +336,8 @@ INSERT INTO StandardRows (TableName, Condition, Standard, Remark) VALUES ('DBT_T
             Assert.Equal("other", frame.Frame["DBT-2"]);
 
             var w = WorkWay.GetWorkWay("2012", 9101);
-            Assert.Equal(new object[] { 9101, "DBT-1", "地质填图", "r", "DBT_TT", "km2", "m", false, false, true, "lb" },
-                new object[] { w.Id, w.Code, w.Name, w.ReportName, w.Tablename, w.Measurementunits, w.Remark, w.Onlybase, w.IsOther, w.GDJZ_Base, w.Lb });
+            Assert.Equal(new object[] { 9101, "DBT-1", "地质填图", "r", "DBT_TT", "km2", "m", false, false, true, "lb", "2012" },
+                new object[] { w.Id, w.Code, w.Name, w.ReportName, w.Tablename, w.Measurementunits, w.Remark, w.Onlybase, w.IsOther, w.GDJZ_Base, w.Lb, w.Version });
             Assert.Equal(new[] { "FZCD", "BLC" }, w.Baseconditions.Select(x => x.FieldName));
             var bc = w.Baseconditions[1];
             Assert.Equal(new object[] { 91012, "b", "d", 8, 2, BaseCondition.EditMode.InputNum, "S", "E", "km", 2.5m, false },

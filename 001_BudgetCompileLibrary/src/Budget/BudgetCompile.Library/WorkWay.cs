@@ -234,6 +234,7 @@ namespace BudgetCompile.Library.Standard
                             _isother = dr.GetBoolean("IsOther");
                             _GDJZ_Base = dr.GetBoolean("GDJZ_Base");
                             _lb = dr.GetString("Lb");
+                            _version = criteria.Version;
                             dr.NextResult();
                             _baseconditions = BaseConditionList.GetBaseConditionList(dr);
                             dr.NextResult();
