@@ -59,13 +59,13 @@ namespace BudgetCompile.Library
     public static string GetCodeFromName(string duty)
     {
       DutyList list = DutyList.GetList();
-      return list.GetItemByValue(duty).Key;
+      return list.Key(duty);
     }
 
     public static string GetNameFromCode(string duty)
     {
       DutyList list = DutyList.GetList();
-      return list.GetItemByKey(duty).Value;
+      return list.Value(duty);
     }
 
     public static bool CheckDuty(string duty)
