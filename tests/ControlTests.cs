@@ -94,6 +94,8 @@ namespace BudgetCompile.Tests
             Assert.Equal(20, list[13].WSP_WEIDU_FEN);  // north-most at 30°20'
             Assert.Same(list, MapSheetList.GetMapSheetList(Dqtzxs, 110, 0, 30, 0, 110, 30, 30, 20));
             Assert.NotSame(list, Sheets());
+            MapSheetList.InvalidateCache();
+            Assert.Empty(MapSheetList.GetMapSheetList(Dqtzxs, 120, 0, 40, 0, 120, 30, 40, 20)); // a box with no sheet
         }
 
         [Fact]

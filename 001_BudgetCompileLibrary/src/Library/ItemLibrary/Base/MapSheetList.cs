@@ -191,17 +191,29 @@ namespace BudgetCompile.Library.Map
             }
 
             dataRows = _dqtzxstable.Select("JINGDU_VALUE >= '" + wsjd + "' and WEIDU_VALUE >= '" + wswd + "'and JINGDU_VALUE <= '" + enjd + "'and WEIDU_VALUE <= '" + enwd + "'" + "and JINGDU_VALUE = '" + jdmax + "'");
-            MapSheet jdmaxsheet = GetMapSheetValue(dataRows[0]);
-            this.Add(jdmaxsheet);
+            if (dataRows.Length > 0)
+            {
+                MapSheet jdmaxsheet = GetMapSheetValue(dataRows[0]);
+                this.Add(jdmaxsheet);
+            }
             dataRows = _dqtzxstable.Select("JINGDU_VALUE >= '" + wsjd + "' and WEIDU_VALUE >= '" + wswd + "'and JINGDU_VALUE <= '" + enjd + "'and WEIDU_VALUE <= '" + enwd + "'" + "and WEIDU_VALUE = '" + wdmin + "'");
-            MapSheet wdminsheet = GetMapSheetValue(dataRows[0]);
-            this.Add(wdminsheet);
+            if (dataRows.Length > 0)
+            {
+                MapSheet wdminsheet = GetMapSheetValue(dataRows[0]);
+                this.Add(wdminsheet);
+            }
             dataRows = _dqtzxstable.Select("JINGDU_VALUE >= '" + wsjd + "' and WEIDU_VALUE >= '" + wswd + "'and JINGDU_VALUE <= '" + enjd + "'and WEIDU_VALUE <= '" + enwd + "'" + "and JINGDU_VALUE = '" + jdmin + "'");
-            MapSheet jdminsheet = GetMapSheetValue(dataRows[0]);
-            this.Add(jdminsheet);
+            if (dataRows.Length > 0)
+            {
+                MapSheet jdminsheet = GetMapSheetValue(dataRows[0]);
+                this.Add(jdminsheet);
+            }
             dataRows = _dqtzxstable.Select("JINGDU_VALUE >= '" + wsjd + "' and WEIDU_VALUE >= '" + wswd + "'and JINGDU_VALUE <= '" + enjd + "'and WEIDU_VALUE <= '" + enwd + "'" + "and WEIDU_VALUE = '" + wdmax + "'");
-            MapSheet wdmaxsheet = GetMapSheetValue(dataRows[0]);
-            this.Add(wdmaxsheet);
+            if (dataRows.Length > 0)
+            {
+                MapSheet wdmaxsheet = GetMapSheetValue(dataRows[0]);
+                this.Add(wdmaxsheet);
+            }
 
             this.IsReadOnly = true;
             this.RaiseListChangedEvents = true;
