@@ -170,6 +170,7 @@ namespace BudgetCompile.Tests
             TestEnv.SignIn("DeleteProjUser");
             ProjectBudget.DeleteProjectBudget(pb.Id);
             Assert.False(ProjectBudget.Exists(pb.Id));
+            Assert.Equal("项目预算不存在！", Assert.Throws<ArgumentException>(() => ProjectBudget.GetProjectBudget(pb.Id)).Message);
             foreach (var t in new[] { "Budget_BGFs", "Budget_YSFs", "Budget_Land_NewWorkWays" })
                 Assert.Equal(0L, Scalar("SELECT COUNT(*) FROM " + t + " WHERE PBudgetId = '" + pb.Id + "'"));
         }
@@ -188,6 +189,10 @@ namespace BudgetCompile.Tests
             TestEnv.SignIn("EditUser");
             Assert.Equal("用户没有权限添加项目预算！", Assert.Throws<SecurityException>(() => pb.Save()).Message);
             TestEnv.SignIn("AddProjUser", "EditUser");
+            // a 甲类 budget (the default type) needs at least four coordinates, area and landform coefficients
+            Assert.False(pb.IsValid);
+            Assert.Throws<Csla.Validation.ValidationException>(() => pb.Save());
+            pb.TheType = BT.YILEI;
             pb = pb.Save();
             Assert.Equal("用户没有权限删除项目预算！", Assert.Throws<SecurityException>(() => ProjectBudget.DeleteProjectBudget(pb.Id)).Message);
             Assert.True(ProjectBudget.Exists(pb.Id));
@@ -200,7 +205,7 @@ namespace BudgetCompile.Tests
         private static ProjectBudget SavedBudget(string name)
         {
             var pb = ProjectBudget.NewProjectBudget();
-            pb.ProjectName = name; pb.UnitLongName = "u-" + name; pb.TheYear = 2014;
+            pb.ProjectName = name; pb.UnitLongName = "u-" + name; pb.TheYear = 2014; pb.TheType = BT.YILEI;
             return pb.Save();
         }
 
@@ -227,16 +232,20 @@ namespace BudgetCompile.Tests
 
             f.TrueName = "li2"; f.UnitName = "u2"; f.Roles = new List<string> { "UnitUser" }; f.Projects.Remove(pb.Id);
             f.Save();
+            Assert.False(f.IsDirty); // the saved roles are the new original ones
             var g = SysUser.GetSysUser(name);
             Assert.Equal("li2", g.TrueName);
             Assert.Equal("u2", g.UnitName);
             Assert.Equal(new[] { "UnitUser" }, g.Roles);
             Assert.Empty(g.Projects);
 
-            // only Administrator adds and deletes users; AssignUser may list them
+            // only Administrator adds, reads, edits and deletes users; AssignUser may list them
             TestEnv.SignIn("AssignUser", "EditUser");
             Assert.Equal("用户未授权添加系统用户！", Assert.Throws<SecurityException>(() => SysUser.NewSysUser()).Message);
             Assert.Equal("用户未授权删除系统用户！", Assert.Throws<SecurityException>(() => SysUser.DeleteSysUser(name)).Message);
+            Assert.Equal("用户未授权查看系统用户信息！", Assert.Throws<SecurityException>(() => SysUser.GetSysUser(name)).Message);
+            g.PassWord = "pw2";
+            Assert.Equal("用户未授权编辑系统用户信息！", Assert.Throws<SecurityException>(() => g.Save()).Message);
             Assert.Contains(UserList.GetUserList(), x => x.UserName == name && x.TrueName == "li2");
             TestEnv.SignIn("EditUser");
             Assert.Equal("用户没有对用户授权权限！", Assert.Throws<SecurityException>(() => UserList.GetUserList()).Message);
@@ -280,7 +289,7 @@ namespace BudgetCompile.Tests
 
             // the same person in a second project: each Save reads back the work time over both projects
             var b = ProjectBudget.NewProjectBudget();
-            b.ProjectName = "B"; b.UnitLongName = "u";
+            b.ProjectName = "B"; b.UnitLongName = "u"; b.TheType = BT.YILEI;
             var ryf = Budget_RYF.NewBudget_RYF();
             ryf.Name = "wang"; ryf.WorkUnit = "unit"; ryf.Duty = "eng"; ryf.Age = 38; ryf.WorkEffect = "office"; ryf.WorkTime = 2m;
             b.RYFs.InsertItem(ryf);
@@ -330,8 +339,8 @@ INSERT INTO StandardRows (TableName, Condition, Standard, Remark) VALUES ('DBT_T
             Assert.Equal("other", frame.Frame["DBT-2"]);
 
             var w = WorkWay.GetWorkWay("2012", 9101);
-            Assert.Equal(new object[] { 9101, "DBT-1", "地质填图", "r", "DBT_TT", "km2", "m", false, false, true, "lb" },
-                new object[] { w.Id, w.Code, w.Name, w.ReportName, w.Tablename, w.Measurementunits, w.Remark, w.Onlybase, w.IsOther, w.GDJZ_Base, w.Lb });
+            Assert.Equal(new object[] { 9101, "DBT-1", "地质填图", "r", "DBT_TT", "km2", "m", false, false, true, "lb", "2012" },
+                new object[] { w.Id, w.Code, w.Name, w.ReportName, w.Tablename, w.Measurementunits, w.Remark, w.Onlybase, w.IsOther, w.GDJZ_Base, w.Lb, w.Version });
             Assert.Equal(new[] { "FZCD", "BLC" }, w.Baseconditions.Select(x => x.FieldName));
             var bc = w.Baseconditions[1];
             Assert.Equal(new object[] { 91012, "b", "d", 8, 2, BaseCondition.EditMode.InputNum, "S", "E", "km", 2.5m, false },
