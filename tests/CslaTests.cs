@@ -47,6 +47,8 @@ namespace BudgetCompile.Tests
             Assert.Equal("高级工程师", DutyList.GetNameFromCode("205"));
             Assert.True(DutyList.CheckDuty("教授"));
             Assert.False(DutyList.CheckDuty("厨师"));
+            Assert.Null(DutyList.GetCodeFromName("厨师"));
+            Assert.Null(DutyList.GetNameFromCode("999"));
 
             Assert.Equal("网络设备", SubjectList.GetList().Value("0105"));
             Assert.Equal("一般办公用品：", SubjectList.SingleGetList().Value("0110"));

@@ -79,7 +79,7 @@ namespace BudgetCompile.Tests
             TestEnv.CreateDatabases();
             TestEnv.SignIn("Administrator");
             var pb = ProjectBudget.NewProjectBudget();
-            pb.ProjectName = "A"; pb.UnitLongName = "u";
+            pb.ProjectName = "A"; pb.UnitLongName = "u"; pb.TheType = ProjectBudget.BudgetType.YILEI;
             lisi.Assignments.AssignTo(pb.Save().Id);
             TestEnv.SignIn(); // reading is open to every caller
             var back = Person.GetPerson(lisi.Id);
