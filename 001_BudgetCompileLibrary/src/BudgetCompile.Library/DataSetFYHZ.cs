@@ -1,5 +1,5 @@
 // The generated parts of the typed DataSet DataSetFYHZ (项目汇总) that the other fragments lack:
-// the DataSet itself, DataTableFYHZDataTable's column fields and members (its InitClass is in CSLA_DotNet/BudgetCompile.Library/DataSetFYHZ.Designer.cs),
+// the DataSet itself, DataTableFYHZDataTable's column fields and members (its InitClass is in DataSetFYHZ.DataTableFYHZColumns.Designer.cs),
 // the row classes, and DataTableGZSDHZDataTable (columns from LPrjBgtHelp.linetoshowProjectGZSDHZs and ExportExcel.GetProGZSDHZExcelReport).
 #pragma warning disable 1591
 namespace BudgetCompile.Library {
