@@ -190,7 +190,7 @@ namespace BudgetCompile.Library
             decimal total = target.Budget;
             if (total <= 0)
             {
-                e.Description = TALNENIXBgtError.FYHJBudgetError(total);
+                e.Description = CGSBgtError.FYHJBudgetError(total);
                 return false;
             }
 

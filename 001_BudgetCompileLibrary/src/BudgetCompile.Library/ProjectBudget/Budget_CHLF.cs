@@ -484,7 +484,7 @@ namespace BudgetCompile.Library
             decimal Budget = target.Budget;
             if (Budget <= 0)
             {
-                e.Description = TALNENIXBgtError.FYHJBudgetError(Budget);
+                e.Description = CGSBgtError.FYHJBudgetError(Budget);
                 return false;
             }
             return true;

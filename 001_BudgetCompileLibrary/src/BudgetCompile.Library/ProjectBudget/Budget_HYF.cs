@@ -441,7 +441,7 @@ namespace BudgetCompile.Library
             decimal budget = ((Budget_HYF)target).Budget;
             if (budget <= 0)
             {
-                e.Description = TALNENIXBgtError.FYHJBudgetError(budget);
+                e.Description = CGSBgtError.FYHJBudgetError(budget);
                 return false;
             }
             else
@@ -460,7 +460,7 @@ namespace BudgetCompile.Library
             decimal budgetStand = ((Budget_HYF)target).Budget * 10000 / (((Budget_HYF)target).Days * ((Budget_HYF)target).PersonNum);
             if (budgetStand > 450)
             {
-                e.Description = TALNENIXBgtError.HYF_BudgetStandardError(budgetStand);
+                e.Description = CGSBgtError.HYF_BudgetStandardError(budgetStand);
                 return false;
             }
             else

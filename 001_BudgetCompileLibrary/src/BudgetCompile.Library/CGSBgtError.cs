@@ -1,6 +1,6 @@
 namespace BudgetCompile.Library
 {
-    public static class TALNENIXBgtError
+    public static class CGSBgtError
     {
         public static string FYHJBudgetError(decimal allbudget)
         {
