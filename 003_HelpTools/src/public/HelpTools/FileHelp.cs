@@ -91,7 +91,7 @@ namespace BudgetCenter.HelpTools
 				ICSharpCode.SharpZipLib.Zip.ZipOutputStream zipOut = new ICSharpCode.SharpZipLib.Zip.ZipOutputStream(memStreamReader);
 				ICSharpCode.SharpZipLib.Zip.ZipEntry entry = new ICSharpCode.SharpZipLib.Zip.ZipEntry(filenameParam);
 				zipOut.PutNextEntry(entry);
-				zipOut.SetLevel(6);
+				zipOut.SetLevel(ZIPLEVEL);
 				
 				byte[] buffer = new byte[BLOCKSIZE];
 				long sizeStatus = fileStream.Read(buffer, 0, buffer.Length);
@@ -249,7 +249,7 @@ namespace BudgetCenter.HelpTools
 				ICSharpCode.SharpZipLib.Zip.ZipOutputStream zipOut = new ICSharpCode.SharpZipLib.Zip.ZipOutputStream(memStreamReader);
 				ICSharpCode.SharpZipLib.Zip.ZipEntry entry = new ICSharpCode.SharpZipLib.Zip.ZipEntry("ms");
 				zipOut.PutNextEntry(entry);
-				zipOut.SetLevel(6);
+				zipOut.SetLevel(ZIPLEVEL);
 				
 				byte[] buffer = new byte[BLOCKSIZE];
 				long sizeStatus = read.Read(buffer, 0, buffer.Length);
