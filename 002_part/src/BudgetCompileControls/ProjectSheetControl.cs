@@ -313,9 +313,9 @@ namespace BudgetCompile.Control {
                 int cursdu = curweidu * 60 + curweifen;
                 int jushu = (cursdu - southdu) / 10;
                 g.DrawLine(Pens.Black, new Point(Panelwidth, Panelwidth + dtaY - jushu * y), new Point(Panelwidth + dtaX, Panelwidth + dtaY - jushu * y));
-                g.DrawString(curWEIDU, font, Brushes.Black, new PointF(8f, (float)(Panelwidth + dtaY - jushu * y - 7)), sf);
+                g.DrawString(curWEIDU, font, Brushes.Black, new PointF(8f, Panelwidth + dtaY - jushu * y - 7), sf);
                 if (!weifen && !finished) {
-                    g.DrawString(curWEIDU, font, Brushes.Black, new PointF((float)((Panelwidth + dtaX + 3)), (float)(Panelwidth + dtaY - jushu * y - 7)), sf);
+                    g.DrawString(curWEIDU, font, Brushes.Black, new PointF(Panelwidth + dtaX + 3, Panelwidth + dtaY - jushu * y - 7), sf);
                 } else {
                     weifen = false;
                 }
