@@ -216,8 +216,7 @@ namespace BudgetCompile.Library
             {
                 if (CanReadProperty("Price") && CanReadProperty("Number"))
                 {
-                    decimal rt = decimal.Parse((_price * _number / 10000).ToString("F2"));
-                    return rt;
+                    return decimal.Parse((_price * _number / 10000).ToString("F2"));
                 }
                 else
                 {

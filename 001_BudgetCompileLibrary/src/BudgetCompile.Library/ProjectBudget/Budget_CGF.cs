@@ -656,8 +656,7 @@ namespace BudgetCompile.Library
 
         public static Budget_CGF NewBudget_CGF()
         {
-            Budget_CGF ret = new Budget_CGF();
-            return ret;
+            return new Budget_CGF();
         }
 
         internal static Budget_CGF GetBudget_CGF(SafeDataReader dr)

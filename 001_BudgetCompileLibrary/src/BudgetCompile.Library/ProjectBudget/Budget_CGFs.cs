@@ -38,10 +38,10 @@ namespace BudgetCompile.Library
             }
             return null;
         }
-        public void Assign(Budget_CGF chlf)
+        public void Assign(Budget_CGF cgf)
         {
-            if (!Contains(chlf))
-                Add(chlf);
+            if (!Contains(cgf))
+                Add(cgf);
             else
                 throw new InvalidOperationException("已经存在该出国费！");
 
@@ -69,15 +69,15 @@ namespace BudgetCompile.Library
 
             this.Add(itemin);
         }
-        public bool Contains(Budget_CGF chlf)
+        public bool Contains(Budget_CGF cgf)
         {
             return false;
         }
-        public bool ContainsDeleted(Budget_CGF chlf)
+        public bool ContainsDeleted(Budget_CGF cgf)
         {
             foreach (Budget_CGF item in DeletedList)
             {
-                if (item.CCLC == chlf.CCLC)
+                if (item.CCLC == cgf.CCLC)
                     return true;
             }
             return false;

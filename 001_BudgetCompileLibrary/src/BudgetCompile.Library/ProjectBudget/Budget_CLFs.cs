@@ -48,8 +48,8 @@ namespace BudgetCompile.Library
                 throw new InvalidOperationException("信息为空！");
             itemin.CheckRules();
 
-            SortedBindingList<Budget_CLF> fyzysor = new SortedBindingList<Budget_CLF>(this);
-            fyzysor.ApplySort("Sequence", ListSortDirection.Ascending);
+            SortedBindingList<Budget_CLF> sortedlist = new SortedBindingList<Budget_CLF>(this);
+            sortedlist.ApplySort("Sequence", ListSortDirection.Ascending);
 
             itemin.Timestamp = ClassHelper.GetTimestamp();
             int id = 0;
@@ -63,7 +63,7 @@ namespace BudgetCompile.Library
             }
             itemin.SetID(id);
 
-            itemin.Sequence = fyzysor.Count == 0 ? 10 : fyzysor[fyzysor.Count - 1].Sequence + 10.1m;
+            itemin.Sequence = sortedlist.Count == 0 ? 10 : sortedlist[sortedlist.Count - 1].Sequence + 10.1m;
             Add(itemin);
         }
 

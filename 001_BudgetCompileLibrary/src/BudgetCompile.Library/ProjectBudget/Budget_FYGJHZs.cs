@@ -26,31 +26,31 @@ namespace BudgetCompile.Library
         //要注意，其值对象为0,其实在此后的操作都要注意此点，因为0有实际含义的
         public Budget_FYGJHZ GetItem(int Id)
         {
-            foreach (Budget_FYGJHZ bgf in this)
+            foreach (Budget_FYGJHZ fygjhz in this)
             {
-                if (bgf.Id == Id)
-                    return bgf;
+                if (fygjhz.Id == Id)
+                    return fygjhz;
             }
             return null;
         }
-        public void Assign(Budget_FYGJHZ bgf)
+        public void Assign(Budget_FYGJHZ fygjhz)
         {
-            if (!Contains(bgf))
-                Add(bgf);
+            if (!Contains(fygjhz))
+                Add(fygjhz);
             else
                 throw new InvalidOperationException("已经存在该办公费！");
         }
-        public bool Contains(Budget_FYGJHZ bgf)
+        public bool Contains(Budget_FYGJHZ fygjhz)
         {
             //费用构成汇总的数据组成是一个透明的不能更改的数据，因此不必作太多的验证
             return false;
         }
 
-        public bool ContainsDeleted(Budget_FYGJHZ bgf)
+        public bool ContainsDeleted(Budget_FYGJHZ fygjhz)
         {
             foreach (Budget_FYGJHZ item in this.DeletedList)
             {
-                if (item.Name == bgf.Name && item.Code == bgf.Code)
+                if (item.Name == fygjhz.Name && item.Code == fygjhz.Code)
                 {
                     return true;
                 }
@@ -88,15 +88,15 @@ namespace BudgetCompile.Library
             if (this == null)
                 throw new ArgumentNullException("当前费用汇总表为空！");
 
-            Budget_FYGJHZ bgf = Budget_FYGJHZ.NewBudget_FYGJHZ();
-            bgf.IsClassify = false;
-            bgf.Name = fyname;
-            bgf.Code = fycode;
+            Budget_FYGJHZ fygjhz = Budget_FYGJHZ.NewBudget_FYGJHZ();
+            fygjhz.IsClassify = false;
+            fygjhz.Name = fyname;
+            fygjhz.Code = fycode;
 
-            bgf.Sequence = GetSequenceFromCode(fycode);
+            fygjhz.Sequence = GetSequenceFromCode(fycode);
             int newid = Getnewid();
-            bgf.SetID(newid);
-            Add(bgf);
+            fygjhz.SetID(newid);
+            Add(fygjhz);
         }
         /// <summary>
         /// 通过代码获取费用汇总构成对象
@@ -107,11 +107,11 @@ namespace BudgetCompile.Library
         {
             if (String.IsNullOrEmpty(code))
                 return null;
-            foreach (Budget_FYGJHZ bgf in this)
+            foreach (Budget_FYGJHZ fygjhz in this)
             {
-                if (bgf.Code.Equals(code))
+                if (fygjhz.Code.Equals(code))
                 {
-                    return bgf;
+                    return fygjhz;
                 }
             }
             return null;
@@ -120,11 +120,11 @@ namespace BudgetCompile.Library
         private int Getnewid()
         {
             int id = 0;
-            foreach (Budget_FYGJHZ bgf in this)
+            foreach (Budget_FYGJHZ fygjhz in this)
             {
-                if (id <= bgf.Id)
+                if (id <= fygjhz.Id)
                 {
-                    id = bgf.Id+1;
+                    id = fygjhz.Id+1;
                 }
             }
             return id;

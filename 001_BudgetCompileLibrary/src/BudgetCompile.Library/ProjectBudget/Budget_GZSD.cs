@@ -326,18 +326,17 @@ namespace BudgetCompile.Library
             [System.Diagnostics.DebuggerStepThrough]
             get
             {
-                bool result = (CanReadProperty("BudgetStandard", false) && CanReadProperty("ArearDegree", false));
-                if (result)
+                if (CanReadProperty("BudgetStandard", false) && CanReadProperty("ArearDegree", false))
                 {
-                    decimal d1 = this._budgetstandard * this._areardegree;
-                    d1 = decimal.Parse(d1.ToString("F2"));
-                    if (d1 == Math.Floor(d1))
+                    decimal standard = this._budgetstandard * this._areardegree;
+                    standard = decimal.Parse(standard.ToString("F2"));
+                    if (standard == Math.Floor(standard))
                     {
-                        return Math.Floor(d1);
+                        return Math.Floor(standard);
                     }
                     else
                     {
-                        return d1;
+                        return standard;
                     }
                 }
                 throw new System.Security.SecurityException("读取BudgetStandardOfArearDegree属性被禁止!");
@@ -349,8 +348,7 @@ namespace BudgetCompile.Library
             [System.Diagnostics.DebuggerStepThrough]
             get
             {
-                bool result = (this.CanReadProperty("BudgetStandard", false) && this.CanReadProperty("ArearDegree", false) && this.CanReadProperty("GZL_ThisYear", false));
-                if (result)
+                if (this.CanReadProperty("BudgetStandard", false) && this.CanReadProperty("ArearDegree", false) && this.CanReadProperty("GZL_ThisYear", false))
                 {
                     return decimal.Parse((this._budgetstandard * this._areardegree * this._gzl_thisyear / 10000).ToString("F2"));
                 }
@@ -363,8 +361,7 @@ namespace BudgetCompile.Library
             [System.Diagnostics.DebuggerStepThrough]
             get
             {
-                bool result = (this.CanReadProperty("BudgetStandard", false) && this.CanReadProperty("ArearDegree", false) && this.CanReadProperty("GZL_All", false));
-                if (result)
+                if (this.CanReadProperty("BudgetStandard", false) && this.CanReadProperty("ArearDegree", false) && this.CanReadProperty("GZL_All", false))
                 {
                     return decimal.Parse((this._budgetstandard * this._areardegree * this._gzl_all / 10000).ToString("F2"));
                 }
@@ -738,8 +735,7 @@ namespace BudgetCompile.Library
                     conditionItem = kv.Key + "@" + kv.Value;
                     condition += conditionItem + "|";
                 }
-                int i2 = condition.Length;
-                condition = condition.Substring(0, i2 - 1);
+                condition = condition.Substring(0, condition.Length - 1);
             }
 
             cm.Parameters.AddWithValue("@Condition", condition);

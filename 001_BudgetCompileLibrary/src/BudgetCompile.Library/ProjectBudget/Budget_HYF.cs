@@ -438,7 +438,7 @@ namespace BudgetCompile.Library
 
         private static bool BudgetCheck<T>(T target, RuleArgs e) where T : Budget_HYF
         {
-            decimal budget = ((Budget_HYF)target).Budget;
+            decimal budget = target.Budget;
             if (budget <= 0)
             {
                 e.Description = CGSBgtError.FYHJBudgetError(budget);
@@ -452,12 +452,12 @@ namespace BudgetCompile.Library
 
         private static bool BudgetStandCheck<T>(T target, RuleArgs e) where T : Budget_HYF
         {
-            if (((Budget_HYF)target).Days * ((Budget_HYF)target).PersonNum == 0)
+            if (target.Days * target.PersonNum == 0)
             {
                 return false;
             }
 
-            decimal budgetStand = ((Budget_HYF)target).Budget * 10000 / (((Budget_HYF)target).Days * ((Budget_HYF)target).PersonNum);
+            decimal budgetStand = target.Budget * 10000 / (target.Days * target.PersonNum);
             if (budgetStand > 450)
             {
                 e.Description = CGSBgtError.HYF_BudgetStandardError(budgetStand);

@@ -123,9 +123,9 @@ namespace BudgetCompile.Library
         {
             RaiseListChangedEvents = false;
 
-            foreach (Budget_HYF deletedList in DeletedList)
+            foreach (Budget_HYF deletedItem in DeletedList)
             {
-                deletedList.DeleteSelf(pbudget);
+                deletedItem.DeleteSelf(pbudget);
             }
             DeletedList.Clear();
 

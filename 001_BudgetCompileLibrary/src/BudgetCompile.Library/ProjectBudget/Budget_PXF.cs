@@ -205,7 +205,7 @@ namespace BudgetCompile.Library
             {
                 if (CanReadProperty("ZSFZCBZ") && CanReadProperty("Days") && CanReadProperty("PersonNum"))
                 {
-                    return _ZSFZCBZ * (decimal)_days * (decimal)_personnum / 10000;
+                    return _ZSFZCBZ * _days * _personnum / 10000;
                 }
                 else
                 {
@@ -240,7 +240,7 @@ namespace BudgetCompile.Library
             {
                 if (CanReadProperty("HSFZCBZ") && CanReadProperty("Days") && CanReadProperty("PersonNum"))
                 {
-                    return _HSFZCBZ * (decimal)_days * (decimal)_personnum / 10000;
+                    return _HSFZCBZ * _days * _personnum / 10000;
                 }
                 else
                 {

@@ -21,11 +21,11 @@ namespace BudgetCompile.Library
         }
         public Budget_PXF GetItem(int Id)
         {
-            foreach (Budget_PXF pbudgetzb in this)
+            foreach (Budget_PXF item in this)
             {
-                if (pbudgetzb.Id == Id)
+                if (item.Id == Id)
                 {
-                    return pbudgetzb;
+                    return item;
                 }
             }
             return null;

@@ -102,11 +102,11 @@ namespace BudgetCompile.Library {
                     command.CommandText = "prApp_person_WorkTime";
                     command.CommandType = CommandType.StoredProcedure; //此处特殊，虽然带id   
                     command.Parameters.AddWithValue("@id", _personId);
-                    object ss = command.ExecuteScalar();
-                    if (ss == null)
+                    object workTime = command.ExecuteScalar();
+                    if (workTime == null)
                         _personworktime = 0;
                     else
-                        _personworktime = (decimal)ss;
+                        _personworktime = (decimal)workTime;
                 }
                 MarkOld();
             }
@@ -127,11 +127,11 @@ namespace BudgetCompile.Library {
                     command.CommandText = "prApp_person_WorkTime";
                     command.CommandType = CommandType.StoredProcedure; //此处特殊，虽然带id   
                     command.Parameters.AddWithValue("@id", _personId);
-                    object ss = command.ExecuteScalar();
-                    if (ss == null)
+                    object workTime = command.ExecuteScalar();
+                    if (workTime == null)
                         _personworktime = 0;
                     else
-                        _personworktime = (decimal)ss;
+                        _personworktime = (decimal)workTime;
                 }
                 MarkOld();
             }

@@ -499,7 +499,7 @@ namespace BudgetCompile.Library {
             RaiseListChangedEvents = false;
 
             // update (thus deleting) any deleted child objects
-            foreach (Budget_RYF file in DeletedList) file.DeleteSelf(pbudget);
+            foreach (Budget_RYF deleted in DeletedList) deleted.DeleteSelf(pbudget);
             DeletedList.Clear();
 
             foreach (Budget_RYF item in this) {

@@ -442,8 +442,7 @@ namespace BudgetCompile.Library
                 {
                     if (CanReadProperty("Price") && CanReadProperty("Number") && CanReadProperty("SYSJ") && CanReadProperty("NZJL"))
                     {
-                        var temp = _price * _number * _SYSJ * (_NZJL / 100) / 10000;
-                        return decimal.Parse(temp.ToString("F2"));
+                        return decimal.Parse((_price * _number * _SYSJ * (_NZJL / 100) / 10000).ToString("F2"));
                     }
                     else
                     {

@@ -73,8 +73,8 @@ namespace BudgetCompile.Library
                 else
                 {
                     itemin.CheckRules();
-                    SortedBindingList<Budget_SBGZF> tiny = new Csla.SortedBindingList<Budget_SBGZF>(this);
-                    tiny.ApplySort("Sequence", System.ComponentModel.ListSortDirection.Ascending);
+                    SortedBindingList<Budget_SBGZF> sortedlist = new Csla.SortedBindingList<Budget_SBGZF>(this);
+                    sortedlist.ApplySort("Sequence", System.ComponentModel.ListSortDirection.Ascending);
 
                     itemin.Timestamp = ClassHelper.GetTimestamp();
                     int Id = 0;
@@ -84,7 +84,7 @@ namespace BudgetCompile.Library
                             Id = sbgz.Id + 1;
                     }
                     itemin.SetID(Id);
-                    itemin.Sequence = tiny.Count == 0 ?10:tiny[tiny.Count - 1].Sequence + 10.1M;
+                    itemin.Sequence = sortedlist.Count == 0 ?10:sortedlist[sortedlist.Count - 1].Sequence + 10.1M;
                     this.Add(itemin); 
                 }
             
@@ -189,20 +189,20 @@ namespace BudgetCompile.Library
         {
             RaiseListChangedEvents = false;
 
-            foreach (Budget_SBGZF pbook in base.DeletedList)
+            foreach (Budget_SBGZF deletedItem in base.DeletedList)
             {
-                pbook.DeleteSelf(pbudget);
+                deletedItem.DeleteSelf(pbudget);
             }
 
 
             this.DeletedList.Clear();
 
-            foreach (Budget_SBGZF boqs in this)
+            foreach (Budget_SBGZF item in this)
             {
-                if (boqs.IsNew)
-                    boqs.Insert(pbudget);
+                if (item.IsNew)
+                    item.Insert(pbudget);
                 else
-                    boqs.Update(pbudget);
+                    item.Update(pbudget);
             }
             RaiseListChangedEvents = true;
         }

@@ -26,11 +26,11 @@ namespace BudgetCompile.Library
 
         public Budget_SDF GetItem(Int32 Id)
         {
-            foreach (Budget_SDF flacct in this)
+            foreach (Budget_SDF item in this)
             {
-                if (flacct.Id == Id)
+                if (item.Id == Id)
                 {
-                    return flacct;
+                    return item;
                 }
             }
             return null;

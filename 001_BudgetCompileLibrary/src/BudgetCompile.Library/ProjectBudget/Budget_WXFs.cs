@@ -71,16 +71,16 @@ namespace BudgetCompile.Library
             SortedBindingList<Budget_WXF> wxfs = new SortedBindingList<Budget_WXF>(this);
             wxfs.ApplySort("Sequence", ListSortDirection.Ascending);
             itemin.Timestamp = ClassHelper.GetTimestamp();
-            var minId = 0;
+            var maxId = 0;
           
-            foreach (var BWph in this)
+            foreach (var item in this)
             {
-                if (minId <= BWph.Id)
+                if (maxId <= item.Id)
                 {
-                    minId = BWph.Id + 1;
+                    maxId = item.Id + 1;
                 }
             }
-            itemin.SetID(minId);
+            itemin.SetID(maxId);
 
             itemin.Sequence = wxfs.Count == 0 ? 10 : wxfs[wxfs.Count - 1].Sequence + 10.1M;
 

@@ -58,8 +58,8 @@ namespace BudgetCompile.Library
                 throw new InvalidOperationException("信息为空！");
 
             itemin.CheckRules();
-            SortedBindingList<Budget_YSF> shell = new SortedBindingList<Budget_YSF>(this);
-            shell.ApplySort("Sequence", ListSortDirection.Ascending);
+            SortedBindingList<Budget_YSF> sortedlist = new SortedBindingList<Budget_YSF>(this);
+            sortedlist.ApplySort("Sequence", ListSortDirection.Ascending);
 
             itemin.Timestamp = ClassHelper.GetTimestamp();
             int id = 0;
@@ -69,18 +69,18 @@ namespace BudgetCompile.Library
                     id = item.Id + 1;
             }
             itemin.SetID(id);
-            itemin.Sequence = shell.Count == 0 ? 10.0m * 1.0m :
-                shell[shell.Count - 1].Sequence + 10.1m;
+            itemin.Sequence = sortedlist.Count == 0 ? 10.0m * 1.0m :
+                sortedlist[sortedlist.Count - 1].Sequence + 10.1m;
             this.Add(itemin);
         }
-        public Boolean Contains(Budget_YSF sdf)
+        public Boolean Contains(Budget_YSF ysf)
         {
             return false;
         }
-        public Boolean ContainsDeleted(Budget_YSF sdf)
+        public Boolean ContainsDeleted(Budget_YSF ysf)
         {
             foreach (Budget_YSF deleted in DeletedList)
-                if (deleted.Name == sdf.Name && deleted.MeasurementUnits == sdf.MeasurementUnits)
+                if (deleted.Name == ysf.Name && deleted.MeasurementUnits == ysf.MeasurementUnits)
                     return true;
             return false;
         }

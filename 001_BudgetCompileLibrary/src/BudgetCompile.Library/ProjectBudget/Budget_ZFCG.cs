@@ -267,7 +267,7 @@ namespace BudgetCompile.Library
         public void GetNumber()
         {
             if (_numberDec == 0 && _number > 0)
-                _numberDec = (Decimal)_number;
+                _numberDec = _number;
         }
         public decimal CZBK
         {

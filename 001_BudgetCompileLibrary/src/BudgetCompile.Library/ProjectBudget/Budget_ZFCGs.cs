@@ -58,8 +58,8 @@ namespace BudgetCompile.Library
                 throw new InvalidOperationException("信息为空！");
 
             itemin.CheckRules();
-            SortedBindingList<Budget_ZFCG> shell = new SortedBindingList<Budget_ZFCG>(this);
-            shell.ApplySort("Sequence", ListSortDirection.Ascending);
+            SortedBindingList<Budget_ZFCG> sortedlist = new SortedBindingList<Budget_ZFCG>(this);
+            sortedlist.ApplySort("Sequence", ListSortDirection.Ascending);
 
             itemin.Timestamp = ClassHelper.GetTimestamp();
             int id = 0;
@@ -69,8 +69,8 @@ namespace BudgetCompile.Library
                     id = item.Id + 1;
             }
             itemin.SetID(id);
-            itemin.Sequence = shell.Count == 0 ? 10.0m * 1.0m :
-                shell[shell.Count - 1].Sequence + 10.1m;
+            itemin.Sequence = sortedlist.Count == 0 ? 10.0m * 1.0m :
+                sortedlist[sortedlist.Count - 1].Sequence + 10.1m;
             this.Add(itemin);
         }
         public Boolean Contains(Budget_ZFCG zfcg)

@@ -2475,8 +2475,7 @@ namespace BudgetCompile.Library
             {
                 throw new SecurityException("用户没有权限添加项目预算！");
             }
-            ProjectBudget budget = DataPortal.Create<ProjectBudget>();
-            return budget;
+            return DataPortal.Create<ProjectBudget>();
         }
 
         public static ProjectBudget NewProjectBudget(Guid id)
@@ -2492,8 +2491,7 @@ namespace BudgetCompile.Library
             {
                 throw new SecurityException("用户没有权限查看项目预算！");
             }
-            ProjectBudget budget = DataPortal.Fetch<ProjectBudget>(new Criteria(id));
-            return budget;
+            return DataPortal.Fetch<ProjectBudget>(new Criteria(id));
         }
 
         public static void DeleteProjectBudget(Guid id)
