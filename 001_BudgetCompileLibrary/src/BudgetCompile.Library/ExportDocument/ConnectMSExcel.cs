@@ -162,11 +162,10 @@ namespace BudgetCompile.Library.ExportDocument
                 _linestartrowindex = 2;
                 _lineendrowindex = 3;
                 int templinerow = _lineendrowindex;
-                Budget_RYFs linq = linetoshow;
-                if (linq != null && linq.Count > 0)
+                if (linetoshow != null && linetoshow.Count > 0)
                 {
                     {
-                        int rowcount = linq.Count(l => !l.IsClassify) - (_lineendrowindex - _linestartrowindex);
+                        int rowcount = linetoshow.Count(l => !l.IsClassify) - (_lineendrowindex - _linestartrowindex);
                         if (rowcount > 0)
                         {
                             InsertRows(ref cursheet, this._linestartrowindex + 1, rowcount);
@@ -174,7 +173,7 @@ namespace BudgetCompile.Library.ExportDocument
                     }
                     {
                         templinerow = _linestartrowindex;
-                        SortedBindingList<Budget_RYF> st = new SortedBindingList<Budget_RYF>(linq);
+                        SortedBindingList<Budget_RYF> st = new SortedBindingList<Budget_RYF>(linetoshow);
                         st.ApplySort("Sequnce", ListSortDirection.Ascending);
                         foreach (Budget_RYF h in st)
                         {
@@ -207,7 +206,7 @@ namespace BudgetCompile.Library.ExportDocument
                         }
                     }
                 }
-                cursheet.AutoSizeColumn((int)1, true);
+                cursheet.AutoSizeColumn(1, true);
             }
             catch (Exception e)
             {
@@ -232,9 +231,9 @@ namespace BudgetCompile.Library.ExportDocument
                 _linestartrowindex = 6;
                 _lineendrowindex = 8;
                 int templinerow = _lineendrowindex;
-                int kk = 5;
+                int checkpersoncol = 5;
                 FundSetCellValue(cursheet, templinerow, 0, "预算编制人:" + _ProjectBudget.CompilePerson);
-                FundSetCellValue(cursheet, templinerow, kk, "预算审核人:" + _ProjectBudget.CheckPerson);
+                FundSetCellValue(cursheet, templinerow, checkpersoncol, "预算审核人:" + _ProjectBudget.CheckPerson);
                 if (null != LBdtHelplinetoshow && LBdtHelplinetoshow.Count > 0)
                 {
 
@@ -291,7 +290,7 @@ namespace BudgetCompile.Library.ExportDocument
                         }
                     }
                 }
-                cursheet.AutoSizeColumn((int)1, true);
+                cursheet.AutoSizeColumn(1, true);
             }
             catch (Exception e)
             {
@@ -321,9 +320,9 @@ namespace BudgetCompile.Library.ExportDocument
                 
                 int templinerow = _lineendrowindex;
 
-                int kk = 10;
+                int checkpersoncol = 10;
                 FundSetCellValue(cursheet, templinerow, 0, "预算编制人:" + _ProjectBudget.CompilePerson);
-                FundSetCellValue(cursheet, templinerow, kk, "预算审核人:" + _ProjectBudget.CheckPerson);
+                FundSetCellValue(cursheet, templinerow, checkpersoncol, "预算审核人:" + _ProjectBudget.CheckPerson);
                 SortedBindingList<Budget_CHLF> st = new SortedBindingList<Budget_CHLF>(linetoshow);
                 st.ApplySort("Sequence", ListSortDirection.Ascending);
                 if (null != st && st.Count > 0)
@@ -416,7 +415,7 @@ namespace BudgetCompile.Library.ExportDocument
                         }
                     }
                 }
-                cursheet.AutoSizeColumn((int)1, true);
+                cursheet.AutoSizeColumn(1, true);
             }
             catch (Exception e)
             {
@@ -443,9 +442,9 @@ namespace BudgetCompile.Library.ExportDocument
                 _linestartrowindex = 8;
                 _lineendrowindex = 10;
                 int templinerow = _lineendrowindex;
-                int kk = 10;
+                int checkpersoncol = 10;
                 FundSetCellValue(cursheet, templinerow, 0, "预算编制人:" + _ProjectBudget.CompilePerson);
-                FundSetCellValue(cursheet, templinerow, kk, "预算审核人:" + _ProjectBudget.CheckPerson);
+                FundSetCellValue(cursheet, templinerow, checkpersoncol, "预算审核人:" + _ProjectBudget.CheckPerson);
                 SortedBindingList<Budget_HYF> st = new SortedBindingList<Budget_HYF>(linetoshow);
                 if (null != st && st.Count > 0)
                 {
@@ -535,7 +534,7 @@ namespace BudgetCompile.Library.ExportDocument
                         }
                     }
                 }
-                cursheet.AutoSizeColumn((int)1, true);
+                cursheet.AutoSizeColumn(1, true);
             }
             catch (Exception e)
             {
@@ -562,9 +561,9 @@ namespace BudgetCompile.Library.ExportDocument
                 _linestartrowindex = 6;
                 _lineendrowindex = 8;
                 int templinerow = _lineendrowindex;
-                int kk = 5;
+                int checkpersoncol = 5;
                 FundSetCellValue(cursheet, templinerow, 0, "预算编制人:" + _ProjectBudget.CompilePerson);
-                FundSetCellValue(cursheet, templinerow, kk, "预算审核人:" + _ProjectBudget.CheckPerson);
+                FundSetCellValue(cursheet, templinerow, checkpersoncol, "预算审核人:" + _ProjectBudget.CheckPerson);
                 SortedBindingList<Budget_LWF> st = new SortedBindingList<Budget_LWF>(linetoshow);
                 if (null != st && st.Count > 0)
                 {
@@ -623,7 +622,7 @@ namespace BudgetCompile.Library.ExportDocument
                         }
                     }
                 }
-                cursheet.AutoSizeColumn((int)1, true);
+                cursheet.AutoSizeColumn(1, true);
             }
             catch (Exception e)
             {
@@ -649,9 +648,9 @@ namespace BudgetCompile.Library.ExportDocument
                 _linestartrowindex = 7;
                 _lineendrowindex = 9;
                 int templinerow = _lineendrowindex;
-                int kk = 6;
+                int checkpersoncol = 6;
                 FundSetCellValue(cursheet, templinerow, 0, "预算编制人:" + _ProjectBudget.CompilePerson);
-                FundSetCellValue(cursheet, templinerow, kk, "预算审核人:" + _ProjectBudget.CheckPerson);
+                FundSetCellValue(cursheet, templinerow, checkpersoncol, "预算审核人:" + _ProjectBudget.CheckPerson);
                 SortedBindingList<Budget_WTYWF> st = new SortedBindingList<Budget_WTYWF>(linetoshow);
                 if (null != st && st.Count > 0)
                 {
@@ -714,7 +713,7 @@ namespace BudgetCompile.Library.ExportDocument
                         }
                     }
                 }
-                cursheet.AutoSizeColumn((int)1, true);
+                cursheet.AutoSizeColumn(1, true);
             }
             catch (Exception e)
             {
@@ -740,9 +739,9 @@ namespace BudgetCompile.Library.ExportDocument
                 _linestartrowindex = 6;
                 _lineendrowindex = 8;
                 int templinerow = _lineendrowindex;
-                int kk = 5;
+                int checkpersoncol = 5;
                 FundSetCellValue(cursheet, templinerow, 0, "预算编制人:" + _ProjectBudget.CompilePerson);
-                FundSetCellValue(cursheet, templinerow, kk, "预算审核人:" + _ProjectBudget.CheckPerson);
+                FundSetCellValue(cursheet, templinerow, checkpersoncol, "预算审核人:" + _ProjectBudget.CheckPerson);
                 SortedBindingList<Budget_SBGZF> st = new SortedBindingList<Budget_SBGZF>(linetoshow);
                 if (null != st && st.Count > 0)
                 {
@@ -801,7 +800,7 @@ namespace BudgetCompile.Library.ExportDocument
                         }
                     }
                 }
-                cursheet.AutoSizeColumn((int)1, true);
+                cursheet.AutoSizeColumn(1, true);
             }
             catch (Exception e)
             {
@@ -827,9 +826,9 @@ namespace BudgetCompile.Library.ExportDocument
                 _linestartrowindex = 6;
                 _lineendrowindex = 8;
                 int templinerow = _lineendrowindex;
-                int kk = 5;
+                int checkpersoncol = 5;
                 FundSetCellValue(cursheet, templinerow, 0, "预算编制人:" + _ProjectBudget.CompilePerson);
-                FundSetCellValue(cursheet, templinerow, kk, "预算审核人:" + _ProjectBudget.CheckPerson);
+                FundSetCellValue(cursheet, templinerow, checkpersoncol, "预算审核人:" + _ProjectBudget.CheckPerson);
                 SortedBindingList<Budget_WXF> st = new SortedBindingList<Budget_WXF>(linetoshow);
                 st.ApplySort("Sequence", ListSortDirection.Ascending);
                 if (null != st && st.Count > 0)
@@ -894,7 +893,7 @@ namespace BudgetCompile.Library.ExportDocument
                         }
                     }
                 }
-                cursheet.AutoSizeColumn((int)1, true);
+                cursheet.AutoSizeColumn(1, true);
             }
             catch (Exception e)
             {
@@ -920,9 +919,9 @@ namespace BudgetCompile.Library.ExportDocument
                 _linestartrowindex = 7;
                 _lineendrowindex = 9;
                 int templinerow = _lineendrowindex;
-                int kk = 6;
+                int checkpersoncol = 6;
                 FundSetCellValue(cursheet, templinerow, 0, "预算编制人:" + _ProjectBudget.CompilePerson);
-                FundSetCellValue(cursheet, templinerow, kk, "预算审核人:" + _ProjectBudget.CheckPerson);
+                FundSetCellValue(cursheet, templinerow, checkpersoncol, "预算审核人:" + _ProjectBudget.CheckPerson);
                 SortedBindingList<Budget_QTF> st = new SortedBindingList<Budget_QTF>(linetoshow);
                 if (null != st && st.Count > 0)
                 {
@@ -992,7 +991,7 @@ namespace BudgetCompile.Library.ExportDocument
                         }
                     }
                 }
-                cursheet.AutoSizeColumn((int)1, true);
+                cursheet.AutoSizeColumn(1, true);
             }
             catch (Exception e)
             {
@@ -1018,9 +1017,9 @@ namespace BudgetCompile.Library.ExportDocument
                 _linestartrowindex = 9;
                 _lineendrowindex = 11; 
                 int templinerow = _lineendrowindex;
-                int kk = 10;
+                int checkpersoncol = 10;
                 FundSetCellValue(cursheet, templinerow, 0, "预算编制人:" + _ProjectBudget.CompilePerson);
-                FundSetCellValue(cursheet, templinerow, kk, "预算审核人:" + _ProjectBudget.CheckPerson);
+                FundSetCellValue(cursheet, templinerow, checkpersoncol, "预算审核人:" + _ProjectBudget.CheckPerson);
                 SortedBindingList<Budget_CGF> st = new SortedBindingList<Budget_CGF>(linetoshow);
                 st.ApplySort("Sequence", ListSortDirection.Ascending);
                 if (null != st && st.Count > 0)
@@ -1112,7 +1111,7 @@ namespace BudgetCompile.Library.ExportDocument
                         }
                     }
                 }
-                cursheet.AutoSizeColumn((int)1, true);
+                cursheet.AutoSizeColumn(1, true);
             }
             catch (Exception e)
             {
@@ -1138,9 +1137,9 @@ namespace BudgetCompile.Library.ExportDocument
                 _linestartrowindex = 7;
                 _lineendrowindex = 9;
                 int templinerow = _lineendrowindex;
-                int kk = 8;
+                int checkpersoncol = 8;
                 FundSetCellValue(cursheet, templinerow, 0, "预算编制人:" + _ProjectBudget.CompilePerson);
-                FundSetCellValue(cursheet, templinerow, kk, "预算审核人:" + _ProjectBudget.CheckPerson);
+                FundSetCellValue(cursheet, templinerow, checkpersoncol, "预算审核人:" + _ProjectBudget.CheckPerson);
                 SortedBindingList<Budget_ZFCG> st = new SortedBindingList<Budget_ZFCG>(linetoshow);
                 if (!ishavedetails)
                 {
@@ -1220,7 +1219,7 @@ namespace BudgetCompile.Library.ExportDocument
                         }
                     }
                 }
-                cursheet.AutoSizeColumn((int)1, true);
+                cursheet.AutoSizeColumn(1, true);
             }
             catch (Exception e)
             {

@@ -340,7 +340,7 @@ namespace BudgetCompile.Library.ExportDocument
             try
             {
                 if (sheet == null) { return; }
-                Excel._Worksheet ws1sheet = sheet as Excel._Worksheet;
+                Excel._Worksheet ws1sheet = sheet;
                 if (ws1sheet == null)
                 {
                     throw new ArgumentException("sheet为空!");
@@ -353,8 +353,8 @@ namespace BudgetCompile.Library.ExportDocument
                 _linestartrowindex = startrow;
                 _lineendrowindex = endrow;
                 int rownumber = this._lineendrowindex;
-                Budget_GZSDs thisbudget_zfcgs = linetoshow as Budget_GZSDs;
-                if (thisbudget_zfcgs != null && thisbudget_zfcgs.Count > 0)
+                Budget_GZSDs thisbudget_gzsds = linetoshow;
+                if (thisbudget_gzsds != null && thisbudget_gzsds.Count > 0)
                 {
                     decimal bkyjfzng = LPrjBgtHelp.GetBudgetAllYear_BKYJF(LBdtHelplinetoshow);
                     decimal bkyjfthisyear = LPrjBgtHelp.GetBudgetThisYear_BKYJF(LBdtHelplinetoshow);
@@ -368,13 +368,13 @@ namespace BudgetCompile.Library.ExportDocument
                         alwaysnum++;
                     if (sbzng > 0 || LBdtHelplinetoshow.SBGZF_ALL > 0)
                         alwaysnum++;
-                    int count = thisbudget_zfcgs.Count - allblankrownum + alwaysnum;
+                    int count = thisbudget_gzsds.Count - allblankrownum + alwaysnum;
                     if (count > 0)
                         InsertRows(ws1sheet, this._linestartrowindex + 1, count);
                     rownumber = this._linestartrowindex;
-                    SortedBindingList<Budget_GZSD> kxx = new SortedBindingList<Budget_GZSD>(thisbudget_zfcgs);
-                    kxx.ApplySort("Code", ListSortDirection.Ascending);
-                    foreach (Budget_GZSD v in kxx)
+                    SortedBindingList<Budget_GZSD> thebudgets = new SortedBindingList<Budget_GZSD>(thisbudget_gzsds);
+                    thebudgets.ApplySort("Code", ListSortDirection.Ascending);
+                    foreach (Budget_GZSD v in thebudgets)
                     {
                         int cellindex2 = 1;
                         if (!v.IsClassify)
@@ -479,7 +479,7 @@ namespace BudgetCompile.Library.ExportDocument
             try
             {
                 if (sheet == null) { return; }
-                Excel._Worksheet ws1sheet = sheet as Excel._Worksheet;
+                Excel._Worksheet ws1sheet = sheet;
                 if (ws1sheet == null)
                 {
                     throw new ArgumentException("sheet为空!");
@@ -492,14 +492,14 @@ namespace BudgetCompile.Library.ExportDocument
                 _linestartrowindex = startrow;
                 _lineendrowindex = endrow;
                 int rownumber = this._lineendrowindex;
-                Budget_RYFs thisbudget_zfcgs = linetoshow as Budget_RYFs;
-                if (thisbudget_zfcgs != null && thisbudget_zfcgs.Count > 0)
+                Budget_RYFs thisbudget_ryfs = linetoshow;
+                if (thisbudget_ryfs != null && thisbudget_ryfs.Count > 0)
                 {
-                    int count = thisbudget_zfcgs.Count - allblankrownum;
+                    int count = thisbudget_ryfs.Count - allblankrownum;
                     if (count > 0)
                         InsertRows(ws1sheet, this._linestartrowindex + 1, count);
                     rownumber = this._linestartrowindex;
-                    SortedBindingList<Budget_RYF> thebudgets = new SortedBindingList<Budget_RYF>(thisbudget_zfcgs);
+                    SortedBindingList<Budget_RYF> thebudgets = new SortedBindingList<Budget_RYF>(thisbudget_ryfs);
                     thebudgets.ApplySort("Sequnce", ListSortDirection.Ascending);
                     foreach (Budget_RYF v in thebudgets)
                     {
@@ -560,12 +560,12 @@ namespace BudgetCompile.Library.ExportDocument
                 {
                     return false;
                 }
-                Excel._Worksheet ws1sheet = sheet as Excel._Worksheet;
+                Excel._Worksheet ws1sheet = sheet;
                 _linestartrowindex = startrow;
                 _lineendrowindex = endrow;
                 int rownumber = this._lineendrowindex;
                 SortedBindingList<T> linetoshow = LBdtHelplinetoshow;
-                SortedBindingList<T> thebudgets = linetoshow as SortedBindingList<T>;
+                SortedBindingList<T> thebudgets = linetoshow;
                 if (thebudgets != null && thebudgets.Count > 0)
                 {
                     int count = thebudgets.Count - allblankrownum;
@@ -620,7 +620,7 @@ namespace BudgetCompile.Library.ExportDocument
                 {
                     return false;
                 }
-                Excel._Worksheet ws1sheet = sheet as Excel._Worksheet;
+                Excel._Worksheet ws1sheet = sheet;
                 Budget_CHLFs linetoshow = LBdtHelplinetoshow;
                 _linestartrowindex = startrow;
                 _lineendrowindex = endrow;
@@ -700,7 +700,7 @@ namespace BudgetCompile.Library.ExportDocument
                 {
                     return false;
                 }
-                Excel._Worksheet ws1sheet = sheet as Excel._Worksheet;
+                Excel._Worksheet ws1sheet = sheet;
                 Budget_HYFs linetoshow = LBdtHelplinetoshow;
                 _linestartrowindex = startrow;
                 _lineendrowindex = endrow;
@@ -763,7 +763,7 @@ namespace BudgetCompile.Library.ExportDocument
                 {
                     return false;
                 }
-                Excel._Worksheet ws1sheet = sheet as Excel._Worksheet;
+                Excel._Worksheet ws1sheet = sheet;
                 Budget_LWFs linetoshow = LBdtHelplinetoshow;
                 _linestartrowindex = startrow;
                 _lineendrowindex = endrow;
@@ -824,7 +824,7 @@ namespace BudgetCompile.Library.ExportDocument
                 {
                     return false;
                 }
-                Excel._Worksheet ws1sheet = sheet as Excel._Worksheet;
+                Excel._Worksheet ws1sheet = sheet;
                 Budget_WTYWFs linetoshow = LBdtHelplinetoshow;
                 _linestartrowindex = startrow;
                 _lineendrowindex = endrow;
@@ -887,7 +887,7 @@ namespace BudgetCompile.Library.ExportDocument
                 {
                     return false;
                 }
-                Excel._Worksheet ws1sheet = sheet as Excel._Worksheet;
+                Excel._Worksheet ws1sheet = sheet;
                 Budget_SBGZFs linetoshow = LBdtHelplinetoshow;
                 _linestartrowindex = startrow;
                 _lineendrowindex = endrow;
@@ -948,7 +948,7 @@ namespace BudgetCompile.Library.ExportDocument
                 {
                     return false;
                 }
-                Excel._Worksheet ws1sheet = sheet as Excel._Worksheet;
+                Excel._Worksheet ws1sheet = sheet;
                 Budget_SBGZFs linetoshow = LBdtHelplinetoshow;
                 _linestartrowindex = startrow;
                 _lineendrowindex = endrow;
@@ -1019,7 +1019,7 @@ namespace BudgetCompile.Library.ExportDocument
                 {
                     return false;
                 }
-                Excel._Worksheet ws1sheet = sheet as Excel._Worksheet;
+                Excel._Worksheet ws1sheet = sheet;
                 Budget_WXFs linetoshow = LBdtHelplinetoshow;
                 _linestartrowindex = startrow;
                 _lineendrowindex = endrow;
@@ -1083,7 +1083,7 @@ namespace BudgetCompile.Library.ExportDocument
                 {
                     return false;
                 }
-                Excel._Worksheet ws1sheet = sheet as Excel._Worksheet;
+                Excel._Worksheet ws1sheet = sheet;
                 Budget_QTFs linetoshow = LBdtHelplinetoshow;
                 _linestartrowindex = startrow;
                 _lineendrowindex = endrow;
@@ -1146,7 +1146,7 @@ namespace BudgetCompile.Library.ExportDocument
                 {
                     return false;
                 }
-                Excel._Worksheet ws1sheet = sheet as Excel._Worksheet;
+                Excel._Worksheet ws1sheet = sheet;
                 Budget_CGFs linetoshow = LBdtHelplinetoshow;
                 _linestartrowindex = startrow;
                 _lineendrowindex = endrow;
@@ -1223,7 +1223,7 @@ namespace BudgetCompile.Library.ExportDocument
                 {
                     return false;
                 }
-                Excel._Worksheet ws1sheet = sheet as Excel._Worksheet;
+                Excel._Worksheet ws1sheet = sheet;
                 int rownumber = 3;
                 int cellindex2 = 1;
                 decimal zdfq = LPBgtSumHelp.GetZDF(LBdtHelplinetoshow);
@@ -1266,7 +1266,7 @@ namespace BudgetCompile.Library.ExportDocument
                 {
                     return false;
                 }
-                Excel._Worksheet ws1sheet = sheet as Excel._Worksheet;
+                Excel._Worksheet ws1sheet = sheet;
                 Budget_ZFCGs linetoshow = LBdtHelplinetoshow;
                 _linestartrowindex = startrow;
                 _lineendrowindex = endrow;
@@ -1322,7 +1322,7 @@ namespace BudgetCompile.Library.ExportDocument
                 {
                     throw new ArgumentException("sheet为空!");
                 }
-                Excel._Worksheet ws1sheet = sheet as Excel._Worksheet;
+                Excel._Worksheet ws1sheet = sheet;
                 _linestartrowindex = startrow;
                 _lineendrowindex = endrow;
                 int rownumber = this._lineendrowindex;
@@ -1664,11 +1664,11 @@ namespace BudgetCompile.Library.ExportDocument
         /// <summary>
         /// 根据Sheet序号获取Excel中对应的表
         /// </summary>
-        /// <param name="sheetname">Sheet序号</param>
+        /// <param name="sheetindex">Sheet序号</param>
         /// <returns>需要的sheet</returns>
-        private Excel._Worksheet GetSheet(int sheetname)
+        private Excel._Worksheet GetSheet(int sheetindex)
         {
-            if (sheetname < 0)
+            if (sheetindex < 0)
             {
                 throw new ArgumentException("表名为空!");
             }
@@ -1676,10 +1676,10 @@ namespace BudgetCompile.Library.ExportDocument
             {
                 throw new ArgumentException();
             }
-            Excel._Worksheet sheet = this._workbook.Sheets[sheetname] as Excel._Worksheet;
+            Excel._Worksheet sheet = this._workbook.Sheets[sheetindex] as Excel._Worksheet;
             if (sheet == null)
             {
-                throw new NotImplementedException("未找到" + sheetname + "模板!");
+                throw new NotImplementedException("未找到" + sheetindex + "模板!");
             }
             return sheet;
         }

@@ -71,11 +71,11 @@ namespace BudgetCompile.Library.ExportDocument
             {
                 throw new System.IO.FileNotFoundException("找不到模板文件!");
             }
-            DocumentSummaryInformation dsi = (DocumentSummaryInformation)PropertySetFactory.CreateDocumentSummaryInformation();
+            DocumentSummaryInformation dsi = PropertySetFactory.CreateDocumentSummaryInformation();
 
             dsi.Company = "示例单位";
             this._hssfworkbook.DocumentSummaryInformation = dsi;
-            SummaryInformation si = (SummaryInformation)PropertySetFactory.CreateSummaryInformation();
+            SummaryInformation si = PropertySetFactory.CreateSummaryInformation();
             si.Subject = "地质矿产调查评价项目";
             this._hssfworkbook.SummaryInformation = si;
         }
