@@ -172,15 +172,15 @@ namespace BudgetCompile.Library.Help
 
             ProjectBudget newpb = oldpb.Clone();
 
-            bool sss = false;
+            bool isSelect = false;
             
             foreach(string s in GetYGS())
             {
                 if(FYIsSelcet.ContainsKey(s))
                 {
-                    sss=false;
-                    FYIsSelcet.TryGetValue(s, out sss);
-                    if(sss)
+                    isSelect=false;
+                    FYIsSelcet.TryGetValue(s, out isSelect);
+                    if(isSelect)
                     {
                         continue;
                     }

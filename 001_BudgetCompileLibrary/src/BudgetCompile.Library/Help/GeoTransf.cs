@@ -40,14 +40,14 @@ namespace BudgetCompile.Library.Help
         {
             string[] dms = point.Split(new char[] { '°', '\'', '"' });//经纬度的字符串分离
 
-            Single ss = float.Parse(dms[0]);
-            Single dd = float.Parse(dms[1]);
-            Single mm = float.Parse(dms[2]);
-            dd = (dd / 60);
-            mm = (mm / 3600);
-            ss = ss + dd + mm;
+            Single degrees = float.Parse(dms[0]);
+            Single minutes = float.Parse(dms[1]);
+            Single seconds = float.Parse(dms[2]);
+            minutes = (minutes / 60);
+            seconds = (seconds / 3600);
+            degrees = degrees + minutes + seconds;
 
-            return ss;
+            return degrees;
         }
 
     }

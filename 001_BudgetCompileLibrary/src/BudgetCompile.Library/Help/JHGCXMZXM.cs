@@ -28,8 +28,7 @@ namespace BudgetCompile.Library.Help
         /// <returns></returns>
         private string[] ClassNum()
         {
-            string[] s = Number.Split('.');
-            return s;
+            return Number.Split('.');
         }
         /// <summary>
         /// 根据Number，具体表达式，返回是不是这个类型

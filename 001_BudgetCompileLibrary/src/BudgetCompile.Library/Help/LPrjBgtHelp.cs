@@ -31,11 +31,11 @@ namespace BudgetCompile.Library.Help
             {
                 if (lines != null)
                 {
-                    foreach (Budget_GZSD dataaa in lines)
+                    foreach (Budget_GZSD dataline in lines)
                     {
                         if (string.IsNullOrEmpty(StandardVersion))
                         {
-                            if (dataaa.Code == code)
+                            if (dataline.Code == code)
                             {
                                 isLeaf = true;
                                 return isLeaf;
@@ -44,10 +44,10 @@ namespace BudgetCompile.Library.Help
                         else
                         {
                             //多版本
-                            if (IfHaveStandardVersion(dataaa, StandardVersion))
+                            if (IfHaveStandardVersion(dataline, StandardVersion))
                             {
                                 //是这个版本
-                                if (dataaa.Code == code)
+                                if (dataline.Code == code)
                                 {
                                     isLeaf = true;
                                     return isLeaf;
@@ -1194,9 +1194,9 @@ namespace BudgetCompile.Library.Help
                             ++j;
                             continue;
                         }
-                        decimal ischecksumvalue = GetDecimalTwo(totalvalue);
-                        allcontentrow[j] = ischecksumvalue;
-                        totaldatas[j - 4] += ischecksumvalue;
+                        decimal roundedvalue = GetDecimalTwo(totalvalue);
+                        allcontentrow[j] = roundedvalue;
+                        totaldatas[j - 4] += roundedvalue;
                         j++;
                         continue;
                     }
@@ -1207,9 +1207,9 @@ namespace BudgetCompile.Library.Help
                         {
                             if (cdt.Code.Equals(onerow.Code))
                             {
-                                decimal ischecksumvalue = GetDecimalTwo(onerow.ThisYearBudget);
-                                allcontentrow[j] = ischecksumvalue;
-                                totaldatas[j - 4] += ischecksumvalue;
+                                decimal roundedvalue = GetDecimalTwo(onerow.ThisYearBudget);
+                                allcontentrow[j] = roundedvalue;
+                                totaldatas[j - 4] += roundedvalue;
                                 j++;
                                 ishave = true;
                                 break;
@@ -1427,9 +1427,9 @@ namespace BudgetCompile.Library.Help
             return gzsdtotle + gzsdgctotle + gzsdbkbktotle + prjbgt.SBGZF_ALL;
         }
 
-        static decimal DecimalToF2(decimal num, bool isdo = false)
+        static decimal DecimalToF2(decimal num, bool isround = false)
         {
-            if (isdo)
+            if (isround)
                 return decimal.Parse(num.ToString("F2"));
             else
                 return Math.Truncate(num * 100) / 100;
@@ -1725,9 +1725,8 @@ namespace BudgetCompile.Library.Help
         //见甲类立项
         public static bool IsJiaLeiLiXiang(ProjectBudget pro)
         {
-            bool isl = ((pro.TheType == ProjectBudget.BudgetType.JIALEI_JISHIZHUBAN
+            return ((pro.TheType == ProjectBudget.BudgetType.JIALEI_JISHIZHUBAN
                 || pro.TheType == ProjectBudget.BudgetType.JIALEI_QITA)) && pro.TheStage == ProjectBudget.BudgetStage.Approve;
-            return isl;
         }
         public static decimal GetSequenceFromCode(string code)
         {

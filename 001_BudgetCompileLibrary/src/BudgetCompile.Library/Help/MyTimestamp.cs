@@ -11,8 +11,7 @@ namespace BudgetCompile.Library.Help
        public static byte[] getTimestamp()
        {
            DateTime nowtime = DateTime.Now;
-           byte[] thedate =  BitConverter.GetBytes(nowtime.ToBinary());
-           return thedate;
+           return BitConverter.GetBytes(nowtime.ToBinary());
        }
     }
 }
