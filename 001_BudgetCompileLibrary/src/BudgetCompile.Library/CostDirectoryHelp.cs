@@ -266,17 +266,17 @@ namespace BudgetCompile.Library
         //得到拼接后的文本
         public static string GetCostDirectoryNum(CostDirectory curCostDirectory, int num)
         {
-            string text1=curCostDirectory.Name;
+            string numberedName=curCostDirectory.Name;
             //如果当前的费用为的第几个，并且需要修改，那么需要加上1.变为相应的数值
             if (curCostDirectory.State == CostDtyState.TwoThisDelEdit)
             {
-                text1 = num + "." + curCostDirectory.Name;
+                numberedName = num + "." + curCostDirectory.Name;
             }
             if (curCostDirectory.State == CostDtyState.ThreeThisDelEdit)
             {
-                text1 = "(" + num + ")"+curCostDirectory.Name;
+                numberedName = "(" + num + ")"+curCostDirectory.Name;
             }
-            return text1;
+            return numberedName;
         }
         /// <summary>
         /// //得到代码前缀相同的费用项
@@ -298,13 +298,13 @@ namespace BudgetCompile.Library
             foreach (CostDirectory cdirectory in jhzCDs)
             {
                 num += 1;
-                string text1 = cdirectory.Name;
+                string numberedName = cdirectory.Name;
                 if (cdirectory.Code.Equals(ZDFcode))
                 {
                     num = 2;
                 }
-                text1 = GetCostDirectoryNum(cdirectory, cdirectory.State == CostDtyState.ThreeThisDelEdit ? (num - 1) : num);
-                FuJiaFYGJNow.Add(cdirectory.Code, text1);
+                numberedName = GetCostDirectoryNum(cdirectory, cdirectory.State == CostDtyState.ThreeThisDelEdit ? (num - 1) : num);
+                FuJiaFYGJNow.Add(cdirectory.Code, numberedName);
             }
             if (FuJiaFYGJNow.Count == 0)
             {

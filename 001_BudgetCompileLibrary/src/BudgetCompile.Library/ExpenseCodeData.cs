@@ -56,166 +56,166 @@ namespace BudgetCompile.Library
             }
         }
 
-        public void SetBGFs(Budget_BGFs ryfs)
+        public void SetBGFs(Budget_BGFs bgfs)
         {
-            if (ryfs == null || ryfs.Count == 0) { return; }
+            if (bgfs == null || bgfs.Count == 0) { return; }
             if (_bgfs == null) _bgfs = Budget_BGFs.NewBudget_BGFs();
             else _bgfs.Clear();
-            foreach (var v in ryfs)
+            foreach (var v in bgfs)
             {
                 _bgfs.Add(v.Clone());
             }
         }
 
-        public void SetBGFs(Budget_YSFs ryfs)
+        public void SetBGFs(Budget_YSFs ysfs)
         {
-            if (ryfs == null || ryfs.Count == 0) { return; }
+            if (ysfs == null || ysfs.Count == 0) { return; }
             if (_ysfs == null) _ysfs = Budget_YSFs.NewBudget_YSFs();
             else _ysfs.Clear();
-            foreach (var v in ryfs)
+            foreach (var v in ysfs)
             {
                 _ysfs.Add(v.Clone());
             }
         }
 
-        public void SetSDFs(Budget_SDFs ryfs)
+        public void SetSDFs(Budget_SDFs sdfs)
         {
-            if (ryfs == null || ryfs.Count == 0) { return; }
+            if (sdfs == null || sdfs.Count == 0) { return; }
             if (_sdfs == null) _sdfs = Budget_SDFs.NewBudget_SDFs();
             else _sdfs.Clear();
-            foreach (var v in ryfs)
+            foreach (var v in sdfs)
             {
                 _sdfs.Add(v.Clone());
             }
         }
 
-        public void SetYDFs(Budget_YDFs ryfs)
+        public void SetYDFs(Budget_YDFs ydfs)
         {
-            if (ryfs == null || ryfs.Count == 0) { return; }
+            if (ydfs == null || ydfs.Count == 0) { return; }
             if (_ydfs == null) _ydfs = Budget_YDFs.NewBudget_YDFs();
             else _ydfs.Clear();
-            foreach (var v in ryfs)
+            foreach (var v in ydfs)
             {
                 _ydfs.Add(v.Clone());
             }
         }
 
-        public void SetJTFs(Budget_JTFs ryfs)
+        public void SetJTFs(Budget_JTFs jtfs)
         {
-            if (ryfs == null || ryfs.Count == 0) { return; }
+            if (jtfs == null || jtfs.Count == 0) { return; }
             if (_jtfs == null) _jtfs = Budget_JTFs.NewBudget_JTFs();
             else _jtfs.Clear();
-            foreach (var v in ryfs)
+            foreach (var v in jtfs)
             {
                 _jtfs.Add(v.Clone());
             }
         }
 
-        public void SetCHLFs(Budget_CHLFs ryfs)
+        public void SetCHLFs(Budget_CHLFs chlfs)
         {
-            if (ryfs == null || ryfs.Count == 0) { return; }
+            if (chlfs == null || chlfs.Count == 0) { return; }
             if (_chlfs == null) _chlfs = Budget_CHLFs.NewBudget_CHLFs();
             else _chlfs.Clear();
-            foreach (var v in ryfs)
+            foreach (var v in chlfs)
             {
                 _chlfs.Add(v.Clone());
             }
         }
 
-        public void SetHYFs(Budget_HYFs ryfs)
+        public void SetHYFs(Budget_HYFs hyfs)
         {
-            if (ryfs == null || ryfs.Count == 0) { return; }
+            if (hyfs == null || hyfs.Count == 0) { return; }
             if (_hyfs == null) _hyfs = Budget_HYFs.NewBudget_HYFs();
             else _hyfs.Clear();
-            foreach (var v in ryfs)
+            foreach (var v in hyfs)
             {
                 _hyfs.Add(v.Clone());
             }
         }
 
-        public void SetCLFs(Budget_CLFs ryfs)
+        public void SetCLFs(Budget_CLFs clfs)
         {
-            if (ryfs == null || ryfs.Count == 0) { return; }
+            if (clfs == null || clfs.Count == 0) { return; }
             if (_clfs == null) _clfs = Budget_CLFs.NewBudget_CLFs();
             else _clfs.Clear();
-            foreach (var v in ryfs)
+            foreach (var v in clfs)
             {
                 _clfs.Add(v.Clone());
             }
         }
 
-        public void SetLWFs(Budget_LWFs ryfs)
+        public void SetLWFs(Budget_LWFs lwfs)
         {
-            if (ryfs == null || ryfs.Count == 0) { return; }
+            if (lwfs == null || lwfs.Count == 0) { return; }
             if (_lwfs == null) _lwfs = Budget_LWFs.NewBudget_LWFs();
             else _lwfs.Clear();
-            foreach (var v in ryfs)
+            foreach (var v in lwfs)
             {
                 _lwfs.Add(v.Clone());
             }
         }
 
-        public void SetWTYWFs(Budget_WTYWFs ryfs)
+        public void SetWTYWFs(Budget_WTYWFs wtywfs)
         {
-            if (ryfs == null || ryfs.Count == 0) { return; }
+            if (wtywfs == null || wtywfs.Count == 0) { return; }
             if (_wtywfs == null) _wtywfs = Budget_WTYWFs.NewBudget_WTYWFs();
             else _wtywfs.Clear();
-            foreach (var v in ryfs)
+            foreach (var v in wtywfs)
             {
                 _wtywfs.Add(v.Clone());
             }
         }
 
-        public void SetSBGZFs(Budget_SBGZFs ryfs)
+        public void SetSBGZFs(Budget_SBGZFs sbgzfs)
         {
-            if (ryfs == null || ryfs.Count == 0) { return; }
+            if (sbgzfs == null || sbgzfs.Count == 0) { return; }
             if (_sbgzfs == null) _sbgzfs = Budget_SBGZFs.NewBudget_SBGZFs();
             else _sbgzfs.Clear();
-            foreach (var v in ryfs)
+            foreach (var v in sbgzfs)
             {
                 _sbgzfs.Add(v.Clone());
             }
         }
 
-        public void SetWXFs(Budget_WXFs ryfs)
+        public void SetWXFs(Budget_WXFs wxfs)
         {
-            if (ryfs == null || ryfs.Count == 0) { return; }
+            if (wxfs == null || wxfs.Count == 0) { return; }
             if (_wxfs == null) _wxfs = Budget_WXFs.NewBudget_WXFs();
             else _wxfs.Clear();
-            foreach (var v in ryfs)
+            foreach (var v in wxfs)
             {
                 _wxfs.Add(v.Clone());
             }
         }
 
-        public void SetQTFs(Budget_QTFs ryfs)
+        public void SetQTFs(Budget_QTFs qtfs)
         {
-            if (ryfs == null || ryfs.Count == 0) { return; }
+            if (qtfs == null || qtfs.Count == 0) { return; }
             if (_qtfs == null) _qtfs = Budget_QTFs.NewBudget_QTFs();
             else _qtfs.Clear();
-            foreach (var v in ryfs)
+            foreach (var v in qtfs)
             {
                 _qtfs.Add(v.Clone());
             }
         }
 
-        public void SetCGFs(Budget_CGFs ryfs)
+        public void SetCGFs(Budget_CGFs cgfs)
         {
-            if (ryfs == null || ryfs.Count == 0) { return; }
+            if (cgfs == null || cgfs.Count == 0) { return; }
             if (_cgfs == null) _cgfs = Budget_CGFs.NewBudget_CGFs();
             else _cgfs.Clear();
-            foreach (var v in ryfs)
+            foreach (var v in cgfs)
             {
                 _cgfs.Add(v.Clone());
             }
         }
 
-        public void SetZFCGs(Budget_ZFCGs ryfs)
+        public void SetZFCGs(Budget_ZFCGs zfcgs)
         {
-            if (ryfs == null || ryfs.Count == 0) { return; }
+            if (zfcgs == null || zfcgs.Count == 0) { return; }
             if (_zfcgs == null) _zfcgs = Budget_ZFCGs.NewBudget_ZFCGs();
             else _zfcgs.Clear();
-            foreach (var v in ryfs)
+            foreach (var v in zfcgs)
             {
                 _zfcgs.Add(v.Clone());
             }

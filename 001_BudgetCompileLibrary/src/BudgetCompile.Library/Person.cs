@@ -653,8 +653,8 @@ namespace BudgetCompile.Library
                         cm.CommandType = CommandType.StoredProcedure;
                         cm.CommandText = "prApp_perons_Exist";
                         cm.Parameters.AddWithValue("@id", _id);
-                        int flag = (int)cm.ExecuteScalar();
-                        _exists = (flag > 0);
+                        int count = (int)cm.ExecuteScalar();
+                        _exists = (count > 0);
                     }
                 }
             }

@@ -7,14 +7,13 @@ namespace BudgetCompile.Library
 {
     public class CustomRichTextBoxHelper
     {
-        public string load(Byte[] buff1)
+        public string load(Byte[] buffer)
         {
             try
             {
-                if (buff1 == null || buff1.Length == 0)
+                if (buffer == null || buffer.Length == 0)
                     return "";
-                byte[] temp = (byte[])buff1;
-                return System.Text.Encoding.UTF8.GetString(temp, 0, temp.Length);
+                return System.Text.Encoding.UTF8.GetString(buffer, 0, buffer.Length);
 
             }
             catch (Exception ex)
@@ -56,8 +55,7 @@ namespace BudgetCompile.Library
                 using (RichTextBox obj = new RichTextBox())
                 {
                     obj.Text = rtf;
-                    byte[] temp = System.Text.Encoding.UTF8.GetBytes(obj.Rtf);
-                    return temp;
+                    return System.Text.Encoding.UTF8.GetBytes(obj.Rtf);
                 }
 
             }

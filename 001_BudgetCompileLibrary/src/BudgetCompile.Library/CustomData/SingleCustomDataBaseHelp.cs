@@ -189,8 +189,7 @@ namespace BudgetCompile.Library
                         string birthday = dt.Rows[i][1].ToString();
                         string sworkunit = dt.Rows[i][2].ToString();
                         string sduty = dt.Rows[i][3].ToString();
-                        bool flag = DutyList.CheckDuty(sduty);
-                        if (flag)
+                        if (DutyList.CheckDuty(sduty))
                         {
                             Person pp = Person.NewPerson();
                             pp.Name = name;
@@ -293,8 +292,7 @@ namespace BudgetCompile.Library
             {
                 return null;
             }
-            Person ps = _singleDatabase.Persons.Find(cdt => cdt.Id.Equals(id));
-            return ps;
+            return _singleDatabase.Persons.Find(cdt => cdt.Id.Equals(id));
         }
 
         public static bool ModifyPerson(Person newps)
@@ -482,8 +480,7 @@ namespace BudgetCompile.Library
             {
                 return null;
             }
-            CustomMaterial ps = _singleDatabase.Materials.Find(cdt => cdt.Id.Equals(id));
-            return ps;
+            return _singleDatabase.Materials.Find(cdt => cdt.Id.Equals(id));
         }
 
         public static bool ModifyCustomMaterial(CustomMaterial newps)

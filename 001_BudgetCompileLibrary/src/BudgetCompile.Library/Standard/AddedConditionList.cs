@@ -21,8 +21,7 @@ namespace BudgetCompile.Library.Standard
       IsReadOnly = false;
       while (dr.Read())
       {
-        AddedCondition aa = new AddedCondition(dr);        
-        this.Add(aa);
+        this.Add(new AddedCondition(dr));
       }
       IsReadOnly = true;
       RaiseListChangedEvents = true;

@@ -22,8 +22,7 @@ namespace BudgetCompile.Library.Standard
                 d.Add(w.Code, w.Name);
             }
 
-            StandardFrame s = new StandardFrame(d, wwl.Version);
-            return s;
+            return new StandardFrame(d, wwl.Version);
         }
     }
 }
